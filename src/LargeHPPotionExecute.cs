@@ -1,0 +1,40 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class LargeHPPotionExecute : ConsumableExecute
+{
+    Health hp;
+
+    public ConsumableProperties item;
+    public GameObject potionPS;
+    // Start is called before the first frame update
+    void Start()
+    {
+        hp = GameObject.FindGameObjectWithTag("Player").GetComponent<Health>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+    public override void ExecuteItem()
+    {
+        // Heals regenAmount percent of max HP; with 30 and a max of 200 that is 60. The clamp
+        // afterwards stops it going past max.
+        hp.SetCurrentValue(-((item.regenAmount / 100f) * hp.MaxValue));
+        if (hp.CurrentValue > hp.MaxValue)
+        {
+            hp.CurrentValue = hp.MaxValue;
+        }
+        GameObject go = Instantiate(potionPS, hp.transform.position, Quaternion.Euler(-90f, 0f, 0f));
+
+    }
+
+    public override IEnumerator ExecuteCoroutine()
+    {
+        return base.ExecuteCoroutine();
+    }
+}

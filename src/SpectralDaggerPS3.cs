@@ -1,0 +1,28 @@
+using UnityEngine;
+
+/// <summary>
+/// Keeps the trail on its target and faces it opposite to the target's parent.
+/// </summary>
+public class SpectralDaggerPS3 : MonoBehaviour
+{
+    public Transform followTarget;
+    // Start is called before the first frame update
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (followTarget != null)
+        {
+            Vector3 pos = followTarget.position;
+
+            transform.position = pos;
+            transform.rotation = Quaternion.LookRotation(-followTarget.parent.forward);
+        }
+
+
+    }
+}
