@@ -1,0 +1,226 @@
+using System.Collections.Generic;
+using Cinemachine;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The host's part, shared by the tests and the example: builds in code what a scene or a prefab
+/// would hold, from the game's real classes. Objects are built inactive and switched on at the end,
+/// so every component exists before the first Awake, as when the engine loads a prefab.
+/// </summary>
+public static class World
+{
+    public static WeaponProperties Weapon(string name, float damage, ItemProperties.ElementType type = ItemProperties.ElementType.Physical)
+    {
+        WeaponProperties weapon = ScriptableObject.CreateInstance<WeaponProperties>();
+        weapon.name = name;
+        weapon.itemName = name;
+        weapon.itemType = ItemProperties.ItemType.Weapon;
+        weapon.damageList = new List<WeaponProperties.DmgForEachType> { new WeaponProperties.DmgForEachType { type = type, damage = damage } };
+        return weapon;
+    }
+
+    /// <summary>A child object, inactive when active is false (a prefab's template or a hidden part).</summary>
+    public static GameObject Child(GameObject parent, string name, bool active = true)
+    {
+        GameObject child = new GameObject(name);
+        child.transform.SetParent(parent == null ? null : parent.transform, false);
+        child.SetActive(active);
+        return child;
+    }
+
+    /// <summary>An inactive template standing in for a prefab asset.</summary>
+    public static GameObject Prefab(string name)
+    {
+        return Child(null, name, false);
+    }
+
+    static GameObject Begin(string name, string tag, string layer, Vector3 position)
+    {
+        GameObject go = new GameObject(name);
+        go.SetActive(false);
+        go.tag = tag;
+        go.layer = LayerMask.NameToLayer(layer);
+        go.transform.position = position;
+        go.AddComponent<Animator>();
+        go.AddComponent<Rigidbody>();
+        go.AddComponent<CapsuleCollider>();
+        go.AddComponent<AudioSource>();
+        return go;
+    }
+
+    static Transform HeldWeapon(GameObject owner, WeaponProperties weapon)
+    {
+        GameObject held = Child(owner, weapon.name);
+        held.transform.localPosition = new Vector3(0.4f, 1f, 0.3f);
+        held.AddComponent<ItemContainer>().itemProperties = weapon;
+        return held.transform;
+    }
+
+    static GameObject WithAudio(GameObject parent, string name)
+    {
+        GameObject go = Child(parent, name);
+        go.AddComponent<AudioSource>();
+        return go;
+    }
+
+    static CharacterProperties Stats(GameObject go)
+    {
+        CharacterProperties stat = go.AddComponent<CharacterProperties>();
+        stat.characterType = CharacterProperties.CharacterType.Physical;
+        stat.str = 10;
+        stat.dex = 5;
+        stat.intell = 5;
+        stat.vit = 5;
+        stat.baseHP = 100;
+        stat.maxEnergy = 100;
+        stat.baseAtkSpeed = 1;
+        stat.baseCritChance = 0;
+        stat.baseCritDmg = 150;
+        stat.energyPerHit = 5;
+        stat.strIncrease = stat.dexIncrease = stat.intellIncrease = stat.vitIncease = 1;
+        return stat;
+    }
+
+    /// <summary>The player as its prefab holds it, facing +z, with a default weapon in the right hand.</summary>
+    public static GameObject Player(Vector3 position)
+    {
+        GameObject player = Begin("Player", "Player", "ControllableCharacter", position);
+        CharacterProperties stat = Stats(player);
+        GameObject levelUp = Prefab("LevelUpPS");
+        levelUp.AddComponent<LevelUpPS1>().range = 3;
+        levelUp.AddComponent<DestroyObject>().enabled = false;
+        stat.levelUpObj = levelUp;
+        stat.levelUpIcons = Child(player, "LevelUpIcons");
+        Child(stat.levelUpIcons, "Icon", false).AddComponent<Image>();
+
+        player.AddComponent<Health>();
+        Energy energy = player.AddComponent<Energy>();
+        energy.delay = 2;
+        energy.regenRate = 5;
+        energy.interval = 0.5f;
+        player.AddComponent<Exp>();
+
+        EquipmentControl equipment = player.AddComponent<EquipmentControl>();
+        equipment.defaultWeapon = Weapon("Sword", 20);
+        equipment.rightHand = Child(player, "RightHand").transform;
+        equipment.rightWeapon = HeldWeapon(player, equipment.defaultWeapon);
+
+        ActionControl action = player.AddComponent<ActionControl>();
+        action.centerPoint = Child(player, "Center").transform;
+        action.throwPoint = Child(player, "ThrowPoint").transform;
+        action.groundCheckSphereRadius = 0.3f;
+        action.groundCheckLayer = 1 << LayerMask.NameToLayer("Ground");
+        action.rightFootStep = WithAudio(player, "RightFootStep");
+        action.leftFootStep = WithAudio(player, "LeftFootStep");
+        action.rightSlashSound = WithAudio(player, "RightSlashSound");
+        action.leftSlashSound = WithAudio(player, "LeftSlashSound");
+        action.numOfHitReation = 3;
+        action.hitReactionMissingHP = 10;
+
+        MeleeAtkControl melee = player.AddComponent<MeleeAtkControl>();
+        melee.numberOfAtk = 3;
+        melee.atkStyleResetTime = 1;
+        melee.atkRange = 2;
+        melee.comboDmgPercent = 0.1f;
+        melee.pushBackPower = 50;
+
+        SlashFXContrainer slashes = player.AddComponent<SlashFXContrainer>();
+        slashes.slashFXList = new List<GameObject> { Child(player, "Slash0", false), Child(player, "Slash1", false) };
+
+        SoundManager sound = player.AddComponent<SoundManager>();
+        sound.soundsWhenHit = new List<AudioClip> { new AudioClip { name = "PlayerHit" } };
+        sound.deathSound = new AudioClip { name = "PlayerDeath" };
+
+        CameraShake shake = player.AddComponent<CameraShake>();
+        shake.enabled = false;
+        shake.vCamL = VirtualCamera("VCamL");
+        shake.vCamR = VirtualCamera("VCamR");
+        shake.amplitudeGain = 2;
+        shake.frequencyGain = 1;
+
+        TeleportToCheckpoint teleport = player.AddComponent<TeleportToCheckpoint>();
+        teleport.enabled = false;
+        teleport.checkpoint = Child(null, "Checkpoint").transform;
+
+        DisplayLevelUpText levelUpText = player.AddComponent<DisplayLevelUpText>();
+        levelUpText.levelUpAudio = Prefab("LevelUpAudio");
+        levelUpText.textObj = Prefab("LevelUpText");
+        levelUpText.character = player;
+
+        player.SetActive(true);
+        return player;
+    }
+
+    public static CinemachineVirtualCamera VirtualCamera(string name)
+    {
+        GameObject cam = new GameObject(name);
+        cam.AddComponent<CinemachineBasicMultiChannelPerlin>();
+        return cam.AddComponent<CinemachineVirtualCamera>();
+    }
+
+    /// <summary>An enemy as its prefab holds it, facing -z, with its HP bar and a weapon; it finds the player by tag.</summary>
+    public static GameObject Enemy(Vector3 position, float exp = 50)
+    {
+        GameObject enemy = Begin("Enemy", "Enemy", "AI", position);
+        enemy.transform.rotation = Quaternion.Euler(0, 180, 0);
+        Stats(enemy).str = 5;
+        enemy.AddComponent<Health>();
+
+        EquipmentControl equipment = enemy.AddComponent<EquipmentControl>();
+        equipment.rightWeapon = HeldWeapon(enemy, Weapon("Claw", 10));
+
+        EnemyBrain brain = enemy.AddComponent<EnemyBrain>();
+        brain.UI = Child(enemy, "HPBar");
+        brain.centerPoint = Child(enemy, "Center").transform;
+        brain.numOfHitReaction = 2;
+
+        SoundManager sound = enemy.AddComponent<SoundManager>();
+        sound.soundsWhenHit = new List<AudioClip> { new AudioClip { name = "EnemyHit" } };
+        sound.deathSound = new AudioClip { name = "EnemyDeath" };
+
+        DropEXP drop = enemy.AddComponent<DropEXP>();
+        drop.exp = exp;
+        drop.enabled = false;
+        enemy.AddComponent<DropItem>().item = new List<GameObject>();
+        SinkDown sink = enemy.AddComponent<SinkDown>();
+        sink.enabled = false;
+        sink.delay = 1;
+        sink.lifeTime = 2;
+        sink.sinkSpeed = 1;
+
+        enemy.SetActive(true);
+        return enemy;
+    }
+
+    /// <summary>A floor box tagged Ground on the Ground layer, its top at y = 0.</summary>
+    public static GameObject Ground()
+    {
+        GameObject ground = new GameObject("Ground");
+        ground.tag = "Ground";
+        ground.layer = LayerMask.NameToLayer("Ground");
+        ground.transform.position = new Vector3(0, -0.5f, 0);
+        ground.AddComponent<BoxCollider>().size = new Vector3(100, 1, 100);
+        return ground;
+    }
+
+    /// <summary>A screen-space canvas with a GraphicRaycaster, its origin at the bottom left.</summary>
+    public static GameObject Canvas()
+    {
+        GameObject canvas = new GameObject("Canvas");
+        canvas.AddComponent<RectTransform>().sizeDelta = new Vector2(1920, 1080);
+        canvas.transform.position = new Vector3(960, 540, 0);
+        canvas.AddComponent<GraphicRaycaster>();
+        return canvas;
+    }
+
+    /// <summary>A UI element: a RectTransform of the given size at a screen position.</summary>
+    public static GameObject Rect(GameObject parent, string name, Vector2 position, Vector2 size, string tag = "Untagged")
+    {
+        GameObject go = Child(parent, name);
+        go.tag = tag;
+        go.AddComponent<RectTransform>().sizeDelta = size;
+        go.transform.position = position;
+        return go;
+    }
+}
