@@ -297,6 +297,7 @@ public class CharacterProperties : MonoBehaviour
 
                 if (CurrentLevel >= 3 && !daggerSkill.activeInHierarchy)
                     daggerSkill.SetActive(true);
+                StartCoroutine(EnableLevelUpSkillText());
             }
 
             // Refills run last, after MaxValue was raised, so HP fills to the new maximum.

@@ -33,9 +33,8 @@ public class Exp : BarProgress
         while (CurrentValue >= MaxValue)
         {
             stat.LevelUp();
-            // Initialize sets CurrentValue to 0, so experience above the threshold is not carried
-            // into the next level, and NextEXP must be above 0 or this loop never ends.
-            Initialize();
+            CurrentValue -= MaxValue;
+            MaxValue = stat.NextEXP;
         }
     }
 
