@@ -223,4 +223,38 @@ public static class World
         go.transform.position = position;
         return go;
     }
+
+    /// <summary>
+    /// An equipment panel tagged Equipment with its EquipmentUI and ten 60 px slots tagged EquipmentSlot
+    /// in two rows of five around (x, y): head, torso, hand, trouser, legs; left ring, right ring, amulet,
+    /// main weapon, second weapon.
+    /// </summary>
+    public static EquipmentUI EquipmentPanel(GameObject canvas, EquipmentControl equipment, float x, float y)
+    {
+        GameObject panel = Rect(canvas, "Equipment", new Vector2(x, y), new Vector2(400, 240), "Equipment");
+        EquipmentUI ui = panel.AddComponent<EquipmentUI>();
+        ui.equipment = equipment;
+        ItemProperties.ArmorType[] armorTypes = { ItemProperties.ArmorType.Head, ItemProperties.ArmorType.Torso, ItemProperties.ArmorType.Hand, ItemProperties.ArmorType.Trouser, ItemProperties.ArmorType.Boot };
+        GameObject[] slots = new GameObject[10];
+        for (int i = 0; i < 10; i++)
+        {
+            slots[i] = Rect(panel, "Slot" + i, new Vector2(x - 150 + i % 5 * 75, y + 50 - i / 5 * 100), new Vector2(60, 60), "EquipmentSlot");
+            EquipmentSlotInfo info = slots[i].AddComponent<EquipmentSlotInfo>();
+            info.sizeX = info.sizeY = 60;
+            info.itemType = i < 5 ? ItemProperties.ItemType.Armor : i < 8 ? ItemProperties.ItemType.Accessory : ItemProperties.ItemType.Weapon;
+            if (i < 5) info.armorType = armorTypes[i];
+            info.accessoryType = i == 7 ? ItemProperties.AccessoryType.Necklace : ItemProperties.AccessoryType.Ring;
+        }
+        ui.head = slots[0];
+        ui.torso = slots[1];
+        ui.hand = slots[2];
+        ui.trouser = slots[3];
+        ui.legs = slots[4];
+        ui.leftRing = slots[5];
+        ui.rightRing = slots[6];
+        ui.amulet = slots[7];
+        ui.mainWeapon = slots[8];
+        ui.secondWeapon = slots[9];
+        return ui;
+    }
 }
