@@ -216,7 +216,8 @@ public class ItemPanelTests
         Assert.Same(leatherCap, equipmentUI.head.GetComponent<EquipmentSlotInfo>().item);
         Assert.StartsWith("CRITICAL CHANCE: 20% ", Shown<DisplayCritChanceStat>());
 
-        // Right click on worn gear over the equipment panel takes it off, back into the grid.
+        // Right click on worn gear over the equipment panel takes it off, back into the grid; with
+        // no weapon left the default sword is back in hand (20 damage, +10% from str).
         Click(equipmentUI.head.GetComponent<EquipmentSlotInfo>().itemUI, equipmentUI.head.transform.position, PointerEventData.InputButton.Right);
         Click(equipmentUI.mainWeapon.GetComponent<EquipmentSlotInfo>().itemUI, equipmentUI.mainWeapon.transform.position, PointerEventData.InputButton.Right);
         Assert.Null(equipmentUI.head.GetComponent<EquipmentSlotInfo>().item);
@@ -227,5 +228,161 @@ public class ItemPanelTests
         Assert.Equal(0, FireResistance());
         Assert.Equal("DAMAGE: 22<color=#000000>(+0)", Shown<DisplayDamageStat>());
         Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void TooltipShowsTheItemUnderThePointer()
+    {
+        BuildHud();
+        DisplayItemStats tooltip = canvas.AddComponent<DisplayItemStats>();
+        tooltip.itemStats = World.Rect(canvas, "ItemStats", new Vector2(0, 0), new Vector2(200, 100));
+        tooltip.itemName = World.Child(tooltip.itemStats, "Name").AddComponent<TextMeshProUGUI>();
+        tooltip.itemDescription = World.Child(tooltip.itemStats, "Description").AddComponent<TextMeshProUGUI>();
+        ArmorProperties helmet = Helmet("Iron Helmet", 15, 3, 10);
+        helmet.itemDescription = "Keeps the head whole.";
+        AccessoryProperties ring = Ring("Ruby Ring", 5, 30);
+        ring.itemDescription = "Sharpens the eye.";
+        Host.Step();
+        inventoryManager.AddItem(helmet);
+        inventoryManager.AddItem(ring);
+        Click(IconInCell(0, 1), CellCenter(0, 1), PointerEventData.InputButton.Right);
+
+        Input.mousePosition = CellCenter(0, 0);
+        Host.Step();
+        Assert.True(tooltip.itemStats.activeSelf);
+        Assert.Equal("Iron Helmet", tooltip.itemName.text);
+        Assert.Equal("Keeps the head whole.", tooltip.itemDescription.text);
+        Assert.Equal(CellCenter(0, 0), tooltip.itemStats.transform.position);
+
+        Input.mousePosition = equipmentUI.rightRing.transform.position;
+        Host.Step();
+        Assert.Equal("Ruby Ring", tooltip.itemName.text);
+        Assert.Equal("Sharpens the eye.", tooltip.itemDescription.text);
+
+        Input.mousePosition = CellCenter(1, 1);
+        Host.Step();
+        Assert.False(tooltip.itemStats.activeSelf);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    static void Press(KeyCode key)
+    {
+        Host.PressKey(key);
+        Host.Step();
+        Host.ReleaseKey(key);
+    }
+
+    [Fact]
+    public void HotkeysOpenAndClosePanels()
+    {
+        BuildHud();
+        MiniMenuClick menuButton = World.Child(canvas, "MenuButton").AddComponent<MiniMenuClick>();
+        menuButton.menu = hotkey.miniMenuSettings;
+        GameObject[] panels = { hotkey.quest, hotkey.inventory, hotkey.equipment, hotkey.charStats };
+        GameObject[] tips = { hotkey.tips, hotkey.tipsText, hotkey.equipmentTips, hotkey.iconTips };
+        Host.Step();
+        Assert.All(tips, tip => Assert.False(tip.activeSelf));
+
+        Press(KeyCode.Escape);
+        Assert.All(panels, panel => Assert.False(panel.activeSelf));
+        Assert.False(hotkey.miniMenuSettings.activeSelf);
+
+        Press(KeyCode.L);
+        Assert.Equal(new[] { true, false, false, false }, panels.Select(panel => panel.activeSelf));
+        Press(KeyCode.I);
+        Press(KeyCode.O);
+        Press(KeyCode.U);
+        Assert.All(panels, panel => Assert.True(panel.activeSelf));
+        Press(KeyCode.I);
+        Assert.Equal(new[] { true, false, true, true }, panels.Select(panel => panel.activeSelf));
+
+        menuButton.MenuClick();
+        Assert.True(hotkey.miniMenuSettings.activeSelf);
+        menuButton.MenuClick();
+        Assert.False(hotkey.miniMenuSettings.activeSelf);
+        menuButton.MenuClick();
+        Press(KeyCode.Escape);
+        Assert.All(panels, panel => Assert.False(panel.activeSelf));
+        Assert.False(hotkey.miniMenuSettings.activeSelf);
+
+        Host.PressKey(KeyCode.Tab);
+        Host.Step();
+        Assert.All(tips, tip => Assert.True(tip.activeSelf));
+        Host.ReleaseKey(KeyCode.Tab);
+        Host.Step();
+        Assert.All(tips, tip => Assert.False(tip.activeSelf));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void HintShowsWhenThePlayerEntersAndGoesThreeSecondsLater()
+    {
+        GameObject player = World.Player(new Vector3(0, 0, -10));
+        GameObject hint = World.Child(World.Canvas(), "Hint");
+        GameObject zone = new GameObject("HintZone");
+        zone.SetActive(false);
+        BoxCollider box = zone.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.size = new Vector3(4, 4, 4);
+        zone.AddComponent<ShowUI>().uiObject = hint;
+        zone.SetActive(true);
+        Host.Step();
+        Assert.False(hint.activeSelf);
+
+        player.transform.position = Vector3.zero;
+        Host.Step();
+        Assert.True(hint.activeSelf);
+        Host.Run(2.9f);
+        Assert.True(hint != null && hint.activeSelf);
+        Host.Run(0.2f);
+        Assert.True(hint == null);
+        Assert.True(zone == null);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void ValidatorsKeepDigitsAndShapePhoneNumbers()
+    {
+        TMP_DigitValidator digits = ScriptableObject.CreateInstance<TMP_DigitValidator>();
+        string text = "";
+        int caret = 0;
+        Assert.Equal('4', digits.Validate(ref text, ref caret, '4'));
+        Assert.Equal((char)0, digits.Validate(ref text, ref caret, 'a'));
+        Assert.Equal('2', digits.Validate(ref text, ref caret, '2'));
+        Assert.Equal("42", text);
+        Assert.Equal(2, caret);
+
+        TMP_PhoneNumberValidator phone = ScriptableObject.CreateInstance<TMP_PhoneNumberValidator>();
+        text = "";
+        caret = 0;
+        foreach (char typed in "1234567890")
+            phone.Validate(ref text, ref caret, typed);
+        Assert.Equal("(123) 456-7890", text);
+        Assert.Equal(14, caret);
+    }
+
+    [Fact]
+    public void PhoneValidatorShapesTextOfEveryLength()
+    {
+        const string number = "(123) 456-7890";
+        TMP_PhoneNumberValidator phone = ScriptableObject.CreateInstance<TMP_PhoneNumberValidator>();
+        // Text cut back to each length (as by deleting), then the next digit typed: the text
+        // reaches that digit and the separators after it, the caret at its end.
+        int[] shapedLength = { 2, 2, 3, 6, 7, 7, 7, 8, 10, 11, 11, 12, 13, 14, 14 };
+        for (int length = 0; length <= 14; length++)
+        {
+            string text = number.Substring(0, length);
+            int caret = length;
+            char next = length < 14 ? number.Skip(length).First(char.IsDigit) : '5';
+            Assert.Equal(next, phone.Validate(ref text, ref caret, next));
+            Assert.Equal(number.Substring(0, shapedLength[length]), text);
+            Assert.Equal(shapedLength[length], caret);
+        }
+
+        string typedSoFar = "(12";
+        int caretSoFar = 3;
+        Assert.Equal((char)0, phone.Validate(ref typedSoFar, ref caretSoFar, '-'));
+        Assert.Equal("(12", typedSoFar);
+        Assert.Equal(3, caretSoFar);
     }
 }
