@@ -18,9 +18,8 @@ public class CreditSceneEsc : MonoBehaviour
              if (Input.anyKeyDown)
              {
                      
-                     // Loads whatever scene sits at build index 2, so reordering build settings
-                     // changes the destination.
-                     SceneManager.LoadScene(2);
+                     // Back to the main menu, build index 0.
+                     SceneManager.LoadScene(0);
             }
         
 

@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 /// Switches the child Text between two marker strings and enlarges the button while the hover
 /// marker is set.
 /// </summary>
-public class MouseOverEffect : MonoBehaviour
+public class MouseOverEffect : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
 {
     private Text text;
     private RectTransform rectTransform;
@@ -18,15 +18,14 @@ public class MouseOverEffect : MonoBehaviour
     }
 
     /// <summary>
-    /// These are private and the class does not implement the pointer handler interfaces, so the
-    /// event system is not shown calling them.
+    /// Called by the event system when the pointer enters or leaves the button.
     /// </summary>
-    private void OnPointerEnter(PointerEventData eventData)
+    public void OnPointerEnter(PointerEventData eventData)
     {
         text.text = "Mouse Hovering";
     }
 
-    private void OnPointerExit(PointerEventData eventData)
+    public void OnPointerExit(PointerEventData eventData)
     {
         text.text = "Mouse Not Hovering";
     }

@@ -41,11 +41,10 @@ public class PauseMenu : MonoBehaviour
         Time.timeScale = 1f;
         isPaused = false;
 
-        // Store the velocity and angular velocity of the Rigidbody
-        pausedVelocity = rigidBody.velocity;
-        pausedAngularVelocity = rigidBody.angularVelocity;
-
-        rigidBody.isKinematic = true;
+        rigidBody.isKinematic = false;
+        // Restore the velocity and angular velocity of the Rigidbody
+        rigidBody.velocity = pausedVelocity;
+        rigidBody.angularVelocity = pausedAngularVelocity;
     }
 
     public void PauseGame()
@@ -55,10 +54,11 @@ public class PauseMenu : MonoBehaviour
         Time.timeScale = 0f;
         isPaused = true;
 
-        rigidBody.isKinematic = false;
-        // Restore the velocity and angular velocity of the Rigidbody
-        rigidBody.velocity = pausedVelocity;
-        rigidBody.angularVelocity = pausedAngularVelocity;
+        // Store the velocity and angular velocity of the Rigidbody
+        pausedVelocity = rigidBody.velocity;
+        pausedAngularVelocity = rigidBody.angularVelocity;
+
+        rigidBody.isKinematic = true;
     }
 
     public void doquit()
