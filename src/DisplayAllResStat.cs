@@ -19,6 +19,6 @@ public class DisplayAllResStat : DisplayStat
 
     public override void UpdateText()
     {
-        text.SetText("ALL RESISTANCES: " + stat.AllRes.ToString() + "%");
+        text.SetText("ALL RESISTANCES: " + stat.GetAllResistance().ToString() + "%");
     }
 }

@@ -19,6 +19,6 @@ public class DisplayDodgeChanceStat : DisplayStat
 
     public override void UpdateText()
     {
-        text.SetText("DODGE CHANCE: " + stat.DodgeChance.ToString() + "%");
+        text.SetText("DODGE CHANCE: " + stat.GetDodgeChance().ToString() + "%");
     }
 }

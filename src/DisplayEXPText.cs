@@ -14,8 +14,8 @@ public class DisplayEXPText : DisplayPopUpText
     }
     void Start()
     {
-        // current starts at the bar's maximum, so only values above that maximum trigger text.
-        Initialize(exp);
+        // current starts at the bar's value, so the first gain shows its text.
+        current = exp.CurrentValue;
     }
 
     void Update()

@@ -1,6 +1,7 @@
 // The host-facing part of the engine stand-in: what a host (the example, a test) needs to drive it in
 // place of the Unity player: start a fresh world, step frames, set input, read the scene asked for and
-// the quit request, make an AnimatorStateInfo and an AudioMixer.
+// the quit request, make an AnimatorStateInfo and an AudioMixer, read legacy Animation plays and fire
+// animation events.
 using System;
 using System.Collections.Generic;
 
@@ -68,6 +69,15 @@ namespace UnityEngine
             Audio.AudioMixer mixer = new Audio.AudioMixer();
             foreach (string name in exposedParameters) mixer.Expose(name);
             return mixer;
+        }
+
+        /// <summary>How many times a legacy Animation was asked to Play (nothing is played).</summary>
+        public static int PlayCount(Animation animation) { return animation.playCount; }
+
+        /// <summary>An animation event: calls the named function on every script of the object, as the clip would.</summary>
+        public static void AnimationEvent(GameObject target, string function)
+        {
+            foreach (MonoBehaviour script in target.GetComponents<MonoBehaviour>()) Engine.Invoke(script, function, false);
         }
 
         /// <summary>Runs a state as the animator controller would: enter, updates with rising normalizedTime, exit.</summary>
