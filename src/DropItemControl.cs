@@ -21,7 +21,7 @@ public class DropItemControl : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
-        if (other.tag == "Player")
+        if (other.tag == "Player" && other.GetComponent<InventoryManager>().AddItem(itemProperties))
         {
             //Play sound
             if (itemPickUpSound != null)
@@ -34,11 +34,6 @@ public class DropItemControl : MonoBehaviour
             // for the new message.
             itemText.GetComponent<DestroyObject>().enabled = false;
             itemText.itemName.SetText(this.itemProperties.itemName + " added to inventory.");
-
-            // The item is added regardless of inventory space, and the pickup is destroyed in
-            // every case.
-            other.GetComponent<InventoryManager>()
-                       .AddItem(itemProperties);
 
             itemText.GetComponent<DestroyObject>().enabled = true;
             Destroy(this.gameObject);

@@ -27,10 +27,10 @@ public class Dumpling1Execute : ConsumableExecute
     {
         Debug.Log("Dumpling works");
         // Raising max first lets the current value go above the old cap for 30 seconds.
-        energy.MaxValue += item.regenAmount;
+        energy.MaxValue = energy.GetComponent<CharacterProperties>().MaxEnergy += item.regenAmount;
         energy.CurrentValue += item.regenAmount;
         yield return new WaitForSeconds(30f);
-        energy.MaxValue -= item.regenAmount;
+        energy.MaxValue = energy.GetComponent<CharacterProperties>().MaxEnergy -= item.regenAmount;
         // After the max drops back, any surplus is trimmed; energy spent meanwhile is not
         // refunded.
         if (energy.CurrentValue > energy.MaxValue)

@@ -25,10 +25,12 @@ public class InventoryManager : MonoBehaviour
         }
     }
     #region AddItem
-    public void AddItem(ItemProperties item)
+    public bool AddItem(ItemProperties item)
     {
-        if (inventoryUI.AddItemToUIArranged(item))
+        bool added = inventoryUI.AddItemToUIArranged(item);
+        if (added)
             itemList.Add(item);
+        return added;
     }
 
     public void AddItem(InventoryUI inventoryUI, ItemProperties item)

@@ -24,8 +24,8 @@ public class SmokeBomb : MonoBehaviour
     void Start()
     {
         // DestroyObject ends the bomb after duration, which also stops the damage loop.
-        GetComponent<DestroyObject>().enabled = true;
         GetComponent<DestroyObject>().delay = duration;
+        GetComponent<DestroyObject>().enabled = true;
         StartCoroutine(reapplyDamage());
     }
 

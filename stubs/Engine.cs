@@ -274,7 +274,7 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1f;
     }
 
-    public enum KeyCode { None, A, D, I, L, O, U, Space, Tab, Escape }
+    public enum KeyCode { None, A, D, I, L, O, U, Space, Tab, Escape, Alpha1, Alpha2, Alpha3, Alpha4 }
 
     public static partial class Input
     {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Cinemachine;
+using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -222,5 +223,108 @@ public static class World
         go.AddComponent<RectTransform>().sizeDelta = size;
         go.transform.position = position;
         return go;
+    }
+
+    /// <summary>
+    /// The game's UI canvas: UIHotkey over an inventory grid (the player's InventoryManager shows it),
+    /// a four-cell hotbar on keys 1 to 4, the equipment panel with its ten slots, the other panels and
+    /// the pick-up text the player's ActionControl shows.
+    /// </summary>
+    public static GameObject Inventory(GameObject player, int rows = 3, int cols = 4)
+    {
+        GameObject canvas = Canvas();
+        canvas.SetActive(false);
+        UIHotkey hotkey = canvas.AddComponent<UIHotkey>();
+        hotkey.inventory = Grid(canvas, "Inventory", rows, cols, new Vector2(100, 900));
+        hotkey.hotbar = Grid(canvas, "Hotbar", 1, 4, new Vector2(100, 100));
+        for (int i = 0; i < 4; i++)
+        {
+            HotbarHotKey key = hotkey.hotbar.transform.GetChild(i).gameObject.AddComponent<HotbarHotKey>();
+            key.inputKey = KeyCode.Alpha1 + i;
+            key.player = player.transform;
+        }
+        hotkey.equipment = Rect(canvas, "Equipment", new Vector2(1500, 540), new Vector2(400, 600), "Equipment");
+        EquipmentUI equipment = hotkey.equipment.AddComponent<EquipmentUI>();
+        equipment.equipment = player.GetComponent<EquipmentControl>();
+        equipment.head = Slot(equipment, 0, ItemProperties.ItemType.Armor, ItemProperties.ArmorType.Head);
+        equipment.torso = Slot(equipment, 1, ItemProperties.ItemType.Armor, ItemProperties.ArmorType.Torso);
+        equipment.hand = Slot(equipment, 2, ItemProperties.ItemType.Armor, ItemProperties.ArmorType.Hand);
+        equipment.trouser = Slot(equipment, 3, ItemProperties.ItemType.Armor, ItemProperties.ArmorType.Trouser);
+        equipment.legs = Slot(equipment, 4, ItemProperties.ItemType.Armor, ItemProperties.ArmorType.Boot);
+        equipment.leftRing = Slot(equipment, 5, ItemProperties.ItemType.Accessory);
+        equipment.rightRing = Slot(equipment, 6, ItemProperties.ItemType.Accessory);
+        equipment.amulet = Slot(equipment, 7, ItemProperties.ItemType.Accessory);
+        equipment.amulet.GetComponent<EquipmentSlotInfo>().accessoryType = ItemProperties.AccessoryType.Necklace;
+        equipment.mainWeapon = Slot(equipment, 8, ItemProperties.ItemType.Weapon);
+        equipment.secondWeapon = Slot(equipment, 9, ItemProperties.ItemType.Weapon);
+        hotkey.quest = Child(canvas, "Quest", false);
+        hotkey.charStats = Child(canvas, "CharStats", false);
+        hotkey.miniMenuSettings = Child(canvas, "MiniMenuSettings", false);
+        hotkey.tips = Child(canvas, "Tips", false);
+        hotkey.tipsText = Child(canvas, "TipsText", false);
+        hotkey.equipmentTips = Child(canvas, "EquipmentTips", false);
+        hotkey.iconTips = Child(canvas, "IconTips", false);
+
+        GameObject pickUpText = Child(canvas, "PickUpText", false);
+        pickUpText.AddComponent<ItemTextManager>().itemName = pickUpText.AddComponent<TextMeshProUGUI>();
+        pickUpText.AddComponent<DestroyObject>().disable = true;
+        pickUpText.GetComponent<DestroyObject>().delay = 2;
+        player.GetComponent<ActionControl>().textPickupUI = pickUpText;
+        player.AddComponent<InventoryManager>().inventoryUI = hotkey.inventory.GetComponent<InventoryUI>();
+        canvas.SetActive(true);
+        return canvas;
+    }
+
+    /// <summary>A grid panel (InventoryUI, tagged as the panel) of 60 wide cells tagged ItemSlot, pivots at the top left.</summary>
+    static GameObject Grid(GameObject canvas, string tag, int rows, int cols, Vector2 topLeft)
+    {
+        GameObject grid = TopLeft(Rect(canvas, tag, topLeft, new Vector2(cols * 60, rows * 60), tag));
+        InventoryUI inventoryUI = grid.AddComponent<InventoryUI>();
+        inventoryUI.rows = rows;
+        inventoryUI.cols = cols;
+        inventoryUI.cellHighLight = Color.green;
+        for (int i = 0; i < rows * cols; i++)
+        {
+            GameObject cell = TopLeft(Rect(grid, "Cell" + i, (Vector3)topLeft + new Vector3(i % cols * 60, -(i / cols) * 60, 0), new Vector2(60, 60), "ItemSlot"));
+            cell.AddComponent<Image>();
+            cell.AddComponent<ItemSlotInfo>();
+        }
+        return grid;
+    }
+
+    static GameObject Slot(EquipmentUI panel, int index, ItemProperties.ItemType type, ItemProperties.ArmorType armor = ItemProperties.ArmorType.Torso)
+    {
+        GameObject slot = Rect(panel.gameObject, type + "Slot" + index, new Vector2(1400 + index % 2 * 100, 800 - index / 2 * 100), new Vector2(80, 80), "EquipmentSlot");
+        slot.AddComponent<Image>();
+        EquipmentSlotInfo info = slot.AddComponent<EquipmentSlotInfo>();
+        info.itemType = type;
+        info.armorType = armor;
+        info.sizeX = info.sizeY = 80;
+        return slot;
+    }
+
+    static GameObject TopLeft(GameObject rect)
+    {
+        ((RectTransform)rect.transform).pivot = new Vector2(0, 1);
+        return rect;
+    }
+
+    /// <summary>
+    /// An item's inventory icon prefab, active but kept under an inactive holder: ItemSlotInfo pointing
+    /// at the icon, ItemIconClick, ItemUIClick, and its "Stack" count as the second child.
+    /// </summary>
+    public static GameObject ItemIcon(ItemProperties item, int maxStack = 1)
+    {
+        GameObject icon = TopLeft(Rect(Prefab(item.itemName + "Icons"), item.itemName + "Icon", Vector3.zero, new Vector2(60, 60)));
+        icon.AddComponent<Image>();
+        icon.AddComponent<ItemSlotInfo>().itemUI = icon;
+        icon.AddComponent<ItemIconClick>();
+        icon.AddComponent<ItemUIClick>();
+        Child(icon, "Picture").AddComponent<Image>();
+        GameObject stack = Child(icon, "Stack");
+        stack.AddComponent<TextMeshProUGUI>();
+        stack.AddComponent<InventoryCellAmount>().maxAmount = maxStack;
+        item.itemUI = icon;
+        return icon;
     }
 }
