@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Cinemachine;
+using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -256,5 +257,84 @@ public static class World
         ui.mainWeapon = slots[8];
         ui.secondWeapon = slots[9];
         return ui;
+    }
+
+    /// <summary>
+    /// The game's UI canvas: UIHotkey over an inventory grid (the player's InventoryManager shows it),
+    /// a four-cell hotbar on keys 1 to 4, the equipment panel with its ten slots, the other panels and
+    /// the pick-up text the player's ActionControl shows.
+    /// </summary>
+    public static GameObject Inventory(GameObject player, int rows = 3, int cols = 4)
+    {
+        GameObject canvas = Canvas();
+        canvas.SetActive(false);
+        UIHotkey hotkey = canvas.AddComponent<UIHotkey>();
+        hotkey.inventory = Grid(canvas, "Inventory", rows, cols, new Vector2(100, 900));
+        hotkey.hotbar = Grid(canvas, "Hotbar", 1, 4, new Vector2(100, 100));
+        for (int i = 0; i < 4; i++)
+        {
+            HotbarHotKey key = hotkey.hotbar.transform.GetChild(i).gameObject.AddComponent<HotbarHotKey>();
+            key.inputKey = KeyCode.Alpha1 + i;
+            key.player = player.transform;
+        }
+        hotkey.equipment = EquipmentPanel(canvas, player.GetComponent<EquipmentControl>(), 1500, 540).gameObject;
+        hotkey.quest = Child(canvas, "Quest", false);
+        hotkey.charStats = Child(canvas, "CharStats", false);
+        hotkey.miniMenuSettings = Child(canvas, "MiniMenuSettings", false);
+        hotkey.tips = Child(canvas, "Tips", false);
+        hotkey.tipsText = Child(canvas, "TipsText", false);
+        hotkey.equipmentTips = Child(canvas, "EquipmentTips", false);
+        hotkey.iconTips = Child(canvas, "IconTips", false);
+
+        GameObject pickUpText = Child(canvas, "PickUpText", false);
+        pickUpText.AddComponent<ItemTextManager>().itemName = pickUpText.AddComponent<TextMeshProUGUI>();
+        pickUpText.AddComponent<DestroyObject>().disable = true;
+        pickUpText.GetComponent<DestroyObject>().delay = 2;
+        player.GetComponent<ActionControl>().textPickupUI = pickUpText;
+        player.AddComponent<InventoryManager>().inventoryUI = hotkey.inventory.GetComponent<InventoryUI>();
+        canvas.SetActive(true);
+        return canvas;
+    }
+
+    /// <summary>A grid panel (InventoryUI, tagged as the panel) of 60 wide cells tagged ItemSlot, pivots at the top left.</summary>
+    static GameObject Grid(GameObject canvas, string tag, int rows, int cols, Vector2 topLeft)
+    {
+        GameObject grid = TopLeft(Rect(canvas, tag, topLeft, new Vector2(cols * 60, rows * 60), tag));
+        InventoryUI inventoryUI = grid.AddComponent<InventoryUI>();
+        inventoryUI.rows = rows;
+        inventoryUI.cols = cols;
+        inventoryUI.cellHighLight = Color.green;
+        for (int i = 0; i < rows * cols; i++)
+        {
+            GameObject cell = TopLeft(Rect(grid, "Cell" + i, (Vector3)topLeft + new Vector3(i % cols * 60, -(i / cols) * 60, 0), new Vector2(60, 60), "ItemSlot"));
+            cell.AddComponent<Image>();
+            cell.AddComponent<ItemSlotInfo>();
+        }
+        return grid;
+    }
+
+    static GameObject TopLeft(GameObject rect)
+    {
+        ((RectTransform)rect.transform).pivot = new Vector2(0, 1);
+        return rect;
+    }
+
+    /// <summary>
+    /// An item's inventory icon prefab, active but kept under an inactive holder: ItemSlotInfo pointing
+    /// at the icon, ItemIconClick, ItemUIClick, and its "Stack" count as the second child.
+    /// </summary>
+    public static GameObject ItemIcon(ItemProperties item, int maxStack = 1)
+    {
+        GameObject icon = TopLeft(Rect(Prefab(item.itemName + "Icons"), item.itemName + "Icon", Vector3.zero, new Vector2(60, 60)));
+        icon.AddComponent<Image>();
+        icon.AddComponent<ItemSlotInfo>().itemUI = icon;
+        icon.AddComponent<ItemIconClick>();
+        icon.AddComponent<ItemUIClick>();
+        Child(icon, "Picture").AddComponent<Image>();
+        GameObject stack = Child(icon, "Stack");
+        stack.AddComponent<TextMeshProUGUI>();
+        stack.AddComponent<InventoryCellAmount>().maxAmount = maxStack;
+        item.itemUI = icon;
+        return icon;
     }
 }
