@@ -37,9 +37,7 @@ public class MoveSoundFXBehavior : StateMachineBehaviour
 
             if (!leftFoot && currentCycleTime >= lFootTime)
             {
-                // This checks the right foot's source, not the left, so a left step waits until
-                // the right step's sound has finished.
-                if (!action.rightFootStep.GetComponent<AudioSource>().isPlaying)
+                if (!action.leftFootStep.GetComponent<AudioSource>().isPlaying)
                 {
                     action.leftFootStep.GetComponent<AudioSource>().Play();
                     leftFoot = true;

@@ -1,0 +1,329 @@
+using System.Collections.Generic;
+using Cinemachine;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Element = ItemProperties.ElementType;
+
+/// <summary>Counts how often its object is switched on (a slash effect shown).</summary>
+public class EnableCounter : MonoBehaviour
+{
+    public int enables;
+    void OnEnable() { enables++; }
+}
+
+public class PlayerTests
+{
+    readonly GameObject assets;
+
+    public PlayerTests()
+    {
+        Host.Reset();
+        assets = World.Prefab("Assets");
+    }
+
+    /// <summary>A prefab that comes out active: an active template kept under an inactive holder.</summary>
+    GameObject Template(string name, string tag = "Untagged")
+    {
+        GameObject template = World.Child(assets, name);
+        template.tag = tag;
+        return template;
+    }
+
+    /// <summary>The player standing on the ground, its energy regeneration effect set.</summary>
+    GameObject Player()
+    {
+        World.Ground();
+        GameObject player = World.Player(Vector3.zero);
+        player.GetComponent<Energy>().regenPS = Template("EnergyRegen", "EnergyRegen");
+        Host.Step();
+        return player;
+    }
+
+    static List<WeaponProperties.DmgForEachType> Damage(Element type, float percent)
+    {
+        return new List<WeaponProperties.DmgForEachType> { new WeaponProperties.DmgForEachType { type = type, damage = percent } };
+    }
+
+    static T Info<T>(Skill.SkillName name, float cooldown, float mpCost, GameObject effect) where T : SkillInfoWithMP
+    {
+        T info = ScriptableObject.CreateInstance<T>();
+        info.skillName = name;
+        info.originalCD = cooldown;
+        info.mpCost = mpCost;
+        info.skillPS = effect;
+        return info;
+    }
+
+    /// <summary>The skill set the player prefab holds: Shadow Dash, Spectral Dagger, Knock Back, with SkillAtk on the buttons.</summary>
+    SkillManager Skills(GameObject player)
+    {
+        GameObject dashEffect = Template("ShadowDashPS");
+        dashEffect.AddComponent<ShadowDashPS1>().afterImage = Template("AfterImage", "AfterImage");
+        dashEffect.AddComponent<DestroyObject>().enabled = false;
+        ShadowDashInfo dash = Info<ShadowDashInfo>(Skill.SkillName.ShadowDash, 2, 20, dashEffect);
+        dash.dashDistance = 4;
+        dash.dashSpeed = 20;
+        dash.spawnShadowOffset = 0.5f;
+        dash.atkRange = 1;
+        dash.dmgList = Damage(Element.Physical, 100);
+
+        GameObject daggerEffect = Template("SpectralDaggerPS");
+        Transform floatPoint = World.Child(daggerEffect, "FloatPoint").transform;
+        floatPoint.localPosition = new Vector3(0, 0.5f, 0);
+        GameObject model = World.Child(daggerEffect, "Dagger", false);
+        model.transform.localPosition = floatPoint.localPosition;
+        World.Child(model, "Tip");
+        model.AddComponent<SphereCollider>().radius = 0.2f;
+        model.GetComponent<SphereCollider>().isTrigger = true;
+        SpectralDaggerPS2 modelDagger = model.AddComponent<SpectralDaggerPS2>();
+        modelDagger.floatPoint = floatPoint;
+        modelDagger.guide = World.Child(daggerEffect, "Guide").transform;
+        modelDagger.moveSpeed = 5;
+        SpectralDaggerPS1 daggers = daggerEffect.AddComponent<SpectralDaggerPS1>();
+        daggers.spectralModelDaggers = new List<SpectralDaggerPS2> { modelDagger };
+        daggers.tailModel = Template("Tail");
+        daggers.tailModel.AddComponent<SpectralDaggerPS3>();
+        SpectralDaggerInfo dagger = Info<SpectralDaggerInfo>(Skill.SkillName.SpectralDagger, 3, 10, daggerEffect);
+        dagger.flyDistance = 5;
+        dagger.dmgList = Damage(Element.Physical, 100);
+
+        GameObject knockEffect = Template("KnockBackPS");
+        knockEffect.AddComponent<KnockBackPS1>();
+        knockEffect.AddComponent<DestroyObject>().enabled = false;
+        KnockBackInfo knock = Info<KnockBackInfo>(Skill.SkillName.KnockBack, 4, 30, knockEffect);
+        knock.atkRange = 3;
+        knock.pushBackPower = 100;
+        knock.dmgList = Damage(Element.Physical, 100);
+
+        player.SetActive(false);
+        SkillManager manager = player.AddComponent<SkillManager>();
+        manager.skillInfoList = new List<SkillInfo> { dash, dagger, knock };
+        player.AddComponent<SkillAtk>();
+        player.SetActive(true);
+        return manager;
+    }
+
+    /// <summary>Runs animator states as the controller would, calling eachFrame after every update.</summary>
+    static void Play(Animator animator, float seconds, System.Action eachFrame, params StateMachineBehaviour[] states)
+    {
+        foreach (StateMachineBehaviour state in states) state.OnStateEnter(animator, Host.StateInfo(0), 0);
+        for (float t = 0.02f; t <= seconds + 1e-4f; t += 0.02f)
+        {
+            Host.Step();
+            foreach (StateMachineBehaviour state in states) state.OnStateUpdate(animator, Host.StateInfo(t / seconds), 0);
+            if (eachFrame != null) eachFrame();
+        }
+        foreach (StateMachineBehaviour state in states) state.OnStateExit(animator, Host.StateInfo(1), 0);
+    }
+
+    static GameObject DropBox(Vector3 position)
+    {
+        GameObject box = new GameObject("DropBox");
+        box.tag = "DropBox";
+        box.transform.position = position;
+        box.AddComponent<BoxCollider>();
+        box.AddComponent<DropBoxControl>();
+        return box;
+    }
+
+    static GameObject Enemy(Vector3 position)
+    {
+        GameObject enemy = World.Enemy(position);
+        enemy.GetComponent<CharacterProperties>().CritChance = 0;
+        return enemy;
+    }
+
+    static T Ui<T>(out GameObject go) where T : MonoBehaviour
+    {
+        go = new GameObject(typeof(T).Name);
+        go.SetActive(false);
+        return go.AddComponent<T>();
+    }
+
+    [Fact]
+    public void MoveAndJump()
+    {
+        GameObject player = Player();
+        ActionControl action = player.GetComponent<ActionControl>();
+        Animator animator = player.GetComponent<Animator>();
+        Rigidbody body = player.GetComponent<Rigidbody>();
+        Assert.True(action.grounded);
+
+        GameObject enemy = World.Enemy(new Vector3(0, 0, 1.5f));
+        player.AddComponent<MoveCollision>();
+        action.SetMovement(1);
+        Host.Step();
+        Assert.Equal(0f, action.GetMovement());
+        enemy.transform.position = new Vector3(10, 0, 0);
+
+        MovementControl movement = player.AddComponent<MovementControl>();
+        movement.jumpPower = 500;
+        movement.jumpFwdSpeed = 10;
+        Host.SetAxis("Horizontal", -1);
+        Host.Step();
+        Assert.Equal(-1f, action.GetMovement());
+        Assert.Equal(-1f, player.transform.forward.z, 3);
+
+        MoveSoundFXBehavior steps = ScriptableObject.CreateInstance<MoveSoundFXBehavior>();
+        steps.rFootTime = 0.25f;
+        steps.lFootTime = 0.75f;
+        Play(animator, 0.4f, null, steps);
+        Assert.True(action.rightFootStep.GetComponent<AudioSource>().isPlaying);
+        Assert.True(action.leftFootStep.GetComponent<AudioSource>().isPlaying);
+
+        Host.SetAxis("Horizontal", 1);
+        Host.PressButton("Jump");
+        Host.Step();
+        Assert.Equal(10f, body.velocity.y, 3);
+        Host.Run(0.2f);
+        Assert.False(action.grounded);
+        Assert.True(body.velocity.z > 0);
+
+        GameObject wall = new GameObject("Wall");
+        wall.tag = "Block";
+        wall.transform.position = player.transform.position;
+        wall.AddComponent<BoxCollider>().size = new Vector3(4, 4, 4);
+        Host.Run(0.04f);
+        float airSpeed = body.velocity.z;
+        Host.Run(0.1f);
+        Assert.True(action.IsSideBlocked());
+        Assert.Equal(airSpeed, body.velocity.z);
+
+        animator.SetInteger("AirAtk", 2);
+        Play(animator, 0.1f, null, ScriptableObject.CreateInstance<LandingBehaviour>());
+        Assert.Equal(0, animator.GetInteger("AirAtk"));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void MeleeComboHitsEnemyInFront()
+    {
+        GameObject player = Player();
+        Animator animator = player.GetComponent<Animator>();
+        Energy energy = player.GetComponent<Energy>();
+        GameObject enemy = Enemy(new Vector3(0, 0, 1.5f));
+        Health enemyHealth = enemy.GetComponent<Health>();
+        GameObject box = DropBox(new Vector3(0, 0, -1));
+        List<EnableCounter> slashes = player.GetComponent<SlashFXContrainer>().slashFXList.ConvertAll(fx => fx.AddComponent<EnableCounter>());
+        CinemachineBasicMultiChannelPerlin noise = player.GetComponent<CameraShake>().vCamL.GetCinemachineComponent<CinemachineBasicMultiChannelPerlin>();
+
+        HitSteakControl streak = Ui<HitSteakControl>(out GameObject streakUi);
+        streak.player = player.transform;
+        streak.x = World.Child(streakUi, "X", false);
+        streak.text = streakUi.AddComponent<TextMeshProUGUI>();
+        streakUi.SetActive(true);
+
+        AtkBehaviour attack = ScriptableObject.CreateInstance<AtkBehaviour>();
+        attack.slashList = new List<AtkBehaviour.SlashAnimationPosition> { new AtkBehaviour.SlashAnimationPosition { slashIndex = 0, time = 0.2f }, new AtkBehaviour.SlashAnimationPosition { slashIndex = 1, time = 0.5f } };
+        attack.atkList = new List<AtkBehaviour.AtkList> { new AtkBehaviour.AtkList { start = 0.3f, end = 0.6f } };
+        attack.cameraShakeList = new List<AtkBehaviour.AtkList> { new AtkBehaviour.AtkList { start = 0.4f, end = 0.6f } };
+        attack.sound = new AudioClip { name = "Swing" };
+
+        energy.SetCurrentValue(50);
+        Host.SetAxis("NormalAtk", 1);
+        Host.Step();
+        Host.SetAxis("NormalAtk", 0);
+        Assert.Equal(1, animator.GetInteger("Atk"));
+
+        List<float> losses = new List<float>();
+        for (int step = 1; step <= 3; step++)
+        {
+            float before = enemyHealth.CurrentValue;
+            bool shook = false;
+            Play(animator, 0.4f, () => shook |= noise.m_AmplitudeGain == 2, attack);
+            losses.Add(before - enemyHealth.CurrentValue);
+            Assert.True(shook);
+            Assert.Equal(0f, noise.m_AmplitudeGain);
+            Assert.All(slashes, slash => Assert.Equal(step, slash.enables));
+            if (step == 1)
+            {
+                AudioSource swing = player.GetComponent<ActionControl>().rightSlashSound.GetComponent<AudioSource>();
+                Assert.Equal("EnemyHit", swing.clip.name);
+                Assert.True(swing.isPlaying);
+                Assert.True(box == null);
+                Assert.InRange(enemy.GetComponent<Animator>().GetInteger("Hit"), 1, 2);
+            }
+            if (step < 3) Assert.Equal(1.5f, enemy.transform.position.z);
+        }
+        Assert.True(losses[0] > 0);
+        Assert.Equal(losses[0] * 1.1f, losses[1], 3);
+        Assert.Equal(losses[0] * 1.2f, losses[2], 3);
+        Assert.Equal(65f, energy.CurrentValue);
+        Assert.True(streak.x.activeSelf);
+        Assert.Equal("3", streak.text.text);
+
+        Host.Run(0.2f);
+        Assert.True(enemy.transform.position.z > 2);
+        Host.Run(3f);
+        Assert.False(streak.x.activeSelf);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void ShurikenFliesOutAndBackHittingEnemy()
+    {
+        GameObject player = Player();
+        Energy energy = player.GetComponent<Energy>();
+        GameObject enemy = Enemy(new Vector3(0, 0, 2));
+        Health enemyHealth = enemy.GetComponent<Health>();
+        GameObject shuriken = Template("Shuriken", "Shuriken");
+        shuriken.AddComponent<Animation>();
+        shuriken.AddComponent<SphereCollider>().isTrigger = true;
+        ShurikenControl control = shuriken.AddComponent<ShurikenControl>();
+        control.speed = 10;
+        control.range = 3;
+        control.energySteal = 5;
+        ThrowShurikenBehaviour throwing = ScriptableObject.CreateInstance<ThrowShurikenBehaviour>();
+        throwing.sequenceIndex = 3;
+        throwing.start = 0.5f;
+        throwing.shuriken = shuriken;
+
+        energy.SetCurrentValue(50);
+        Play(player.GetComponent<Animator>(), 0.1f, null, throwing);
+        GameObject thrown = Assert.Single(GameObject.FindGameObjectsWithTag("Shuriken"));
+        float farthest = 0, last = 0;
+        for (int frame = 0; frame < 100 && thrown != null; frame++)
+        {
+            last = thrown.transform.position.z;
+            farthest = Mathf.Max(farthest, last);
+            Host.Step();
+        }
+        Assert.True(thrown == null);
+        Assert.InRange(farthest, 3f, 3.5f);
+        Assert.InRange(last, -1f, 1f);
+
+        float hit = enemy.GetComponent<CharacterProperties>().CalculateDmgWillTake(player.transform, null, Vector3.zero, player.GetComponent<EquipmentControl>().GetCombineDamageList());
+        float hits = (energy.CurrentValue - 50) / control.energySteal;
+        Assert.True(hits >= 1);
+        Assert.Equal(enemyHealth.MaxValue - hits * hit / 3, enemyHealth.CurrentValue, 3);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void ChargeEffectSitsOnEquippedWeapon()
+    {
+        GameObject player = Player();
+        Animator animator = player.GetComponent<Animator>();
+        Transform weapon = player.GetComponent<EquipmentControl>().rightWeapon;
+        GameObject effect = Template("ChargeFX");
+        DestroyObject timer = effect.AddComponent<DestroyObject>();
+        timer.enabled = false;
+        timer.delay = 0.5f;
+        ChargeWeaponFXBehaviour charge = ScriptableObject.CreateInstance<ChargeWeaponFXBehaviour>();
+        charge.weaponFX = effect;
+        charge.start = 0.5f;
+
+        animator.SetInteger("Hit", 4);
+        int before = -1;
+        Play(animator, 0.4f, () => { if (before < 0) before = weapon.childCount; }, charge);
+        Assert.Equal(0, before);
+        Assert.Equal(1, weapon.childCount);
+        Assert.Equal(weapon.position, weapon.GetChild(0).position);
+        Assert.Equal(0, animator.GetInteger("Hit"));
+        Host.Run(0.6f);
+        Assert.Equal(0, weapon.childCount);
+        Assert.Empty(Host.Exceptions);
+    }
+}
