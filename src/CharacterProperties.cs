@@ -526,7 +526,7 @@ public class CharacterProperties : MonoBehaviour
 
                 // Replace Dmg from Source
                 for(int i = 0; i < dmgTypeContribution.Length; i++)
-                    dmgTypeContribution[i].damage *= CritDmg / 100f;
+                    sourceStat.dmgTypeContribution[i].damage *= CritDmg / 100f;
 
                 // The flag lives on Health so the damage display can show crit hits.
                 hp.IsCrit = true;
@@ -597,7 +597,7 @@ public class CharacterProperties : MonoBehaviour
 
                 // Replace Dmg from Source
                 for (int i = 0; i < dmgTypeContribution.Length; i++)
-                    dmgTypeContribution[i].damage *= CritDmg / 100f;
+                    sourceStat.dmgTypeContribution[i].damage *= CritDmg / 100f;
 
                 hp.IsCrit = true;
             }

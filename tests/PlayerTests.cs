@@ -326,4 +326,282 @@ public class PlayerTests
         Assert.Equal(0, weapon.childCount);
         Assert.Empty(Host.Exceptions);
     }
+
+    [Fact]
+    public void SkillsCastOnButtonsWithCooldownShown()
+    {
+        GameObject player = Player();
+        SkillManager manager = Skills(player);
+        Animator animator = player.GetComponent<Animator>();
+        Energy energy = player.GetComponent<Energy>();
+        Health health = player.GetComponent<Health>();
+        player.GetComponent<CharacterProperties>().CurrentLevel = 3;
+        GameObject enemy = Enemy(new Vector3(0, 0, 2));
+        Health enemyHealth = enemy.GetComponent<Health>();
+        GameObject box = DropBox(new Vector3(0, 0, 3));
+        // Each skill does 100% of the sword's 20 + str 10%, less the enemy's armor 5 against level 3.
+        float hit = 22f * 150 / 155;
+        CoolDownUI coolDown = Ui<CoolDownUI>(out GameObject coolDownUi);
+        coolDown.skill = manager;
+        coolDown.cdText = coolDownUi.AddComponent<TextMeshProUGUI>();
+        coolDown.shade = coolDownUi.AddComponent<Image>();
+        coolDownUi.SetActive(true);
+        SkillCDUpdater updater = Ui<SkillCDUpdater>(out GameObject updaterUi);
+        updater.skillManager = manager;
+        updater.text = updaterUi.AddComponent<TextMeshProUGUI>();
+        updaterUi.SetActive(true);
+
+        Host.PressButton("Skill1");
+        Host.Step();
+        Assert.Equal(1, animator.GetInteger("Skill"));
+        Assert.Equal(80f, energy.CurrentValue);
+        Host.Run(0.3f);
+        Assert.InRange(player.transform.position.z, 4f, 4.5f);
+        Assert.True(player.GetComponent<ShadowDashExe>() == null);
+        Assert.Equal(0, animator.GetInteger("Skill"));
+        Assert.True(GameObject.FindGameObjectsWithTag("AfterImage").Length >= 2);
+        Assert.Equal(hit, enemyHealth.MaxValue - enemyHealth.CurrentValue, 3);
+        Assert.True(box == null);
+        Assert.InRange(coolDown.shade.fillAmount, 0.5f, 1f);
+        Assert.Equal("2", coolDown.cdText.text);
+        Assert.Equal(manager.CurrentCDSkill(Skill.SkillName.ShadowDash).ToString(), updater.text.text);
+
+        player.transform.rotation = Quaternion.Euler(0, 180, 0);
+        Host.PressButton("Skill2");
+        Host.Step();
+        Assert.Equal(2, animator.GetInteger("Skill"));
+        SpectralDaggerSpinAnimationBehavior spin = ScriptableObject.CreateInstance<SpectralDaggerSpinAnimationBehavior>();
+        spin.skillName = Skill.SkillName.SpectralDagger;
+        spin.executeTime = 0.5f;
+        Play(animator, 0.2f, null, spin);
+        Assert.Equal(70f, energy.CurrentValue);
+        Host.Run(0.5f);
+        Assert.Equal(2 * hit, enemyHealth.MaxValue - enemyHealth.CurrentValue, 3);
+
+        health.SetCurrentValue(10);
+        float hurt = health.CurrentValue;
+        Host.PressButton("Skill3");
+        Host.Step();
+        Assert.Equal(3, animator.GetInteger("Skill"));
+        KnockBackSkillBehaviour knock = ScriptableObject.CreateInstance<KnockBackSkillBehaviour>();
+        knock.skillName = Skill.SkillName.KnockBack;
+        knock.executeTime = 0.5f;
+        SkillBehavior sound = ScriptableObject.CreateInstance<SkillBehavior>();
+        sound.sound = new AudioClip { name = "KnockBackSound" };
+        sound.volume = 0.7f;
+        Play(animator, 0.2f, null, knock, sound);
+        AudioSource holder = player.transform.GetChild(player.transform.childCount - 1).GetComponent<AudioSource>();
+        Assert.Equal("KnockBackSound", holder.clip.name);
+        Assert.Equal(0.7f, holder.volume);
+        Assert.True(holder.isPlaying);
+        Assert.Equal(3 * hit, enemyHealth.MaxValue - enemyHealth.CurrentValue, 3);
+        Assert.Equal(hurt + 1, health.CurrentValue);
+        Assert.Equal(40f, energy.CurrentValue);
+        Assert.True(enemy.transform.position.z < 2);
+
+        Host.Run(2.2f);
+        Assert.True(holder == null);
+        Assert.Equal("", coolDown.cdText.text);
+        Assert.Equal(0f, coolDown.shade.fillAmount);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void EnergyRegeneratesAfterStandingStill()
+    {
+        GameObject player = Player();
+        Skills(player);
+        Energy energy = player.GetComponent<Energy>();
+        EnergyUpdater bar = Ui<EnergyUpdater>(out GameObject barUi);
+        barUi.AddComponent<Slider>();
+        bar.barInfo = energy;
+        bar.text = barUi.AddComponent<TextMeshProUGUI>();
+        barUi.SetActive(true);
+
+        Host.PressButton("Skill1");
+        Host.Run(0.5f);
+        Host.Run(1.5f);
+        Assert.Equal(80f, energy.CurrentValue);
+        Host.Run(0.4f);
+        Assert.Equal(85f, energy.CurrentValue);
+        Assert.Single(GameObject.FindGameObjectsWithTag("EnergyRegen"));
+        Assert.Equal(85f, barUi.GetComponent<Slider>().value);
+        Assert.Equal("85/100", bar.text.text);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void DeathTeleportsToCheckpointAndReviveRestores()
+    {
+        GameObject player = Player();
+        ActionControl action = player.GetComponent<ActionControl>();
+        Animator animator = player.GetComponent<Animator>();
+        Health health = player.GetComponent<Health>();
+        Energy energy = player.GetComponent<Energy>();
+        MeleeAtkControl melee = player.GetComponent<MeleeAtkControl>();
+        TeleportToCheckpoint teleport = player.GetComponent<TeleportToCheckpoint>();
+        teleport.checkpoint.position = new Vector3(5, 0, 0);
+
+        action.SetHitReaction(health.MaxValue * 0.2f);
+        Assert.Equal(100, animator.GetInteger("Hit"));
+        energy.SetCurrentValue(60);
+        health.SetCurrentValue(500);
+        Assert.Equal(0f, health.CurrentValue);
+        Assert.True(action.Dead);
+        AudioSource voice = player.GetComponent<AudioSource>();
+        Assert.Equal("PlayerDeath", voice.clip.name);
+        Assert.True(voice.isPlaying);
+        Assert.False(melee.enabled);
+        Assert.False(health.enabled);
+        Assert.True(action.enabled);
+
+        Host.Run(3.9f);
+        Assert.Equal(Vector3.zero, player.transform.position);
+        Host.Run(0.2f);
+        Assert.Equal(new Vector3(5, 0, 0), player.transform.position);
+        Assert.False(teleport.enabled);
+
+        Play(animator, 0.1f, null, ScriptableObject.CreateInstance<ReviveBehavior>());
+        Assert.False(action.Dead);
+        Assert.Equal(health.MaxValue, health.CurrentValue);
+        Assert.Equal(100f, energy.CurrentValue);
+        Assert.True(melee.enabled && health.enabled);
+        Assert.False(teleport.enabled);
+        Assert.False(player.GetComponent<CameraShake>().enabled);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void DamageRulesArmorResistanceLevelAndCrit()
+    {
+        GameObject player = Player();
+        CharacterProperties target = player.GetComponent<CharacterProperties>();
+        Transform attacker = Enemy(new Vector3(0, 0, 5)).transform;
+        CharacterProperties attackerStat = attacker.GetComponent<CharacterProperties>();
+        target.CritChance = 0;
+        target.Armor = 40;
+
+        // The enemy's claw gives 10 + 5% = 10.5; armor 40 + str 10 = 50 takes half at level 1, a third at level 2.
+        Assert.Equal(5.25f, target.CalculateDmgWillTake(attacker, null, Vector3.zero, null), 3);
+        attackerStat.CurrentLevel = 2;
+        Assert.Equal(7f, target.CalculateDmgWillTake(attacker, null, Vector3.zero, null), 3);
+        attackerStat.CurrentLevel = 1;
+
+        target.ElementalResList.Find(res => res.resType == Element.Fire).percent = 45;
+        Assert.Equal(1.05f, target.CalculateDmgWillTake(attacker, null, Vector3.zero, Damage(Element.Fire, 100)), 3);
+        Assert.Equal(5.25f, target.CalculateDmgWillTake(attacker, null, Vector3.zero, Damage(Element.Physical, 100)), 3);
+        // Ignoring armor leaves all-resistance: intell 5 gives 0.5, 0.5 / 5.5 of the damage.
+        Assert.Equal(9.545f, target.CalculateDmgWillTake(attacker, null, Vector3.zero, Damage(Element.Physical, 100), true), 3);
+        Assert.Equal(0f, target.CalculateDmgWillTake(null, null, Vector3.zero, null));
+
+        target.CritChance = 100;
+        Assert.Equal(5.25f * 1.5f, target.CalculateDmgWillTake(attacker, null, Vector3.zero, null), 3);
+        player.GetComponent<Health>().GetIsCrit(out bool crit);
+        Assert.True(crit);
+        player.GetComponent<Health>().GetIsCrit(out crit);
+        Assert.False(crit);
+    }
+
+    [Fact]
+    public void SkillGatesLevelHitEnergyAndCooldown()
+    {
+        GameObject player = Player();
+        SkillManager manager = Skills(player);
+        Animator animator = player.GetComponent<Animator>();
+        Energy energy = player.GetComponent<Energy>();
+        CharacterProperties stat = player.GetComponent<CharacterProperties>();
+
+        foreach (string button in new[] { "Skill2", "Skill3" })
+        {
+            Host.PressButton(button);
+            Host.Step();
+        }
+        Assert.Equal(0, animator.GetInteger("Skill"));
+        stat.CurrentLevel = 2;
+        Host.PressButton("Skill3");
+        Host.Step();
+        Assert.Equal(3, animator.GetInteger("Skill"));
+        animator.SetInteger("Skill", 0);
+
+        animator.SetInteger("Hit", 1);
+        Host.PressButton("Skill1");
+        Host.Step();
+        Assert.Equal(0, animator.GetInteger("Skill"));
+        animator.SetInteger("Hit", 0);
+        energy.SetCurrentValue(85);
+        Host.PressButton("Skill1");
+        Host.Step();
+        Assert.Equal(0, animator.GetInteger("Skill"));
+
+        energy.ResetCurrentValue();
+        Host.PressButton("Skill1");
+        Host.Run(0.5f);
+        Assert.Equal(80f, energy.CurrentValue);
+        Host.PressButton("Skill1");
+        Host.Step();
+        Assert.Equal(0, animator.GetInteger("Skill"));
+        manager.skills[0].ExecuteSkill();
+        Assert.Equal(80f, energy.CurrentValue);
+        Host.Run(2f);
+        Host.PressButton("Skill1");
+        Host.Step();
+        Assert.Equal(1, animator.GetInteger("Skill"));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void HitReactionThresholdsAndRepeatedDeath()
+    {
+        GameObject player = Player();
+        ActionControl action = player.GetComponent<ActionControl>();
+        Animator animator = player.GetComponent<Animator>();
+        Health health = player.GetComponent<Health>();
+
+        // 10 percent of max HP plays a light reaction, twice that the heavy one, less none.
+        action.SetHitReaction(health.MaxValue * 0.099f);
+        Assert.Equal(0, animator.GetInteger("Hit"));
+        action.SetHitReaction(health.MaxValue * 0.1f);
+        Assert.InRange(animator.GetInteger("Hit"), 1, 3);
+        action.SetHitReaction(health.MaxValue * 0.199f);
+        Assert.InRange(animator.GetInteger("Hit"), 1, 3);
+        action.SetHitReaction(health.MaxValue * 0.2f);
+        Assert.Equal(100, animator.GetInteger("Hit"));
+
+        health.SetCurrentValue(health.MaxValue);
+        AudioSource voice = player.GetComponent<AudioSource>();
+        voice.Stop();
+        health.SetCurrentValue(1);
+        Assert.False(voice.isPlaying);
+        Host.Run(4.1f);
+        player.transform.position = new Vector3(1, 0, 0);
+        Host.Run(4.1f);
+        Assert.Equal(new Vector3(1, 0, 0), player.transform.position);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void EnergyRegenWaitsForStillnessAndStopsAtMax()
+    {
+        GameObject player = Player();
+        ActionControl action = player.GetComponent<ActionControl>();
+        Energy energy = player.GetComponent<Energy>();
+
+        energy.SetCurrentValue(50);
+        Host.Run(1.5f);
+        action.SetMovement(1);
+        Host.Step();
+        action.SetMovement(0);
+        Host.Run(1.9f);
+        Assert.Equal(50f, energy.CurrentValue);
+        Host.Run(0.2f);
+        Assert.Equal(55f, energy.CurrentValue);
+
+        action.SetAtking(true);
+        Host.Run(3f);
+        Assert.Equal(55f, energy.CurrentValue);
+        action.SetAtking(false);
+        Host.Run(8f);
+        Assert.Equal(100f, energy.CurrentValue);
+        Assert.Empty(Host.Exceptions);
+    }
 }
