@@ -49,10 +49,8 @@ public class backGroundMusic : MonoBehaviour
             {
                 playingBossMusic=true;
 
-                StartCoroutine(FadeOut(aux, fadeOutTime));
-
                 // Waits out the fade before swapping clips so the new track starts at full volume.
-                yield return new WaitForSeconds(fadeOutTime);
+                yield return StartCoroutine(FadeOut(aux, fadeOutTime));
 
                 aux.clip = combatMusic;
                 aux.Play();
@@ -62,9 +60,7 @@ public class backGroundMusic : MonoBehaviour
             else if (distance > keepRange & playingBossMusic)
             {
                 playingBossMusic = false;
-                StartCoroutine(FadeOut(aux, fadeOutTime));
-
-                yield return new WaitForSeconds(fadeOutTime);
+                yield return StartCoroutine(FadeOut(aux, fadeOutTime));
                 aux.clip = normalMusic;
                 aux.Play();
 

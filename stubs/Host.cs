@@ -1,6 +1,6 @@
 // The host-facing part of the engine stand-in: what a host (the example, a test) needs to drive it in
 // place of the Unity player: start a fresh world, step frames, set input, read the scene asked for and
-// the quit request, make an AnimatorStateInfo and an AudioMixer.
+// the quit request, make an AnimatorStateInfo and an AudioMixer, read the clip an AudioSource played once.
 using System;
 using System.Collections.Generic;
 
@@ -56,6 +56,9 @@ namespace UnityEngine
         public static void PressButton(string buttonName) { Input.buttonsDown.Add(buttonName); }
 
         public static void SetAxis(string axisName, float value) { Input.axes[axisName] = value; }
+
+        /// <summary>The clip an AudioSource last played with PlayOneShot (recorded, nothing is heard).</summary>
+        public static AudioClip LastOneShot(AudioSource source) { return source.lastOneShot; }
 
         public static int LoadedScene { get { return SceneManagement.SceneManager.loadedScene; } }
 
