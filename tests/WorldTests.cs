@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Cinemachine;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -199,7 +200,8 @@ public class WorldTests
         Assert.Equal(0, follow.vCamR.Priority);
         Assert.Equal(new Vector3(0, 1, -3), rig.transform.position);
 
-        CinemachineNoise(shake, out var left, out var right);
+        CinemachineBasicMultiChannelPerlin left = shake.vCamL.GetCinemachineComponent<CinemachineBasicMultiChannelPerlin>();
+        CinemachineBasicMultiChannelPerlin right = shake.vCamR.GetCinemachineComponent<CinemachineBasicMultiChannelPerlin>();
         shake.enabled = true;
         Assert.Equal(2, left.m_AmplitudeGain);
         Assert.Equal(1, right.m_FrequencyGain);
@@ -207,12 +209,6 @@ public class WorldTests
         Assert.Equal(0, left.m_AmplitudeGain);
         Assert.Equal(0, right.m_AmplitudeGain);
         Assert.Empty(Host.Exceptions);
-    }
-
-    static void CinemachineNoise(CameraShake shake, out Cinemachine.CinemachineBasicMultiChannelPerlin left, out Cinemachine.CinemachineBasicMultiChannelPerlin right)
-    {
-        left = shake.vCamL.GetCinemachineComponent<Cinemachine.CinemachineBasicMultiChannelPerlin>();
-        right = shake.vCamR.GetCinemachineComponent<Cinemachine.CinemachineBasicMultiChannelPerlin>();
     }
 
     [Fact]
@@ -440,15 +436,14 @@ public class WorldTests
         AudioClip combat = new AudioClip { name = "Boss" };
         music.clip = normal;
         music.Play();
-        GameObject bossObject = boss;
-        bossObject.SetActive(false);
-        backGroundMusic score = bossObject.AddComponent<backGroundMusic>();
+        boss.SetActive(false);
+        backGroundMusic score = boss.AddComponent<backGroundMusic>();
         score.camara = camera;
         score.normalMusic = normal;
         score.combatMusic = combat;
         score.changeRange = 10;
         score.keepRange = 15;
-        bossObject.SetActive(true);
+        boss.SetActive(true);
         Host.Run(0.5f);
         Assert.Same(normal, music.clip);
 
