@@ -36,6 +36,7 @@ public class Skill_MirrorAtk : Skill
         Vector3 position = Caster.position + Caster.forward * range;
 
         GameObject go = GameObject.Instantiate(skillInfo.skillPS, position, Quaternion.LookRotation(-Caster.forward));
+        go.GetComponent<MirrorAtkPS1>().caster = Caster;
     }
 
     public void ExecuteSkill1()

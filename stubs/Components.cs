@@ -60,6 +60,7 @@ namespace UnityEngine
         [NonSerialized] internal readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         public Color color = Color.white;
         public void SetFloat(string name, float value) { floats[name] = value; }
+        public float GetFloat(string name) { return floats.TryGetValue(name, out float value) ? value : 0f; }
     }
 
     public class Renderer : Component

@@ -135,4 +135,166 @@ public class EnemyTests
         Assert.False(brain.Walk || brain.Run);
         Assert.Empty(Host.Exceptions);
     }
+
+    [Fact]
+    public void RangedEnemyShootsProjectilesThatHitThePlayer()
+    {
+        GameObject player = World.Player(Vector3.zero);
+        Health playerHP = player.GetComponent<Health>();
+        player.GetComponent<ActionControl>().hitReactionMissingHP = 1;
+        GameObject arrow = Template("Arrow", "Projectile");
+        arrow.AddComponent<SphereCollider>().isTrigger = true;
+        ProjectileControl arrowControl = arrow.AddComponent<ProjectileControl>();
+        arrowControl.speed = 10;
+        arrowControl.stagger = true;
+        GameObject skull = Template("DarkSkull", "Projectile");
+        skull.AddComponent<SphereCollider>().isTrigger = true;
+        DarkSkullControl skullControl = skull.AddComponent<DarkSkullControl>();
+        skullControl.speed = 10;
+        skullControl.impactedSmoke = Template("Smoke", "Smoke");
+        RangeAtk ranged = null;
+        GameObject enemy = Enemy(new Vector3(0, 0, -6), go =>
+        {
+            ranged = go.AddComponent<RangeAtk>();
+            ranged.minUpdateRate = ranged.maxUpdateRate = 0.1f;
+            ranged.attackRange = 8;
+            ranged.maxAttack = 2;
+            ranged.projectile = arrow;
+            ranged.spawnPoint = World.Child(go, "SpawnPoint").transform;
+        });
+        EnemyBrain brain = enemy.GetComponent<EnemyBrain>();
+        Host.Run(0.15f);
+        Assert.Equal(1, brain.Attack);
+        Assert.Equal(1, enemy.transform.forward.z, 3);
+
+        rangeAtkBehavior shot = ScriptableObject.CreateInstance<rangeAtkBehavior>();
+        shot.damageTime = 0.5f;
+        Host.RunState(brain.animator, shot, 1);
+        Host.Run(0.3f);
+        float afterArrow = playerHP.CurrentValue;
+        Assert.True(afterArrow < playerHP.MaxValue);
+        Assert.NotEqual(0, player.GetComponent<Animator>().GetInteger("Hit"));
+        Assert.Equal(0, Count("Projectile"));
+
+        ranged.projectile = skull;
+        Host.RunState(brain.animator, shot, 1);
+        Host.Run(0.3f);
+        Assert.True(playerHP.CurrentValue < afterArrow);
+        Assert.Equal(1, Count("Smoke"));
+        Assert.Equal(0, Count("Projectile"));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void DeadEnemyGivesEXPAndLootThenSinksOrExplodes()
+    {
+        GameObject player = World.Player(Vector3.zero);
+        GameObject loot = Template("Loot", "Loot");
+        loot.AddComponent<ItemContainer>().itemProperties = ScriptableObject.CreateInstance<ItemProperties>();
+        loot.GetComponent<ItemContainer>().itemProperties.dropRate = 100;
+        GameObject glow = null;
+        GameObject enemy = Enemy(new Vector3(0, 0, 5), go =>
+        {
+            go.GetComponent<DropItem>().item.Add(loot);
+            glow = World.Child(go, "MageGlow");
+            glow.AddComponent<ParticleSystem>();
+            go.AddComponent<magePSStop>().obj = glow;
+        });
+        Host.Step();
+        enemy.GetComponent<Health>().SetCurrentValue(1000);
+        Host.Step();
+        AudioSource audio = enemy.GetComponent<AudioSource>();
+        Assert.True(audio.isPlaying && audio.clip.name == "EnemyDeath");
+        Assert.Equal(50, player.GetComponent<Exp>().CurrentValue);
+        Assert.InRange(Count("Loot"), 1, 3);
+        Assert.False(glow.GetComponent<ParticleSystem>().emission.enabled);
+        Host.Run(1.5f);
+        Assert.True(enemy.transform.position.y < 0);
+        Host.Run(2);
+        Assert.True(enemy == null);
+
+        GameObject corpse = Template("Corpse", "Corpse");
+        corpse.AddComponent<Rigidbody>();
+        corpse.AddComponent<ExplodeCorpse>().forcePower = 100;
+        GameObject piece = World.Child(corpse, "Piece");
+        piece.AddComponent<Rigidbody>();
+        ExplodePieces pieces = piece.AddComponent<ExplodePieces>();
+        pieces.forcePower = 100;
+        pieces.radius = 2;
+        GameObject exploding = Enemy(new Vector3(0, 0, 5), go =>
+        {
+            go.GetComponent<EnemyBrain>().subCorpse = corpse;
+            go.GetComponent<EnemyBrain>().explodeChance = 100;
+        });
+        Host.Step();
+        exploding.GetComponent<Health>().SetCurrentValue(1000);
+        Host.Step();
+        Assert.True(exploding == null);
+        GameObject exploded = GameObject.FindGameObjectWithTag("Corpse");
+        Assert.True(exploded.GetComponent<Rigidbody>().velocity.y > 0);
+        Assert.True(exploded.transform.GetChild(0).GetComponent<Rigidbody>().velocity.y > 0);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void BossPicksSkillsThatHurtThePlayerAndDissolvesAtDeath()
+    {
+        GameObject player = World.Player(new Vector3(0, 0, -3));
+        Health playerHP = player.GetComponent<Health>();
+        Host.Step();
+        GameObject mirror = Template("MirrorEffect");
+        mirror.AddComponent<MirrorAtkPS1>().bossImage = Template("BossImage", "BossImage");
+        MirrorAtkInfo mirrorInfo = Info<MirrorAtkInfo>(Skill.SkillName.MirrorAtk, mirror);
+        mirrorInfo.range = 4;
+        mirrorInfo.dmgList = Damage(100);
+        GameObject smash = Template("SmashEffect");
+        smash.AddComponent<SmashPS1>().wrack = new List<GameObject> { Template("Wrack", "Wrack"), Template("Wrack", "Wrack") };
+        SmashInfo smashInfo = Info<SmashInfo>(Skill.SkillName.Smash, smash);
+        smashInfo.range = 4;
+        smashInfo.interval = 0.1f;
+        smashInfo.dmgList = Damage(100);
+        GameObject boss = Enemy(Vector3.zero, go =>
+        {
+            Melee(go, 1);
+            go.AddComponent<SkillManager>().skillInfoList = new List<SkillInfo> { smashInfo, mirrorInfo };
+            EnemySkillAtk skillAtk = go.AddComponent<EnemySkillAtk>();
+            skillAtk.minUpdateRate = skillAtk.maxUpdateRate = 1;
+            skillAtk.skillRange = 6;
+            skillAtk.skillAtkChance = 100;
+            skillAtk.enemySkillChanceList = new List<EnemySkillAtk.EnemySkillChance>
+            {
+                new EnemySkillAtk.EnemySkillChance { skillName = Skill.SkillName.Smash, chance = 100 },
+                new EnemySkillAtk.EnemySkillChance { skillName = Skill.SkillName.MirrorAtk, chance = 100, requireAnimation = true },
+            };
+            CameraShake shake = go.AddComponent<CameraShake>();
+            shake.vCamL = World.VirtualCamera("BossCamL");
+            shake.vCamR = World.VirtualCamera("BossCamR");
+            shake.enabled = false;
+            World.Child(go, "Body").AddComponent<SkinnedMeshRenderer>();
+        });
+        EnemyBrain brain = boss.GetComponent<EnemyBrain>();
+        for (int i = 0; i < 1000 && (brain.Skill != 2 || Count("Wrack") == 0); i++) Host.Step();
+        Assert.Equal(2, Count("Wrack"));
+        Assert.True(playerHP.CurrentValue < playerHP.MaxValue);
+
+        float beforeMirror = playerHP.CurrentValue;
+        ScriptableObject.CreateInstance<SkillMirrorAtkBehavior>().OnStateEnter(brain.animator, Host.StateInfo(0), 0);
+        Host.Step();
+        Assert.Equal(boss.transform.position, GameObject.FindGameObjectWithTag("BossImage").transform.position);
+        MirrorAtk2 strike = ScriptableObject.CreateInstance<MirrorAtk2>();
+        strike.start = 0.5f;
+        Host.RunState(brain.animator, strike, 0.4f);
+        Assert.True(playerHP.CurrentValue < beforeMirror);
+        Assert.Equal(100, player.GetComponent<Animator>().GetInteger("Hit"));
+        Assert.Equal(0, brain.Skill);
+
+        boss.GetComponent<Health>().SetCurrentValue(10000);
+        PlayDissolve dissolve = ScriptableObject.CreateInstance<PlayDissolve>();
+        dissolve.bodyPS = Template("DissolveEffect", "DissolveEffect");
+        dissolve.OnStateEnter(brain.animator, Host.StateInfo(0), 0);
+        Assert.Equal(boss.transform.position, GameObject.FindGameObjectWithTag("DissolveEffect").transform.position);
+        Host.RunState(brain.animator, ScriptableObject.CreateInstance<DissolveBossBehaviour>(), 1.2f);
+        Assert.Equal(1, boss.GetComponentInChildren<SkinnedMeshRenderer>().material.GetFloat("Vector1_39239706"));
+        Assert.Empty(Host.Exceptions);
+    }
 }
