@@ -297,4 +297,167 @@ public class EnemyTests
         Assert.Equal(1, boss.GetComponentInChildren<SkinnedMeshRenderer>().material.GetFloat("Vector1_39239706"));
         Assert.Empty(Host.Exceptions);
     }
+
+    [Fact]
+    public void EnemySkillAtkPicksBySkillChanceOnlyWithinSkillRange()
+    {
+        Host.Reset(7);
+        GameObject player = World.Player(new Vector3(0, 0, -3));
+        EnemySkillAtk skillAtk = null;
+        GameObject boss = Enemy(Vector3.zero, go =>
+        {
+            Melee(go, 1);
+            go.AddComponent<SkillManager>().skillInfoList = new List<SkillInfo> { Info<SmashInfo>(Skill.SkillName.Smash, null), Info<MirrorAtkInfo>(Skill.SkillName.MirrorAtk, null) };
+            skillAtk = go.AddComponent<EnemySkillAtk>();
+            skillAtk.minUpdateRate = skillAtk.maxUpdateRate = 0.1f;
+            skillAtk.skillRange = 6;
+            skillAtk.skillAtkChance = 100;
+            skillAtk.enemySkillChanceList = new List<EnemySkillAtk.EnemySkillChance>
+            {
+                new EnemySkillAtk.EnemySkillChance { skillName = Skill.SkillName.Smash, chance = 100, requireAnimation = true },
+                new EnemySkillAtk.EnemySkillChance { skillName = Skill.SkillName.MirrorAtk, chance = 0, requireAnimation = true },
+            };
+        });
+        EnemyBrain brain = boss.GetComponent<EnemyBrain>();
+        HashSet<int> picked = new HashSet<int>();
+        for (int i = 0; i < 100; i++)
+        {
+            Host.Step();
+            picked.Add(brain.Skill);
+        }
+        Assert.Contains(1, picked);
+        Assert.DoesNotContain(2, picked);
+
+        skillAtk.skillAtkChance = 0;
+        brain.resetStatus();
+        Host.Run(1);
+        Assert.Equal(0, brain.Skill);
+        skillAtk.skillAtkChance = 100;
+        player.transform.position = new Vector3(0, 0, -7);
+        Host.Run(1);
+        Assert.Equal(0, brain.Skill);
+        player.transform.position = new Vector3(0, 0, -3);
+        player.GetComponent<ActionControl>().Dead = true;
+        Host.Run(1);
+        Assert.Equal(0, brain.Skill);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void SpawnersSendEnemyWavesAndBatsThatBurstIntoSludge()
+    {
+        GameObject player = World.Player(new Vector3(0, 0, 2));
+        Health playerHP = player.GetComponent<Health>();
+        World.Ground();
+        GameObject monster = Enemy(new Vector3(0, 0, 100), go =>
+        {
+            Melee(go, 0);
+            DisplayDmgText damageText = World.Child(World.Child(go, "Canvas"), "HPPanel").AddComponent<DisplayDmgText>();
+            damageText.character = go;
+            damageText.enabled = false;
+        });
+        monster.transform.SetParent(World.Prefab("Prefabs").transform);
+
+        SpawnEnemy spawner = new GameObject("EnemySpawner").AddComponent<SpawnEnemy>();
+        spawner.transform.position = new Vector3(5, 0, 20);
+        spawner.respawnInterval = 0.5f;
+        spawner.spawnTimeAfterStop = 1.5f;
+        spawner.spawnRange = 3;
+        spawner.maxNumberSpawn = 2;
+        spawner.enemy = monster;
+        Host.Run(1.2f);
+        Assert.Equal(2, Count("Enemy"));
+        Host.Run(1.4f);
+        GameObject[] wave = GameObject.FindGameObjectsWithTag("Enemy");
+        Assert.Equal(4, wave.Length);
+        Assert.All(wave, e => Assert.True(e.GetComponent<EnemyBrain>().player == player.transform && e.transform.position.x == 0 && Math.Abs(e.transform.position.z - 20) <= 3));
+
+        GameObject sludge = Template("Sludge", "Sludge");
+        SludgeControl sludgeControl = sludge.AddComponent<SludgeControl>();
+        sludgeControl.impactRange = 3;
+        sludgeControl.pushbackPower = 20;
+        sludgeControl.summonRange = 1;
+        sludgeControl.maxNumber = 1;
+        sludgeControl.interval = 1;
+        sludgeControl.delay = 0.5f;
+        sludgeControl.monster = monster;
+        sludgeControl.dmg = 15;
+        GameObject bat = Template("Bat", "Bat");
+        bat.AddComponent<AudioSource>();
+        bat.AddComponent<Rigidbody>().isKinematic = true;
+        SphereCollider batBody = bat.AddComponent<SphereCollider>();
+        batBody.radius = 0.3f;
+        batBody.isTrigger = true;
+        BatMove batMove = bat.AddComponent<BatMove>();
+        batMove.detectRange = 10;
+        batMove.dropRange = 6;
+        batMove.flySpeed = 5;
+        batMove.summonPS = sludge;
+        batMove.explodePS = Template("BatBurst", "BatBurst");
+        batMove.audio = Template("BatSound");
+        GameObject batSpawner = World.Child(null, "BatSpawner", false);
+        batSpawner.transform.position = new Vector3(0, 3, -3);
+        SpawnBat spawnBat = batSpawner.AddComponent<SpawnBat>();
+        spawnBat.bat = bat;
+        spawnBat.range = 1;
+        spawnBat.maxNumber = 1;
+        spawnBat.interval = 1;
+        spawnBat.spawnChance = 100;
+        spawnBat.player = player.transform;
+        batSpawner.SetActive(true);
+        Host.Run(0.1f);
+        Assert.Equal(1, Count("Bat"));
+        Host.Run(1.5f);
+        Assert.Equal(0, Count("Bat"));
+        Assert.Equal(1, Count("BatBurst"));
+        Assert.Equal(1, Count("Sludge"));
+        Assert.Equal(playerHP.MaxValue - 15, playerHP.CurrentValue);
+        Assert.Equal(100, player.GetComponent<Animator>().GetInteger("Hit"));
+        GameObject summoned = Array.Find(GameObject.FindGameObjectsWithTag("Enemy"), e => e.transform.position.z < 10);
+        Assert.Same(player.transform, summoned.GetComponent<EnemyBrain>().player);
+        Assert.True(summoned.GetComponentInChildren<DisplayDmgText>().enabled);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void SuicideZombieBlinksThenExplodesAndDies()
+    {
+        GameObject player = World.Player(Vector3.zero);
+        Health playerHP = player.GetComponent<Health>();
+        GameObject blast = Template("ZombieBlast", "ZombieBlast");
+        blast.AddComponent<SuicideZombiePS1>();
+        SkinnedMeshRenderer skin = null;
+        GameObject enemy = Enemy(new Vector3(0, 0, -1.5f), go =>
+        {
+            SuicideZombie zombie = go.AddComponent<SuicideZombie>();
+            zombie.minUpdateRate = zombie.maxUpdateRate = 0.1f;
+            zombie.attackRange = 2;
+            zombie.explodeRange = 3;
+            zombie.delay = 1;
+            zombie.blinkRate = 0.2f;
+            zombie.color = Color.red;
+            skin = World.Child(go, "Body").AddComponent<SkinnedMeshRenderer>();
+            zombie.skinnedMats = new List<SkinnedMeshRenderer> { skin };
+            zombie.explodeGo = blast;
+            zombie.pushBackPower = 50;
+            zombie.pushbackRange = 4;
+        });
+        HashSet<Color> colors = new HashSet<Color>();
+        for (int i = 0; i < 40; i++)
+        {
+            Host.Step();
+            colors.Add(skin.material.color);
+        }
+        Assert.Equal(new HashSet<Color> { Color.red, Color.white }, colors);
+        Assert.Equal(playerHP.MaxValue, playerHP.CurrentValue);
+
+        Host.Run(0.2f);
+        Assert.True(playerHP.CurrentValue < playerHP.MaxValue);
+        Assert.True(enemy.GetComponent<EnemyBrain>().Dead);
+        Assert.Equal(1, Count("ZombieBlast"));
+        Host.Run(2);
+        Assert.True(player.transform.position.z >= 2.5f);
+        Assert.Equal(0, Count("ZombieBlast"));
+        Assert.Empty(Host.Exceptions);
+    }
 }
