@@ -202,6 +202,7 @@ public class EnemyTests
         });
         Host.Step();
         enemy.GetComponent<Health>().SetCurrentValue(1000);
+        enemy.GetComponent<Health>().SetCurrentValue(1000);
         Host.Step();
         AudioSource audio = enemy.GetComponent<AudioSource>();
         Assert.True(audio.isPlaying && audio.clip.name == "EnemyDeath");
@@ -458,6 +459,132 @@ public class EnemyTests
         Host.Run(2);
         Assert.True(player.transform.position.z >= 2.5f);
         Assert.Equal(0, Count("ZombieBlast"));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    static BlockLevel Block(GameObject level, string name, float z)
+    {
+        GameObject block = World.Child(level, name);
+        block.transform.position = new Vector3(0, 0, z);
+        block.AddComponent<BoxCollider>();
+        return block.AddComponent<BlockLevel>();
+    }
+
+    static Map Level<T>(string name, float z) where T : Map
+    {
+        GameObject level = World.Child(null, name, false);
+        Map map = level.AddComponent<T>();
+        map.levelName = name;
+        map.startPoint = World.Child(level, "Start").transform;
+        map.startPoint.position = new Vector3(0, 0, z);
+        map.endPoint = World.Child(level, "End").transform;
+        map.endPoint.position = new Vector3(0, 0, z + 20);
+        map.previous = Block(level, "Previous", z - 2);
+        map.next = Block(level, "Next", z + 22);
+        return map;
+    }
+
+    /// <summary>Two levels under one LevelTransition, the first one active, with its black cover and level name.</summary>
+    static LevelTransition Levels(GameObject player, GameObject tutorial)
+    {
+        GameObject canvas = World.Canvas();
+        GameObject holder = World.Child(null, "LevelTransition", false);
+        LevelTransition transition = holder.AddComponent<LevelTransition>();
+        Map first = Level<Map1>("Level 1", 0);
+        ((Map1)first).tutorial = tutorial;
+        Map second = Level<Map>("Level 2", 100);
+        first.gameObject.SetActive(true);
+        transition.levels = new List<GameObject> { first.gameObject, second.gameObject };
+        transition.player = player.transform;
+        transition.blackCover = World.Child(canvas, "BlackCover", false);
+        transition.blackCover.AddComponent<Image>().color = Color.red;
+        transition.blackCover.AddComponent<BlackCoverControl>().delay = 0.2f;
+        transition.text = World.Child(canvas, "LevelName").AddComponent<TextMeshProUGUI>();
+        first.levelTransition = second.levelTransition = transition;
+        holder.SetActive(true);
+        return transition;
+    }
+
+    [Fact]
+    public void WalkingIntoTheLevelEndTakesThePlayerToTheNextLevel()
+    {
+        GameObject player = World.Player(Vector3.zero);
+        GameObject tutorial = World.Child(null, "Tutorial");
+        LevelTransition transition = Levels(player, tutorial);
+        Map second = transition.levels[1].GetComponent<Map>();
+        Host.Step();
+        Assert.Equal("Level 1", transition.text.text);
+
+        player.transform.position = new Vector3(0, 0, 21.5f);
+        Host.Run(0.1f);
+        Assert.False(transition.levels[0].activeSelf);
+        Assert.True(transition.levels[1].activeSelf);
+        Assert.False(tutorial.activeSelf);
+        Assert.Equal(second.startPoint.position, player.transform.position);
+        Assert.Same(second.startPoint, player.GetComponent<TeleportToCheckpoint>().checkpoint);
+        Assert.Equal("Level 2", transition.text.text);
+        Image cover = transition.blackCover.GetComponent<Image>();
+        Assert.True(cover.gameObject.activeSelf);
+        Host.Run(0.7f);
+        Assert.InRange(cover.color.a, 0.1f, 0.9f);
+        Host.Run(1);
+        Assert.False(cover.gameObject.activeSelf);
+        Assert.Equal(Color.red, cover.color);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void LevelTransitionGoesNextAndBackOnlyWithinTheLevels()
+    {
+        GameObject player = World.Player(Vector3.zero);
+        LevelTransition transition = Levels(player, World.Child(null, "Tutorial"));
+        Map first = transition.levels[0].GetComponent<Map>();
+        Host.Step();
+        transition.PreviousLevel();
+        Assert.True(transition.levels[0].activeSelf);
+        Assert.Equal(Vector3.zero, player.transform.position);
+
+        transition.NextLevel();
+        player.transform.position = new Vector3(0, 0, 110);
+        transition.NextLevel();
+        Assert.True(transition.levels[1].activeSelf);
+        Assert.Equal(new Vector3(0, 0, 110), player.transform.position);
+
+        transition.PreviousLevel();
+        Assert.True(transition.levels[0].activeSelf && !transition.levels[1].activeSelf);
+        Assert.Equal(first.endPoint.position, player.transform.position);
+        Assert.Same(first.startPoint, player.GetComponent<TeleportToCheckpoint>().checkpoint);
+        Assert.Equal("Level 1", transition.text.text);
+        Assert.False(player.GetComponent<Rigidbody>().isKinematic);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void PlayerIsSafeOnlyInsideAnActiveSafeZone()
+    {
+        GameObject player = World.Player(Vector3.zero);
+        ActionControl playerAction = player.GetComponent<ActionControl>();
+        GameObject zones = World.Child(null, "SafeZones", false);
+        World.Child(zones, "Camp").AddComponent<SafeZone>().range = 3;
+        GameObject closedCamp = World.Child(zones, "ClosedCamp", false);
+        closedCamp.transform.position = new Vector3(0, 0, 20);
+        closedCamp.AddComponent<SafeZone>().range = 3;
+        SafeZoneManager manager = zones.AddComponent<SafeZoneManager>();
+        manager.player = player.transform;
+        manager.updateRate = 0.1f;
+        zones.SetActive(true);
+        Host.Run(0.1f);
+        Assert.True(playerAction.isSafe);
+
+        player.transform.position = new Vector3(0, 0, 20);
+        Host.Run(0.2f);
+        Assert.False(playerAction.isSafe);
+        closedCamp.SetActive(true);
+        Host.Run(0.2f);
+        Assert.True(playerAction.isSafe);
+        player.transform.position = new Vector3(0, 0, 10);
+        Host.Run(0.2f);
+        Assert.False(playerAction.isSafe);
         Assert.Empty(Host.Exceptions);
     }
 }
