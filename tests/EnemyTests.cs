@@ -27,7 +27,7 @@ public class EnemyTests
         return enemy;
     }
 
-    static EnemyMovement Movement(GameObject enemy)
+    static void Movement(GameObject enemy)
     {
         EnemyMovement movement = enemy.AddComponent<EnemyMovement>();
         movement.canRun = true;
@@ -35,10 +35,9 @@ public class EnemyTests
         movement.chaseRange = 10;
         movement.patrolRange = 3;
         movement.minUpdateRate = movement.maxUpdateRate = 0.1f;
-        return movement;
     }
 
-    static MeleeAtk Melee(GameObject enemy, float attackRange)
+    static void Melee(GameObject enemy, float attackRange)
     {
         MeleeAtk melee = enemy.AddComponent<MeleeAtk>();
         melee.minUpdateRate = melee.maxUpdateRate = 0.1f;
@@ -47,7 +46,6 @@ public class EnemyTests
         melee.pushbackAnims = new List<int> { 1 };
         melee.pushBackPower = 50;
         melee.pushbackRange = 4;
-        return melee;
     }
 
     static List<WeaponProperties.DmgForEachType> Damage(float percent)
