@@ -1,0 +1,588 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using TMPro;
+using Xunit;
+
+public class EnemyTests
+{
+    public EnemyTests() { Host.Reset(); }
+
+    /// <summary>A prefab template that copies come out active from: an active object under an inactive holder.</summary>
+    static GameObject Template(string name, string tag = "Untagged")
+    {
+        GameObject template = World.Child(World.Prefab("Prefabs"), name);
+        template.tag = tag;
+        return template;
+    }
+
+    /// <summary>The World enemy with more parts added before it wakes again.</summary>
+    static GameObject Enemy(Vector3 position, Action<GameObject> build)
+    {
+        GameObject enemy = World.Enemy(position);
+        enemy.SetActive(false);
+        build(enemy);
+        enemy.SetActive(true);
+        return enemy;
+    }
+
+    static void Movement(GameObject enemy)
+    {
+        EnemyMovement movement = enemy.AddComponent<EnemyMovement>();
+        movement.canRun = true;
+        movement.startChaseRange = 8;
+        movement.chaseRange = 10;
+        movement.patrolRange = 3;
+        movement.minUpdateRate = movement.maxUpdateRate = 0.1f;
+    }
+
+    static void Melee(GameObject enemy, float attackRange)
+    {
+        MeleeAtk melee = enemy.AddComponent<MeleeAtk>();
+        melee.minUpdateRate = melee.maxUpdateRate = 0.1f;
+        melee.attackRange = attackRange;
+        melee.maxAttack = 1;
+        melee.pushbackAnims = new List<int> { 1 };
+        melee.pushBackPower = 50;
+        melee.pushbackRange = 4;
+    }
+
+    static List<WeaponProperties.DmgForEachType> Damage(float percent)
+    {
+        return new List<WeaponProperties.DmgForEachType> { new WeaponProperties.DmgForEachType { type = ItemProperties.ElementType.Physical, damage = percent } };
+    }
+
+    static T Info<T>(Skill.SkillName name, GameObject effect) where T : SkillInfo
+    {
+        T info = ScriptableObject.CreateInstance<T>();
+        info.skillName = name;
+        info.skillPS = effect;
+        return info;
+    }
+
+    static int Count(string tag) { return GameObject.FindGameObjectsWithTag(tag).Length; }
+
+    [Fact]
+    public void EnemyChasesThePlayerAndHitsItInMelee()
+    {
+        GameObject player = World.Player(Vector3.zero);
+        Health playerHP = player.GetComponent<Health>();
+        player.GetComponent<ActionControl>().hitReactionMissingHP = 1;
+        player.GetComponent<CharacterProperties>().CritChance = 0;
+        GameObject enemy = Enemy(new Vector3(0, 0, -6), go => { Movement(go); Melee(go, 2); });
+        EnemyBrain brain = enemy.GetComponent<EnemyBrain>();
+        Host.Run(0.3f);
+        Assert.True(brain.Run);
+        Assert.Equal(1, enemy.transform.forward.z, 3);
+
+        enemy.transform.position = new Vector3(0, 0, -1.5f);
+        Host.Run(0.2f);
+        Assert.Equal(1, brain.Attack);
+        meleeAttackBehavior swing = ScriptableObject.CreateInstance<meleeAttackBehavior>();
+        swing.damageTime = 0.3f;
+        Host.RunState(brain.animator, swing, 1);
+        float afterSwing = playerHP.CurrentValue;
+        Assert.True(afterSwing < playerHP.MaxValue);
+        Assert.NotEqual(0, player.GetComponent<Animator>().GetInteger("Hit"));
+        Assert.True(player.transform.position.z >= 2.5f);
+        Assert.Equal(0, brain.Attack);
+
+        // A boss swing hits once in each of its windows.
+        player.transform.position = Vector3.zero;
+        player.GetComponent<Rigidbody>().velocity = Vector3.zero;
+        Host.Run(0.2f);
+        BossMeleeAtkBehaviour bossSwing = ScriptableObject.CreateInstance<BossMeleeAtkBehaviour>();
+        bossSwing.slashList = new List<BossMeleeAtkBehaviour.SlashAnimationPosition>();
+        bossSwing.cameraShakeList = new List<BossMeleeAtkBehaviour.AtkList>();
+        bossSwing.atkList = new List<BossMeleeAtkBehaviour.AtkList> { new BossMeleeAtkBehaviour.AtkList { start = 0.1f, end = 0.2f }, new BossMeleeAtkBehaviour.AtkList { start = 0.3f, end = 0.4f } };
+        Host.RunState(brain.animator, bossSwing, 0.5f);
+        Assert.Equal(afterSwing - 2 * (playerHP.MaxValue - afterSwing), playerHP.CurrentValue, 3);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void EnemyMovementPatrolsChasesAndIgnoresADeadOrSafePlayer()
+    {
+        GameObject player = World.Player(new Vector3(0, 0, 20));
+        ActionControl playerAction = player.GetComponent<ActionControl>();
+        GameObject enemy = Enemy(new Vector3(0, 0, -6), go => Movement(go));
+        EnemyBrain brain = enemy.GetComponent<EnemyBrain>();
+        Host.Run(0.15f);
+        Assert.True(brain.Walk && !brain.Run);
+
+        enemy.transform.position = new Vector3(0, 0, -10);
+        Host.Run(0.1f);
+        Assert.Equal(1, enemy.transform.forward.z, 3);
+
+        player.transform.position = new Vector3(0, 0, -4);
+        Host.Run(0.1f);
+        Assert.True(brain.Run && !brain.Walk);
+
+        playerAction.isSafe = true;
+        Host.Run(0.1f);
+        Assert.True(brain.Walk && !brain.Run);
+        playerAction.isSafe = false;
+        playerAction.Dead = true;
+        Host.Run(0.1f);
+        Assert.True(brain.Walk && !brain.Run);
+
+        playerAction.Dead = false;
+        brain.SetHitReaction();
+        Host.Run(0.2f);
+        Assert.False(brain.Walk || brain.Run);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void RangedEnemyShootsProjectilesThatHitThePlayer()
+    {
+        GameObject player = World.Player(Vector3.zero);
+        Health playerHP = player.GetComponent<Health>();
+        player.GetComponent<ActionControl>().hitReactionMissingHP = 1;
+        GameObject arrow = Template("Arrow", "Projectile");
+        arrow.AddComponent<SphereCollider>().isTrigger = true;
+        ProjectileControl arrowControl = arrow.AddComponent<ProjectileControl>();
+        arrowControl.speed = 10;
+        arrowControl.stagger = true;
+        GameObject skull = Template("DarkSkull", "Projectile");
+        skull.AddComponent<SphereCollider>().isTrigger = true;
+        DarkSkullControl skullControl = skull.AddComponent<DarkSkullControl>();
+        skullControl.speed = 10;
+        skullControl.impactedSmoke = Template("Smoke", "Smoke");
+        RangeAtk ranged = null;
+        GameObject enemy = Enemy(new Vector3(0, 0, -6), go =>
+        {
+            ranged = go.AddComponent<RangeAtk>();
+            ranged.minUpdateRate = ranged.maxUpdateRate = 0.1f;
+            ranged.attackRange = 8;
+            ranged.maxAttack = 2;
+            ranged.projectile = arrow;
+            ranged.spawnPoint = World.Child(go, "SpawnPoint").transform;
+        });
+        EnemyBrain brain = enemy.GetComponent<EnemyBrain>();
+        Host.Run(0.15f);
+        Assert.Equal(1, brain.Attack);
+        Assert.Equal(1, enemy.transform.forward.z, 3);
+
+        rangeAtkBehavior shot = ScriptableObject.CreateInstance<rangeAtkBehavior>();
+        shot.damageTime = 0.5f;
+        Host.RunState(brain.animator, shot, 1);
+        Host.Run(0.3f);
+        float afterArrow = playerHP.CurrentValue;
+        Assert.True(afterArrow < playerHP.MaxValue);
+        Assert.NotEqual(0, player.GetComponent<Animator>().GetInteger("Hit"));
+        Assert.Equal(0, Count("Projectile"));
+
+        ranged.projectile = skull;
+        Host.RunState(brain.animator, shot, 1);
+        Host.Run(0.3f);
+        Assert.True(playerHP.CurrentValue < afterArrow);
+        Assert.Equal(1, Count("Smoke"));
+        Assert.Equal(0, Count("Projectile"));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void DeadEnemyGivesEXPAndLootThenSinksOrExplodes()
+    {
+        GameObject player = World.Player(Vector3.zero);
+        GameObject loot = Template("Loot", "Loot");
+        loot.AddComponent<ItemContainer>().itemProperties = ScriptableObject.CreateInstance<ItemProperties>();
+        loot.GetComponent<ItemContainer>().itemProperties.dropRate = 100;
+        GameObject glow = null;
+        GameObject enemy = Enemy(new Vector3(0, 0, 5), go =>
+        {
+            go.GetComponent<DropItem>().item.Add(loot);
+            glow = World.Child(go, "MageGlow");
+            glow.AddComponent<ParticleSystem>();
+            go.AddComponent<magePSStop>().obj = glow;
+        });
+        Host.Step();
+        enemy.GetComponent<Health>().SetCurrentValue(1000);
+        enemy.GetComponent<Health>().SetCurrentValue(1000);
+        Host.Step();
+        AudioSource audio = enemy.GetComponent<AudioSource>();
+        Assert.True(audio.isPlaying && audio.clip.name == "EnemyDeath");
+        Assert.Equal(50, player.GetComponent<Exp>().CurrentValue);
+        Assert.InRange(Count("Loot"), 1, 3);
+        Assert.False(glow.GetComponent<ParticleSystem>().emission.enabled);
+        Host.Run(1.5f);
+        Assert.True(enemy.transform.position.y < 0);
+        Host.Run(2);
+        Assert.True(enemy == null);
+
+        GameObject corpse = Template("Corpse", "Corpse");
+        corpse.AddComponent<Rigidbody>();
+        corpse.AddComponent<ExplodeCorpse>().forcePower = 100;
+        GameObject piece = World.Child(corpse, "Piece");
+        piece.AddComponent<Rigidbody>();
+        ExplodePieces pieces = piece.AddComponent<ExplodePieces>();
+        pieces.forcePower = 100;
+        pieces.radius = 2;
+        GameObject exploding = Enemy(new Vector3(0, 0, 5), go =>
+        {
+            go.GetComponent<EnemyBrain>().subCorpse = corpse;
+            go.GetComponent<EnemyBrain>().explodeChance = 100;
+        });
+        Host.Step();
+        exploding.GetComponent<Health>().SetCurrentValue(1000);
+        Host.Step();
+        Assert.True(exploding == null);
+        GameObject exploded = GameObject.FindGameObjectWithTag("Corpse");
+        Assert.True(exploded.GetComponent<Rigidbody>().velocity.y > 0);
+        Assert.True(exploded.transform.GetChild(0).GetComponent<Rigidbody>().velocity.y > 0);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void BossPicksSkillsThatHurtThePlayerAndDissolvesAtDeath()
+    {
+        GameObject player = World.Player(new Vector3(0, 0, -3));
+        Health playerHP = player.GetComponent<Health>();
+        Host.Step();
+        GameObject mirror = Template("MirrorEffect");
+        mirror.AddComponent<MirrorAtkPS1>().bossImage = Template("BossImage", "BossImage");
+        MirrorAtkInfo mirrorInfo = Info<MirrorAtkInfo>(Skill.SkillName.MirrorAtk, mirror);
+        mirrorInfo.range = 4;
+        mirrorInfo.dmgList = Damage(100);
+        GameObject smash = Template("SmashEffect");
+        smash.AddComponent<SmashPS1>().wrack = new List<GameObject> { Template("Wrack", "Wrack"), Template("Wrack", "Wrack") };
+        SmashInfo smashInfo = Info<SmashInfo>(Skill.SkillName.Smash, smash);
+        smashInfo.range = 4;
+        smashInfo.interval = 0.1f;
+        smashInfo.dmgList = Damage(100);
+        GameObject boss = Enemy(Vector3.zero, go =>
+        {
+            Melee(go, 1);
+            go.AddComponent<SkillManager>().skillInfoList = new List<SkillInfo> { smashInfo, mirrorInfo };
+            EnemySkillAtk skillAtk = go.AddComponent<EnemySkillAtk>();
+            skillAtk.minUpdateRate = skillAtk.maxUpdateRate = 1;
+            skillAtk.skillRange = 6;
+            skillAtk.skillAtkChance = 100;
+            skillAtk.enemySkillChanceList = new List<EnemySkillAtk.EnemySkillChance>
+            {
+                new EnemySkillAtk.EnemySkillChance { skillName = Skill.SkillName.Smash, chance = 100 },
+                new EnemySkillAtk.EnemySkillChance { skillName = Skill.SkillName.MirrorAtk, chance = 100, requireAnimation = true },
+            };
+            CameraShake shake = go.AddComponent<CameraShake>();
+            shake.vCamL = World.VirtualCamera("BossCamL");
+            shake.vCamR = World.VirtualCamera("BossCamR");
+            shake.enabled = false;
+            World.Child(go, "Body").AddComponent<SkinnedMeshRenderer>();
+        });
+        EnemyBrain brain = boss.GetComponent<EnemyBrain>();
+        for (int i = 0; i < 1000 && (brain.Skill != 2 || Count("Wrack") == 0); i++) Host.Step();
+        Assert.Equal(2, Count("Wrack"));
+        Assert.True(playerHP.CurrentValue < playerHP.MaxValue);
+
+        float beforeMirror = playerHP.CurrentValue;
+        ScriptableObject.CreateInstance<SkillMirrorAtkBehavior>().OnStateEnter(brain.animator, Host.StateInfo(0), 0);
+        Host.Step();
+        Assert.Equal(boss.transform.position, GameObject.FindGameObjectWithTag("BossImage").transform.position);
+        MirrorAtk2 strike = ScriptableObject.CreateInstance<MirrorAtk2>();
+        strike.start = 0.5f;
+        Host.RunState(brain.animator, strike, 0.4f);
+        Assert.True(playerHP.CurrentValue < beforeMirror);
+        Assert.Equal(100, player.GetComponent<Animator>().GetInteger("Hit"));
+        Assert.Equal(0, brain.Skill);
+
+        boss.GetComponent<Health>().SetCurrentValue(10000);
+        PlayDissolve dissolve = ScriptableObject.CreateInstance<PlayDissolve>();
+        dissolve.bodyPS = Template("DissolveEffect", "DissolveEffect");
+        dissolve.OnStateEnter(brain.animator, Host.StateInfo(0), 0);
+        Assert.Equal(boss.transform.position, GameObject.FindGameObjectWithTag("DissolveEffect").transform.position);
+        Host.RunState(brain.animator, ScriptableObject.CreateInstance<DissolveBossBehaviour>(), 1.2f);
+        Assert.Equal(1, boss.GetComponentInChildren<SkinnedMeshRenderer>().material.GetFloat("Vector1_39239706"));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void EnemySkillAtkPicksBySkillChanceOnlyWithinSkillRange()
+    {
+        Host.Reset(7);
+        GameObject player = World.Player(new Vector3(0, 0, -3));
+        EnemySkillAtk skillAtk = null;
+        GameObject boss = Enemy(Vector3.zero, go =>
+        {
+            Melee(go, 1);
+            go.AddComponent<SkillManager>().skillInfoList = new List<SkillInfo> { Info<SmashInfo>(Skill.SkillName.Smash, null), Info<MirrorAtkInfo>(Skill.SkillName.MirrorAtk, null) };
+            skillAtk = go.AddComponent<EnemySkillAtk>();
+            skillAtk.minUpdateRate = skillAtk.maxUpdateRate = 0.1f;
+            skillAtk.skillRange = 6;
+            skillAtk.skillAtkChance = 100;
+            skillAtk.enemySkillChanceList = new List<EnemySkillAtk.EnemySkillChance>
+            {
+                new EnemySkillAtk.EnemySkillChance { skillName = Skill.SkillName.Smash, chance = 100, requireAnimation = true },
+                new EnemySkillAtk.EnemySkillChance { skillName = Skill.SkillName.MirrorAtk, chance = 0, requireAnimation = true },
+            };
+        });
+        EnemyBrain brain = boss.GetComponent<EnemyBrain>();
+        HashSet<int> picked = new HashSet<int>();
+        for (int i = 0; i < 100; i++)
+        {
+            Host.Step();
+            picked.Add(brain.Skill);
+        }
+        Assert.Contains(1, picked);
+        Assert.DoesNotContain(2, picked);
+
+        skillAtk.skillAtkChance = 0;
+        brain.resetStatus();
+        Host.Run(1);
+        Assert.Equal(0, brain.Skill);
+        skillAtk.skillAtkChance = 100;
+        player.transform.position = new Vector3(0, 0, -7);
+        Host.Run(1);
+        Assert.Equal(0, brain.Skill);
+        player.transform.position = new Vector3(0, 0, -3);
+        player.GetComponent<ActionControl>().Dead = true;
+        Host.Run(1);
+        Assert.Equal(0, brain.Skill);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void SpawnersSendEnemyWavesAndBatsThatBurstIntoSludge()
+    {
+        GameObject player = World.Player(new Vector3(0, 0, 2));
+        Health playerHP = player.GetComponent<Health>();
+        World.Ground();
+        GameObject monster = Enemy(new Vector3(0, 0, 100), go =>
+        {
+            Melee(go, 0);
+            DisplayDmgText damageText = World.Child(World.Child(go, "Canvas"), "HPPanel").AddComponent<DisplayDmgText>();
+            damageText.character = go;
+            damageText.enabled = false;
+        });
+        monster.transform.SetParent(World.Prefab("Prefabs").transform);
+
+        SpawnEnemy spawner = new GameObject("EnemySpawner").AddComponent<SpawnEnemy>();
+        spawner.transform.position = new Vector3(5, 0, 20);
+        spawner.respawnInterval = 0.5f;
+        spawner.spawnTimeAfterStop = 1.5f;
+        spawner.spawnRange = 3;
+        spawner.maxNumberSpawn = 2;
+        spawner.enemy = monster;
+        Host.Run(1.2f);
+        Assert.Equal(2, Count("Enemy"));
+        Host.Run(1.4f);
+        GameObject[] wave = GameObject.FindGameObjectsWithTag("Enemy");
+        Assert.Equal(4, wave.Length);
+        Assert.All(wave, e => Assert.True(e.GetComponent<EnemyBrain>().player == player.transform && e.transform.position.x == 0 && Math.Abs(e.transform.position.z - 20) <= 3));
+
+        GameObject sludge = Template("Sludge", "Sludge");
+        SludgeControl sludgeControl = sludge.AddComponent<SludgeControl>();
+        sludgeControl.impactRange = 3;
+        sludgeControl.pushbackPower = 20;
+        sludgeControl.summonRange = 1;
+        sludgeControl.maxNumber = 1;
+        sludgeControl.interval = 1;
+        sludgeControl.delay = 0.5f;
+        sludgeControl.monster = monster;
+        sludgeControl.dmg = 15;
+        GameObject bat = Template("Bat", "Bat");
+        bat.AddComponent<AudioSource>();
+        bat.AddComponent<Rigidbody>().isKinematic = true;
+        SphereCollider batBody = bat.AddComponent<SphereCollider>();
+        batBody.radius = 0.3f;
+        batBody.isTrigger = true;
+        BatMove batMove = bat.AddComponent<BatMove>();
+        batMove.detectRange = 10;
+        batMove.dropRange = 6;
+        batMove.flySpeed = 5;
+        batMove.summonPS = sludge;
+        batMove.explodePS = Template("BatBurst", "BatBurst");
+        batMove.audio = Template("BatSound");
+        GameObject batSpawner = World.Child(null, "BatSpawner", false);
+        batSpawner.transform.position = new Vector3(0, 3, -3);
+        SpawnBat spawnBat = batSpawner.AddComponent<SpawnBat>();
+        spawnBat.bat = bat;
+        spawnBat.range = 1;
+        spawnBat.maxNumber = 1;
+        spawnBat.interval = 1;
+        spawnBat.spawnChance = 100;
+        spawnBat.player = player.transform;
+        batSpawner.SetActive(true);
+        Host.Run(0.1f);
+        Assert.Equal(1, Count("Bat"));
+        Host.Run(1.5f);
+        Assert.Equal(0, Count("Bat"));
+        Assert.Equal(1, Count("BatBurst"));
+        Assert.Equal(1, Count("Sludge"));
+        Assert.Equal(playerHP.MaxValue - 15, playerHP.CurrentValue);
+        Assert.Equal(100, player.GetComponent<Animator>().GetInteger("Hit"));
+        GameObject summoned = Array.Find(GameObject.FindGameObjectsWithTag("Enemy"), e => e.transform.position.z < 10);
+        Assert.Same(player.transform, summoned.GetComponent<EnemyBrain>().player);
+        Assert.True(summoned.GetComponentInChildren<DisplayDmgText>().enabled);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void SuicideZombieBlinksThenExplodesAndDies()
+    {
+        GameObject player = World.Player(Vector3.zero);
+        Health playerHP = player.GetComponent<Health>();
+        GameObject blast = Template("ZombieBlast", "ZombieBlast");
+        blast.AddComponent<SuicideZombiePS1>();
+        SkinnedMeshRenderer skin = null;
+        GameObject enemy = Enemy(new Vector3(0, 0, -1.5f), go =>
+        {
+            SuicideZombie zombie = go.AddComponent<SuicideZombie>();
+            zombie.minUpdateRate = zombie.maxUpdateRate = 0.1f;
+            zombie.attackRange = 2;
+            zombie.explodeRange = 3;
+            zombie.delay = 1;
+            zombie.blinkRate = 0.2f;
+            zombie.color = Color.red;
+            skin = World.Child(go, "Body").AddComponent<SkinnedMeshRenderer>();
+            zombie.skinnedMats = new List<SkinnedMeshRenderer> { skin };
+            zombie.explodeGo = blast;
+            zombie.pushBackPower = 50;
+            zombie.pushbackRange = 4;
+        });
+        HashSet<Color> colors = new HashSet<Color>();
+        for (int i = 0; i < 40; i++)
+        {
+            Host.Step();
+            colors.Add(skin.material.color);
+        }
+        Assert.Equal(new HashSet<Color> { Color.red, Color.white }, colors);
+        Assert.Equal(playerHP.MaxValue, playerHP.CurrentValue);
+
+        Host.Run(0.2f);
+        Assert.True(playerHP.CurrentValue < playerHP.MaxValue);
+        Assert.True(enemy.GetComponent<EnemyBrain>().Dead);
+        Assert.Equal(1, Count("ZombieBlast"));
+        Host.Run(2);
+        Assert.True(player.transform.position.z >= 2.5f);
+        Assert.Equal(0, Count("ZombieBlast"));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    static BlockLevel Block(GameObject level, string name, float z)
+    {
+        GameObject block = World.Child(level, name);
+        block.transform.position = new Vector3(0, 0, z);
+        block.AddComponent<BoxCollider>();
+        return block.AddComponent<BlockLevel>();
+    }
+
+    static Map Level<T>(string name, float z) where T : Map
+    {
+        GameObject level = World.Child(null, name, false);
+        Map map = level.AddComponent<T>();
+        map.levelName = name;
+        map.startPoint = World.Child(level, "Start").transform;
+        map.startPoint.position = new Vector3(0, 0, z);
+        map.endPoint = World.Child(level, "End").transform;
+        map.endPoint.position = new Vector3(0, 0, z + 20);
+        map.previous = Block(level, "Previous", z - 2);
+        map.next = Block(level, "Next", z + 22);
+        return map;
+    }
+
+    /// <summary>Two levels under one LevelTransition, the first one active, with its black cover and level name.</summary>
+    static LevelTransition Levels(GameObject player, GameObject tutorial)
+    {
+        GameObject canvas = World.Canvas();
+        GameObject holder = World.Child(null, "LevelTransition", false);
+        LevelTransition transition = holder.AddComponent<LevelTransition>();
+        Map first = Level<Map1>("Level 1", 0);
+        ((Map1)first).tutorial = tutorial;
+        Map second = Level<Map>("Level 2", 100);
+        first.gameObject.SetActive(true);
+        transition.levels = new List<GameObject> { first.gameObject, second.gameObject };
+        transition.player = player.transform;
+        transition.blackCover = World.Child(canvas, "BlackCover", false);
+        transition.blackCover.AddComponent<Image>().color = Color.red;
+        transition.blackCover.AddComponent<BlackCoverControl>().delay = 0.2f;
+        transition.text = World.Child(canvas, "LevelName").AddComponent<TextMeshProUGUI>();
+        first.levelTransition = second.levelTransition = transition;
+        holder.SetActive(true);
+        return transition;
+    }
+
+    [Fact]
+    public void WalkingIntoTheLevelEndTakesThePlayerToTheNextLevel()
+    {
+        GameObject player = World.Player(Vector3.zero);
+        GameObject tutorial = World.Child(null, "Tutorial");
+        LevelTransition transition = Levels(player, tutorial);
+        Map second = transition.levels[1].GetComponent<Map>();
+        Host.Step();
+        Assert.Equal("Level 1", transition.text.text);
+
+        player.transform.position = new Vector3(0, 0, 21.5f);
+        Host.Run(0.1f);
+        Assert.False(transition.levels[0].activeSelf);
+        Assert.True(transition.levels[1].activeSelf);
+        Assert.False(tutorial.activeSelf);
+        Assert.Equal(second.startPoint.position, player.transform.position);
+        Assert.Same(second.startPoint, player.GetComponent<TeleportToCheckpoint>().checkpoint);
+        Assert.Equal("Level 2", transition.text.text);
+        Image cover = transition.blackCover.GetComponent<Image>();
+        Assert.True(cover.gameObject.activeSelf);
+        Host.Run(0.7f);
+        Assert.InRange(cover.color.a, 0.1f, 0.9f);
+        Host.Run(1);
+        Assert.False(cover.gameObject.activeSelf);
+        Assert.Equal(Color.red, cover.color);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void LevelTransitionGoesNextAndBackOnlyWithinTheLevels()
+    {
+        GameObject player = World.Player(Vector3.zero);
+        LevelTransition transition = Levels(player, World.Child(null, "Tutorial"));
+        Map first = transition.levels[0].GetComponent<Map>();
+        Host.Step();
+        transition.PreviousLevel();
+        Assert.True(transition.levels[0].activeSelf);
+        Assert.Equal(Vector3.zero, player.transform.position);
+
+        transition.NextLevel();
+        player.transform.position = new Vector3(0, 0, 110);
+        transition.NextLevel();
+        Assert.True(transition.levels[1].activeSelf);
+        Assert.Equal(new Vector3(0, 0, 110), player.transform.position);
+
+        transition.PreviousLevel();
+        Assert.True(transition.levels[0].activeSelf && !transition.levels[1].activeSelf);
+        Assert.Equal(first.endPoint.position, player.transform.position);
+        Assert.Same(first.startPoint, player.GetComponent<TeleportToCheckpoint>().checkpoint);
+        Assert.Equal("Level 1", transition.text.text);
+        Assert.False(player.GetComponent<Rigidbody>().isKinematic);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void PlayerIsSafeOnlyInsideAnActiveSafeZone()
+    {
+        GameObject player = World.Player(Vector3.zero);
+        ActionControl playerAction = player.GetComponent<ActionControl>();
+        GameObject zones = World.Child(null, "SafeZones", false);
+        World.Child(zones, "Camp").AddComponent<SafeZone>().range = 3;
+        GameObject closedCamp = World.Child(zones, "ClosedCamp", false);
+        closedCamp.transform.position = new Vector3(0, 0, 20);
+        closedCamp.AddComponent<SafeZone>().range = 3;
+        SafeZoneManager manager = zones.AddComponent<SafeZoneManager>();
+        manager.player = player.transform;
+        manager.updateRate = 0.1f;
+        zones.SetActive(true);
+        Host.Run(0.1f);
+        Assert.True(playerAction.isSafe);
+
+        player.transform.position = new Vector3(0, 0, 20);
+        Host.Run(0.2f);
+        Assert.False(playerAction.isSafe);
+        closedCamp.SetActive(true);
+        Host.Run(0.2f);
+        Assert.True(playerAction.isSafe);
+        player.transform.position = new Vector3(0, 0, 10);
+        Host.Run(0.2f);
+        Assert.False(playerAction.isSafe);
+        Assert.Empty(Host.Exceptions);
+    }
+}
