@@ -241,7 +241,7 @@ namespace UnityEngine
         }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [NonSerialized] internal Transform parentValue;
         [NonSerialized] internal readonly List<Transform> children = new List<Transform>();
@@ -258,7 +258,6 @@ namespace UnityEngine
         public Transform root { get { return parentValue is null ? this : parentValue.root; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         internal Vector3 lossyScale
         {
@@ -275,12 +274,6 @@ namespace UnityEngine
         {
             get { return parentValue is null ? localRotation : parentValue.rotation * localRotation; }
             set { localRotation = parentValue is null ? value : Quaternion.Inverse(parentValue.rotation) * value; }
-        }
-
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
         }
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }

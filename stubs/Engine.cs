@@ -307,7 +307,6 @@ namespace UnityEngine
             Console.WriteLine(exception);
         }
 
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
         public static void DrawRay(Vector3 start, Vector3 dir) { }
     }
 

@@ -7,14 +7,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, Impulse, VelocityChange }
 
     [Flags]
     public enum RigidbodyConstraints
     {
         None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-        FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-        FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+        FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64
     }
 
     public class Collider : Component
@@ -94,13 +93,10 @@ namespace UnityEngine
             switch (mode)
             {
                 case ForceMode.Force: velocity += force * (Time.fixedDeltaTime / mass); break;
-                case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
                 case ForceMode.Impulse: velocity += force / mass; break;
                 default: velocity += force; break;
             }
         }
-
-        public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 
         /// <summary>Pushes away from the centre, falling off to nothing at the radius.</summary>
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius)

@@ -17,7 +17,7 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left, Right, Middle }
+        public enum InputButton { Left, Right }
 
         public Vector2 position { get; set; }
         public InputButton button { get; set; }
