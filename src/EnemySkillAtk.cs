@@ -42,6 +42,7 @@ public class EnemySkillAtk : MonoBehaviour
 
     private void Start()
     {
+        SortSkillChanceList();
     }
 
     //determine which skill to evoke

@@ -63,6 +63,31 @@ public class EnemyTests
 
     static int Count(string tag) { return GameObject.FindGameObjectsWithTag(tag).Length; }
 
+    static EnemySkillAtk.EnemySkillChance Chance(Skill.SkillName name, float chance = 100, bool requireAnimation = true)
+    {
+        return new EnemySkillAtk.EnemySkillChance { skillName = name, chance = chance, requireAnimation = requireAnimation };
+    }
+
+    /// <summary>A boss at the origin with these skills, picking one every updateRate seconds while the player is within 6.</summary>
+    static GameObject Boss(List<SkillInfo> skills, float updateRate, params EnemySkillAtk.EnemySkillChance[] chances)
+    {
+        return Enemy(Vector3.zero, go =>
+        {
+            Melee(go, 1);
+            go.AddComponent<SkillManager>().skillInfoList = skills;
+            EnemySkillAtk skillAtk = go.AddComponent<EnemySkillAtk>();
+            skillAtk.minUpdateRate = skillAtk.maxUpdateRate = updateRate;
+            skillAtk.skillRange = 6;
+            skillAtk.skillAtkChance = 100;
+            skillAtk.enemySkillChanceList = new List<EnemySkillAtk.EnemySkillChance>(chances);
+            CameraShake shake = go.AddComponent<CameraShake>();
+            shake.vCamL = World.VirtualCamera("BossCamL");
+            shake.vCamR = World.VirtualCamera("BossCamR");
+            shake.enabled = false;
+            World.Child(go, "Body").AddComponent<SkinnedMeshRenderer>();
+        });
+    }
+
     [Fact]
     public void EnemyChasesThePlayerAndHitsItInMelee()
     {
@@ -252,25 +277,7 @@ public class EnemyTests
         smashInfo.range = 4;
         smashInfo.interval = 0.1f;
         smashInfo.dmgList = Damage(100);
-        GameObject boss = Enemy(Vector3.zero, go =>
-        {
-            Melee(go, 1);
-            go.AddComponent<SkillManager>().skillInfoList = new List<SkillInfo> { smashInfo, mirrorInfo };
-            EnemySkillAtk skillAtk = go.AddComponent<EnemySkillAtk>();
-            skillAtk.minUpdateRate = skillAtk.maxUpdateRate = 1;
-            skillAtk.skillRange = 6;
-            skillAtk.skillAtkChance = 100;
-            skillAtk.enemySkillChanceList = new List<EnemySkillAtk.EnemySkillChance>
-            {
-                new EnemySkillAtk.EnemySkillChance { skillName = Skill.SkillName.Smash, chance = 100 },
-                new EnemySkillAtk.EnemySkillChance { skillName = Skill.SkillName.MirrorAtk, chance = 100, requireAnimation = true },
-            };
-            CameraShake shake = go.AddComponent<CameraShake>();
-            shake.vCamL = World.VirtualCamera("BossCamL");
-            shake.vCamR = World.VirtualCamera("BossCamR");
-            shake.enabled = false;
-            World.Child(go, "Body").AddComponent<SkinnedMeshRenderer>();
-        });
+        GameObject boss = Boss(new List<SkillInfo> { smashInfo, mirrorInfo }, 1, Chance(Skill.SkillName.Smash, 100, false), Chance(Skill.SkillName.MirrorAtk));
         EnemyBrain brain = boss.GetComponent<EnemyBrain>();
         for (int i = 0; i < 1000 && (brain.Skill != 2 || Count("Wrack") == 0); i++) Host.Step();
         Assert.Equal(2, Count("Wrack"));
@@ -302,21 +309,10 @@ public class EnemyTests
     {
         Host.Reset(7);
         GameObject player = World.Player(new Vector3(0, 0, -3));
-        EnemySkillAtk skillAtk = null;
-        GameObject boss = Enemy(Vector3.zero, go =>
-        {
-            Melee(go, 1);
-            go.AddComponent<SkillManager>().skillInfoList = new List<SkillInfo> { Info<SmashInfo>(Skill.SkillName.Smash, null), Info<MirrorAtkInfo>(Skill.SkillName.MirrorAtk, null) };
-            skillAtk = go.AddComponent<EnemySkillAtk>();
-            skillAtk.minUpdateRate = skillAtk.maxUpdateRate = 0.1f;
-            skillAtk.skillRange = 6;
-            skillAtk.skillAtkChance = 100;
-            skillAtk.enemySkillChanceList = new List<EnemySkillAtk.EnemySkillChance>
-            {
-                new EnemySkillAtk.EnemySkillChance { skillName = Skill.SkillName.Smash, chance = 100, requireAnimation = true },
-                new EnemySkillAtk.EnemySkillChance { skillName = Skill.SkillName.MirrorAtk, chance = 0, requireAnimation = true },
-            };
-        });
+        // The chance entries come in another order than the skills; EnemySkillAtk lines them up.
+        GameObject boss = Boss(new List<SkillInfo> { Info<SmashInfo>(Skill.SkillName.Smash, null), Info<MirrorAtkInfo>(Skill.SkillName.MirrorAtk, null) }, 0.1f,
+            Chance(Skill.SkillName.MirrorAtk, 0), Chance(Skill.SkillName.Smash));
+        EnemySkillAtk skillAtk = boss.GetComponent<EnemySkillAtk>();
         EnemyBrain brain = boss.GetComponent<EnemyBrain>();
         HashSet<int> picked = new HashSet<int>();
         for (int i = 0; i < 100; i++)
