@@ -29,7 +29,8 @@ public class FireMeteorBehaviour : StateMachineBehaviour
 
     public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
-        // Clearing Hit on exit keeps the animator from going back into this state.
+        // Clears the brain's chosen skill so it can attack or pick a new skill again.
+        animator.GetComponent<EnemyBrain>().Skill = 0;
         animator.SetInteger("Hit", 0);
     }
 }

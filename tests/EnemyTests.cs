@@ -305,6 +305,148 @@ public class EnemyTests
     }
 
     [Fact]
+    public void BossSkillsCastFromTheirStatesHurtThePlayerEachItsWay()
+    {
+        GameObject player = World.Player(new Vector3(0, 0, -3));
+        Health playerHP = player.GetComponent<Health>();
+        Animator playerAnimator = player.GetComponent<Animator>();
+        World.Ground();
+        GameObject sword = Template("Sword", "Sword");
+        sword.AddComponent<BoxCollider>().isTrigger = true;
+        HellSwordControl swordControl = sword.AddComponent<HellSwordControl>();
+        swordControl.swordDestroy = sword.AddComponent<DestroyObject>();
+        swordControl.auraDestroy = World.Child(sword, "Aura").AddComponent<DestroyObject>();
+        swordControl.swordDestroy.enabled = swordControl.auraDestroy.enabled = false;
+        HellSwordInfo hellSword = Info<HellSwordInfo>(Skill.SkillName.HellSword, null);
+        hellSword.targetIndicatorPS = Template("SwordTarget", "SwordTarget");
+        hellSword.targetIndicatorPS.AddComponent<HellSwordCircleControl>();
+        hellSword.bodyPS = Template("SwordBody", "SwordBody");
+        hellSword.bodyPS.AddComponent<ParticleSystem>();
+        hellSword.sword = sword;
+        hellSword.swordYPos = 3;
+        hellSword.swordFlySpeed = 10;
+        hellSword.swordMaxHeight = 5;
+        hellSword.dmgList = Damage(10);
+        GameObject slash = Template("Slash", "Slash");
+        slash.AddComponent<SphereCollider>().isTrigger = true;
+        slash.AddComponent<DestroyObject>().enabled = false;
+        slash.AddComponent<HellFireSlashesPS1>();
+        HellFireSlashesInfo slashes = Info<HellFireSlashesInfo>(Skill.SkillName.HellFireSlashes, null);
+        slashes.slash = slash;
+        slashes.range = 6;
+        slashes.flySpeed = 10;
+        slashes.dmgList = Damage(10);
+        GameObject meteor = Template("Meteor", "Meteor");
+        meteor.AddComponent<SphereCollider>().isTrigger = true;
+        meteor.AddComponent<Rigidbody>().isKinematic = true;
+        meteor.AddComponent<MeteorPS1>().debris = Template("Debris", "Debris");
+        FireMeteorInfo fireMeteor = Info<FireMeteorInfo>(Skill.SkillName.FireMeteor, meteor);
+        fireMeteor.height = 4;
+        fireMeteor.flySpeed = 20;
+        fireMeteor.dmgList = Damage(10);
+        PoisonBreathInfo poison = Info<PoisonBreathInfo>(Skill.SkillName.PoisonBreath, null);
+        poison.interval = 0.3f;
+        poison.dmgList = Damage(10);
+        GameObject monster = Enemy(new Vector3(0, 0, 100), go => Melee(go, 1));
+        monster.transform.SetParent(World.Prefab("Prefabs").transform);
+        monster.GetComponent<MeleeAtk>().enabled = false;
+        SummonInfo summon = Info<SummonInfo>(Skill.SkillName.Summon, null);
+        summon.range = 3;
+        summon.interval = 0.5f;
+        summon.monster = monster;
+        GameObject wrack = Template("SmashEffect");
+        wrack.AddComponent<SmashPS1>().wrack = new List<GameObject> { Template("Wrack", "Wrack") };
+        SmashInfo smash = Info<SmashInfo>(Skill.SkillName.Smash, wrack);
+        smash.range = 4;
+        smash.pushbackPower = 50;
+        smash.dmgList = Damage(10);
+        GameObject boss = Boss(new List<SkillInfo> { summon, slashes, hellSword, fireMeteor, smash, poison }, 2, Chance(Skill.SkillName.Summon), Chance(Skill.SkillName.Smash),
+            Chance(Skill.SkillName.HellFireSlashes), Chance(Skill.SkillName.HellSword), Chance(Skill.SkillName.FireMeteor), Chance(Skill.SkillName.PoisonBreath));
+        Transform bone = boss.transform;
+        foreach (string name in "Hips/Spine/Spine1/Spine2/Neck/Head/PoisonPoint".Split('/')) bone = World.Child(bone.gameObject, name).transform;
+        GameObject breath = World.Child(bone.gameObject, "PoisonBreath", false);
+        breath.transform.position = new Vector3(0, 0, -3);
+        breath.AddComponent<ParticleSystem>();
+        BoxCollider breathBox = breath.AddComponent<BoxCollider>();
+        breathBox.isTrigger = true;
+        breathBox.enabled = false;
+        breath.AddComponent<PoisonBreathControl>().enabled = false;
+        breath.SetActive(true);
+        EnemyBrain brain = boss.GetComponent<EnemyBrain>();
+        List<Skill> skills = boss.GetComponent<SkillManager>().skills;
+        // Steps until EnemySkillAtk picks the skill, then plays its state as the animator controller would.
+        void Cast(Skill.SkillName name, StateMachineBehaviour state, float seconds)
+        {
+            int number = skills.FindIndex(skill => skill.skillName == name) + 1;
+            for (int i = 0; i < 5000 && brain.Skill != number; i++) Host.Step();
+            Assert.Equal(number, brain.Skill);
+            playerAnimator.SetInteger("Hit", 0);
+            Host.RunState(brain.animator, state, seconds);
+        }
+
+        HellSwordBehaviour1 aim = ScriptableObject.CreateInstance<HellSwordBehaviour1>();
+        aim.start = 0.5f;
+        Cast(Skill.SkillName.HellSword, aim, 0.2f);
+        Assert.Same(boss.GetComponentInChildren<SkinnedMeshRenderer>(), GameObject.FindGameObjectWithTag("SwordBody").GetComponent<ParticleSystem>().shape.skinnedMeshRenderer);
+        player.transform.position = new Vector3(1, 0, -3);
+        Host.Step();
+        Assert.Equal(new Vector3(1, 0.1f, -3), GameObject.FindGameObjectWithTag("SwordTarget").transform.position);
+        HellSwordBehavour2 rise = ScriptableObject.CreateInstance<HellSwordBehavour2>();
+        rise.start = 0.1f;
+        rise.end = 0.9f;
+        Host.RunState(brain.animator, rise, 1);
+        float hit = playerHP.MaxValue - playerHP.CurrentValue;
+        Assert.True(hit > 0);
+        Assert.Equal(100, playerAnimator.GetInteger("Hit"));
+        Assert.Equal(0, Count("Sword"));
+        Assert.Equal(0, brain.Skill);
+
+        player.transform.position = new Vector3(0, 0, -3);
+        HellFireSlahesBehaviour slashing = ScriptableObject.CreateInstance<HellFireSlahesBehaviour>();
+        slashing.slashesTimeList = new List<float> { 0.2f, 0.6f };
+        Cast(Skill.SkillName.HellFireSlashes, slashing, 1);
+        Host.Run(0.5f);
+        Assert.Equal(playerHP.MaxValue - 3 * hit, playerHP.CurrentValue, 3);
+        Assert.Equal(0, Count("Slash"));
+        Assert.Equal(0, brain.Skill);
+
+        FireMeteorBehaviour fall = ScriptableObject.CreateInstance<FireMeteorBehaviour>();
+        fall.start = 0.5f;
+        Cast(Skill.SkillName.FireMeteor, fall, 1);
+        Assert.Equal(playerHP.MaxValue - 4 * hit, playerHP.CurrentValue, 3);
+        Assert.Equal(100, playerAnimator.GetInteger("Hit"));
+        Assert.Equal(0, Count("Meteor"));
+        Assert.Equal(1, Count("Debris"));
+        Assert.Equal(0, brain.Skill);
+
+        PoisonBreathBehaviour breathing = ScriptableObject.CreateInstance<PoisonBreathBehaviour>();
+        breathing.start = 0.1f;
+        breathing.end = 0.95f;
+        Cast(Skill.SkillName.PoisonBreath, breathing, 1.2f);
+        Host.Run(0.5f);
+        Assert.Equal(playerHP.MaxValue - 7 * hit, playerHP.CurrentValue, 3);
+        Assert.False(breathBox.enabled || breath.GetComponent<ParticleSystem>().emission.enabled);
+
+        Cast(Skill.SkillName.Summon, ScriptableObject.CreateInstance<SummonSkillBehaviour>(), 1.2f);
+        Host.Run(0.2f);
+        GameObject[] summoned = Array.FindAll(GameObject.FindGameObjectsWithTag("Enemy"), enemy => enemy != boss);
+        Assert.Equal(2, summoned.Length);
+        Assert.All(summoned, enemy => Assert.True(enemy.transform.position == new Vector3(0, 0.5f, -3) && enemy.GetComponent<EnemyBrain>().player == player.transform
+            && enemy.GetComponent<EnemyBrain>().Attack == 1 && !enemy.GetComponent<SinkDown>().enabled));
+        Assert.Equal(0, brain.Skill);
+
+        SkillSmashBehavior slam = ScriptableObject.CreateInstance<SkillSmashBehavior>();
+        slam.start = 0.2f;
+        Cast(Skill.SkillName.Smash, slam, 1);
+        Assert.Equal(playerHP.MaxValue - 8 * hit, playerHP.CurrentValue, 3);
+        Assert.Equal(100, playerAnimator.GetInteger("Hit"));
+        Assert.Equal(1, Count("Wrack"));
+        Assert.True(player.transform.position.z <= -4);
+        Assert.Equal(0, brain.Skill);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
     public void EnemySkillAtkPicksBySkillChanceOnlyWithinSkillRange()
     {
         Host.Reset(7);
