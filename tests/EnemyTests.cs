@@ -10,13 +10,6 @@ public class EnemyTests
     public EnemyTests() { Host.Reset(); }
 
     /// <summary>A prefab template that copies come out active from: an active object under an inactive holder.</summary>
-    static GameObject Template(string name, string tag = "Untagged")
-    {
-        GameObject template = World.Child(World.Prefab("Prefabs"), name);
-        template.tag = tag;
-        return template;
-    }
-
     /// <summary>The World enemy with more parts added before it wakes again.</summary>
     static GameObject Enemy(Vector3 position, Action<GameObject> build)
     {
@@ -165,16 +158,16 @@ public class EnemyTests
         GameObject player = World.Player(Vector3.zero);
         Health playerHP = player.GetComponent<Health>();
         player.GetComponent<ActionControl>().hitReactionMissingHP = 1;
-        GameObject arrow = Template("Arrow", "Projectile");
+        GameObject arrow = World.Prefab("Arrow", "Projectile");
         arrow.AddComponent<SphereCollider>().isTrigger = true;
         ProjectileControl arrowControl = arrow.AddComponent<ProjectileControl>();
         arrowControl.speed = 10;
         arrowControl.stagger = true;
-        GameObject skull = Template("DarkSkull", "Projectile");
+        GameObject skull = World.Prefab("DarkSkull", "Projectile");
         skull.AddComponent<SphereCollider>().isTrigger = true;
         DarkSkullControl skullControl = skull.AddComponent<DarkSkullControl>();
         skullControl.speed = 10;
-        skullControl.impactedSmoke = Template("Smoke", "Smoke");
+        skullControl.impactedSmoke = World.Prefab("Smoke", "Smoke");
         RangeAtk ranged = null;
         GameObject enemy = Enemy(new Vector3(0, 0, -6), go =>
         {
@@ -212,7 +205,7 @@ public class EnemyTests
     public void DeadEnemyGivesEXPAndLootThenSinksOrExplodes()
     {
         GameObject player = World.Player(Vector3.zero);
-        GameObject loot = Template("Loot", "Loot");
+        GameObject loot = World.Prefab("Loot", "Loot");
         loot.AddComponent<ItemContainer>().itemProperties = ScriptableObject.CreateInstance<ItemProperties>();
         loot.GetComponent<ItemContainer>().itemProperties.dropRate = 100;
         GameObject glow = null;
@@ -237,7 +230,7 @@ public class EnemyTests
         Host.Run(2);
         Assert.True(enemy == null);
 
-        GameObject corpse = Template("Corpse", "Corpse");
+        GameObject corpse = World.Prefab("Corpse", "Corpse");
         corpse.AddComponent<Rigidbody>();
         corpse.AddComponent<ExplodeCorpse>().forcePower = 100;
         GameObject piece = World.Child(corpse, "Piece");
@@ -266,13 +259,13 @@ public class EnemyTests
         GameObject player = World.Player(new Vector3(0, 0, -3));
         Health playerHP = player.GetComponent<Health>();
         Host.Step();
-        GameObject mirror = Template("MirrorEffect");
-        mirror.AddComponent<MirrorAtkPS1>().bossImage = Template("BossImage", "BossImage");
+        GameObject mirror = World.Prefab("MirrorEffect");
+        mirror.AddComponent<MirrorAtkPS1>().bossImage = World.Prefab("BossImage", "BossImage");
         MirrorAtkInfo mirrorInfo = Info<MirrorAtkInfo>(Skill.SkillName.MirrorAtk, mirror);
         mirrorInfo.range = 4;
         mirrorInfo.dmgList = Damage(100);
-        GameObject smash = Template("SmashEffect");
-        smash.AddComponent<SmashPS1>().wrack = new List<GameObject> { Template("Wrack", "Wrack"), Template("Wrack", "Wrack") };
+        GameObject smash = World.Prefab("SmashEffect");
+        smash.AddComponent<SmashPS1>().wrack = new List<GameObject> { World.Prefab("Wrack", "Wrack"), World.Prefab("Wrack", "Wrack") };
         SmashInfo smashInfo = Info<SmashInfo>(Skill.SkillName.Smash, smash);
         smashInfo.range = 4;
         smashInfo.interval = 0.1f;
@@ -296,7 +289,7 @@ public class EnemyTests
 
         boss.GetComponent<Health>().SetCurrentValue(10000);
         PlayDissolve dissolve = ScriptableObject.CreateInstance<PlayDissolve>();
-        dissolve.bodyPS = Template("DissolveEffect", "DissolveEffect");
+        dissolve.bodyPS = World.Prefab("DissolveEffect", "DissolveEffect");
         dissolve.OnStateEnter(brain.animator, Host.StateInfo(0), 0);
         Assert.Equal(boss.transform.position, GameObject.FindGameObjectWithTag("DissolveEffect").transform.position);
         Host.RunState(brain.animator, ScriptableObject.CreateInstance<DissolveBossBehaviour>(), 1.2f);
@@ -311,23 +304,23 @@ public class EnemyTests
         Health playerHP = player.GetComponent<Health>();
         Animator playerAnimator = player.GetComponent<Animator>();
         World.Ground();
-        GameObject sword = Template("Sword", "Sword");
+        GameObject sword = World.Prefab("Sword", "Sword");
         sword.AddComponent<BoxCollider>().isTrigger = true;
         HellSwordControl swordControl = sword.AddComponent<HellSwordControl>();
         swordControl.swordDestroy = sword.AddComponent<DestroyObject>();
         swordControl.auraDestroy = World.Child(sword, "Aura").AddComponent<DestroyObject>();
         swordControl.swordDestroy.enabled = swordControl.auraDestroy.enabled = false;
         HellSwordInfo hellSword = Info<HellSwordInfo>(Skill.SkillName.HellSword, null);
-        hellSword.targetIndicatorPS = Template("SwordTarget", "SwordTarget");
+        hellSword.targetIndicatorPS = World.Prefab("SwordTarget", "SwordTarget");
         hellSword.targetIndicatorPS.AddComponent<HellSwordCircleControl>();
-        hellSword.bodyPS = Template("SwordBody", "SwordBody");
+        hellSword.bodyPS = World.Prefab("SwordBody", "SwordBody");
         hellSword.bodyPS.AddComponent<ParticleSystem>();
         hellSword.sword = sword;
         hellSword.swordYPos = 3;
         hellSword.swordFlySpeed = 10;
         hellSword.swordMaxHeight = 5;
         hellSword.dmgList = Damage(10);
-        GameObject slash = Template("Slash", "Slash");
+        GameObject slash = World.Prefab("Slash", "Slash");
         slash.AddComponent<SphereCollider>().isTrigger = true;
         slash.AddComponent<DestroyObject>().enabled = false;
         slash.AddComponent<HellFireSlashesPS1>();
@@ -336,10 +329,10 @@ public class EnemyTests
         slashes.range = 6;
         slashes.flySpeed = 10;
         slashes.dmgList = Damage(10);
-        GameObject meteor = Template("Meteor", "Meteor");
+        GameObject meteor = World.Prefab("Meteor", "Meteor");
         meteor.AddComponent<SphereCollider>().isTrigger = true;
         meteor.AddComponent<Rigidbody>().isKinematic = true;
-        meteor.AddComponent<MeteorPS1>().debris = Template("Debris", "Debris");
+        meteor.AddComponent<MeteorPS1>().debris = World.Prefab("Debris", "Debris");
         FireMeteorInfo fireMeteor = Info<FireMeteorInfo>(Skill.SkillName.FireMeteor, meteor);
         fireMeteor.height = 4;
         fireMeteor.flySpeed = 20;
@@ -354,8 +347,8 @@ public class EnemyTests
         summon.range = 3;
         summon.interval = 0.5f;
         summon.monster = monster;
-        GameObject wrack = Template("SmashEffect");
-        wrack.AddComponent<SmashPS1>().wrack = new List<GameObject> { Template("Wrack", "Wrack") };
+        GameObject wrack = World.Prefab("SmashEffect");
+        wrack.AddComponent<SmashPS1>().wrack = new List<GameObject> { World.Prefab("Wrack", "Wrack") };
         SmashInfo smash = Info<SmashInfo>(Skill.SkillName.Smash, wrack);
         smash.range = 4;
         smash.pushbackPower = 50;
@@ -509,7 +502,7 @@ public class EnemyTests
         Assert.Equal(4, wave.Length);
         Assert.All(wave, e => Assert.True(e.GetComponent<EnemyBrain>().player == player.transform && e.transform.position.x == 0 && Math.Abs(e.transform.position.z - 20) <= 3));
 
-        GameObject sludge = Template("Sludge", "Sludge");
+        GameObject sludge = World.Prefab("Sludge", "Sludge");
         SludgeControl sludgeControl = sludge.AddComponent<SludgeControl>();
         sludgeControl.impactRange = 3;
         sludgeControl.pushbackPower = 20;
@@ -519,7 +512,7 @@ public class EnemyTests
         sludgeControl.delay = 0.5f;
         sludgeControl.monster = monster;
         sludgeControl.dmg = 15;
-        GameObject bat = Template("Bat", "Bat");
+        GameObject bat = World.Prefab("Bat", "Bat");
         bat.AddComponent<AudioSource>();
         bat.AddComponent<Rigidbody>().isKinematic = true;
         SphereCollider batBody = bat.AddComponent<SphereCollider>();
@@ -530,8 +523,8 @@ public class EnemyTests
         batMove.dropRange = 6;
         batMove.flySpeed = 5;
         batMove.summonPS = sludge;
-        batMove.explodePS = Template("BatBurst", "BatBurst");
-        batMove.audio = Template("BatSound");
+        batMove.explodePS = World.Prefab("BatBurst", "BatBurst");
+        batMove.audio = World.Prefab("BatSound");
         GameObject batSpawner = World.Child(null, "BatSpawner", false);
         batSpawner.transform.position = new Vector3(0, 3, -3);
         SpawnBat spawnBat = batSpawner.AddComponent<SpawnBat>();
@@ -561,7 +554,7 @@ public class EnemyTests
     {
         GameObject player = World.Player(Vector3.zero);
         Health playerHP = player.GetComponent<Health>();
-        GameObject blast = Template("ZombieBlast", "ZombieBlast");
+        GameObject blast = World.Prefab("ZombieBlast", "ZombieBlast");
         blast.AddComponent<SuicideZombiePS1>();
         SkinnedMeshRenderer skin = null;
         GameObject enemy = Enemy(new Vector3(0, 0, -1.5f), go =>

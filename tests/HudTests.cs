@@ -45,8 +45,7 @@ public class HudTests
     /// <summary>A prefab asset that comes out active: a template kept under an inactive holder.</summary>
     static GameObject PopUpPrefab(string tag)
     {
-        GameObject template = World.Child(World.Prefab("Assets"), tag);
-        template.tag = tag;
+        GameObject template = World.Prefab(tag, tag);
         template.AddComponent<TextMeshPro>();
         template.AddComponent<Animation>();
         return template;

@@ -24,14 +24,6 @@ public class ItemTests
         Host.Step();
     }
 
-    /// <summary>An active template kept under an inactive holder, so its copies come out active.</summary>
-    static GameObject Template(string name, string tag)
-    {
-        GameObject template = World.Child(World.Prefab(name + "s"), name);
-        template.tag = tag;
-        return template;
-    }
-
     static ItemProperties Item(string name, int width = 1, int height = 1)
     {
         ItemProperties item = ScriptableObject.CreateInstance<ItemProperties>();
@@ -58,9 +50,9 @@ public class ItemTests
     /// <summary>The item lying in the world as its prefab holds it.</summary>
     static GameObject Loot(ItemProperties item)
     {
-        GameObject loot = Template(item.itemName, "Item");
+        GameObject loot = World.Prefab(item.itemName, "Item");
         loot.AddComponent<ItemContainer>().itemProperties = item;
-        loot.AddComponent<DropItemControl>().itemPickUpSound = Template("PickUpSound", "Sound");
+        loot.AddComponent<DropItemControl>().itemPickUpSound = World.Prefab("PickUpSound", "Sound");
         loot.AddComponent<SphereCollider>().isTrigger = true;
         item.itemObj = loot;
         return loot;
@@ -331,7 +323,7 @@ public class ItemTests
         OpenInventory();
         GameObject near = World.Enemy(new Vector3(0, 0, 2));
         GameObject far = World.Enemy(new Vector3(0, 0, 10));
-        GameObject bomb = Template("PoisonCloud", "Bomb");
+        GameObject bomb = World.Prefab("PoisonCloud", "Bomb");
         bomb.AddComponent<DestroyObject>().enabled = false;
         SmokeBomb smoke = bomb.AddComponent<SmokeBomb>();
         smoke.range = 3;

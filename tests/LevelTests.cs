@@ -16,24 +16,13 @@ public class LevelTests
         return XDocument.Load(file).Descendants("NextEXP").Select(row => int.Parse(row.Value)).ToArray();
     }
 
-    /// <summary>Makes a prefab template come out active: switched on, but kept under an inactive holder.</summary>
-    static void ActiveTemplate(GameObject template, GameObject holder)
-    {
-        template.transform.SetParent(holder.transform, false);
-        template.SetActive(true);
-    }
-
     [Fact]
     public void EnemyDeathGivesExpThatLevelsThePlayerUp()
     {
         World.Ground();
         GameObject player = World.Player(Vector3.zero);
         CharacterProperties stat = player.GetComponent<CharacterProperties>();
-        GameObject assets = World.Prefab("Assets");
-        ActiveTemplate(stat.levelUpObj, assets);
-        GameObject levelUpText = player.GetComponent<DisplayLevelUpText>().textObj;
-        levelUpText.tag = "LevelUpText";
-        ActiveTemplate(levelUpText, assets);
+        player.GetComponent<DisplayLevelUpText>().textObj.tag = "LevelUpText";
         stat.dashSkill = World.Child(player, "Dash");
         stat.knockbackSkill = World.Child(player, "KnockBack");
         stat.daggerSkill = World.Child(player, "Dagger");

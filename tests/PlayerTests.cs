@@ -15,20 +15,10 @@ public class EnableCounter : MonoBehaviour
 
 public class PlayerTests
 {
-    readonly GameObject assets;
 
     public PlayerTests()
     {
         Host.Reset();
-        assets = World.Prefab("Assets");
-    }
-
-    /// <summary>A prefab that comes out active: an active template kept under an inactive holder.</summary>
-    GameObject Template(string name, string tag = "Untagged")
-    {
-        GameObject template = World.Child(assets, name);
-        template.tag = tag;
-        return template;
     }
 
     /// <summary>The player standing on the ground, its energy regeneration effect set.</summary>
@@ -36,7 +26,7 @@ public class PlayerTests
     {
         World.Ground();
         GameObject player = World.Player(Vector3.zero);
-        player.GetComponent<Energy>().regenPS = Template("EnergyRegen", "EnergyRegen");
+        player.GetComponent<Energy>().regenPS = World.Prefab("EnergyRegen", "EnergyRegen");
         Host.Step();
         return player;
     }
@@ -59,8 +49,8 @@ public class PlayerTests
     /// <summary>The skill set the player prefab holds: Shadow Dash, Spectral Dagger, Knock Back, with SkillAtk on the buttons.</summary>
     SkillManager Skills(GameObject player)
     {
-        GameObject dashEffect = Template("ShadowDashPS");
-        dashEffect.AddComponent<ShadowDashPS1>().afterImage = Template("AfterImage", "AfterImage");
+        GameObject dashEffect = World.Prefab("ShadowDashPS");
+        dashEffect.AddComponent<ShadowDashPS1>().afterImage = World.Prefab("AfterImage", "AfterImage");
         dashEffect.AddComponent<DestroyObject>().enabled = false;
         ShadowDashInfo dash = Info<ShadowDashInfo>(Skill.SkillName.ShadowDash, 2, 20, dashEffect);
         dash.dashDistance = 4;
@@ -69,7 +59,7 @@ public class PlayerTests
         dash.atkRange = 1;
         dash.dmgList = Damage(Element.Physical, 100);
 
-        GameObject daggerEffect = Template("SpectralDaggerPS");
+        GameObject daggerEffect = World.Prefab("SpectralDaggerPS");
         Transform floatPoint = World.Child(daggerEffect, "FloatPoint").transform;
         floatPoint.localPosition = new Vector3(0, 0.5f, 0);
         GameObject model = World.Child(daggerEffect, "Dagger", false);
@@ -83,13 +73,13 @@ public class PlayerTests
         modelDagger.moveSpeed = 5;
         SpectralDaggerPS1 daggers = daggerEffect.AddComponent<SpectralDaggerPS1>();
         daggers.spectralModelDaggers = new List<SpectralDaggerPS2> { modelDagger };
-        daggers.tailModel = Template("Tail");
+        daggers.tailModel = World.Prefab("Tail");
         daggers.tailModel.AddComponent<SpectralDaggerPS3>();
         SpectralDaggerInfo dagger = Info<SpectralDaggerInfo>(Skill.SkillName.SpectralDagger, 3, 10, daggerEffect);
         dagger.flyDistance = 5;
         dagger.dmgList = Damage(Element.Physical, 100);
 
-        GameObject knockEffect = Template("KnockBackPS");
+        GameObject knockEffect = World.Prefab("KnockBackPS");
         knockEffect.AddComponent<KnockBackPS1>();
         knockEffect.AddComponent<DestroyObject>().enabled = false;
         KnockBackInfo knock = Info<KnockBackInfo>(Skill.SkillName.KnockBack, 4, 30, knockEffect);
@@ -268,7 +258,7 @@ public class PlayerTests
         Energy energy = player.GetComponent<Energy>();
         GameObject enemy = Enemy(new Vector3(0, 0, 2));
         Health enemyHealth = enemy.GetComponent<Health>();
-        GameObject shuriken = Template("Shuriken", "Shuriken");
+        GameObject shuriken = World.Prefab("Shuriken", "Shuriken");
         shuriken.AddComponent<Animation>();
         shuriken.AddComponent<SphereCollider>().isTrigger = true;
         ShurikenControl control = shuriken.AddComponent<ShurikenControl>();
@@ -307,7 +297,7 @@ public class PlayerTests
         GameObject player = Player();
         Animator animator = player.GetComponent<Animator>();
         Transform weapon = player.GetComponent<EquipmentControl>().rightWeapon;
-        GameObject effect = Template("ChargeFX");
+        GameObject effect = World.Prefab("ChargeFX");
         DestroyObject timer = effect.AddComponent<DestroyObject>();
         timer.enabled = false;
         timer.delay = 0.5f;

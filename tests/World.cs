@@ -30,10 +30,15 @@ public static class World
         return child;
     }
 
-    /// <summary>An inactive template standing in for a prefab asset.</summary>
-    public static GameObject Prefab(string name)
+    /// <summary>
+    /// A template standing in for a prefab asset: active itself, so its copies come out active, but kept
+    /// under an inactive holder, so the template never runs.
+    /// </summary>
+    public static GameObject Prefab(string name, string tag = "Untagged")
     {
-        return Child(null, name, false);
+        GameObject template = Child(Child(null, name + "Asset", false), name);
+        template.tag = tag;
+        return template;
     }
 
     static GameObject Begin(string name, string tag, string layer, Vector3 position)
