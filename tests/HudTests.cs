@@ -14,9 +14,6 @@ public class HudTests
         Host.Reset();
         player = World.Player(Vector3.zero);
         stat = player.GetComponent<CharacterProperties>();
-        GameObject leftWeapon = World.Child(player, "LeftWeapon");
-        leftWeapon.AddComponent<ItemContainer>();
-        player.GetComponent<EquipmentControl>().leftWeapon = leftWeapon.transform;
     }
 
     static TextMeshProUGUI Label(GameObject parent, string name)

@@ -18,7 +18,7 @@ public class ItemPanelTests
     UIHotkey hotkey;
 
     /// <summary>
-    /// The player with both hands ready for weapons, and the HUD canvas as the scene holds it: UIHotkey
+    /// The player, and the HUD canvas as the scene holds it: UIHotkey
     /// with the inventory grid (2 x 2 cells of 100 px around 400, 600), the hotbar, the equipment panel
     /// (around 1400, 600), the stats panel lines and the tips.
     /// </summary>
@@ -27,10 +27,6 @@ public class ItemPanelTests
         GameObject player = World.Player(Vector3.zero);
         stat = player.GetComponent<CharacterProperties>();
         EquipmentControl equipment = player.GetComponent<EquipmentControl>();
-        equipment.leftWeapon = World.Child(player, "LeftWeapon").transform;
-        equipment.leftWeapon.gameObject.AddComponent<ItemContainer>();
-        World.Child(equipment.leftWeapon.gameObject, "WeaponEffect", false);
-        World.Child(equipment.rightWeapon.gameObject, "WeaponEffect", false);
         inventoryManager = player.AddComponent<InventoryManager>();
 
         canvas = World.Canvas();

@@ -26,7 +26,6 @@ public class PlayerTests
     {
         World.Ground();
         GameObject player = World.Player(Vector3.zero);
-        player.GetComponent<Energy>().regenPS = World.Prefab("EnergyRegen", "EnergyRegen");
         Host.Step();
         return player;
     }
@@ -305,15 +304,19 @@ public class PlayerTests
         charge.weaponFX = effect;
         charge.start = 0.5f;
 
+        Transform leftWeapon = player.GetComponent<EquipmentControl>().leftWeapon;
+        int idle = weapon.childCount;
         animator.SetInteger("Hit", 4);
         int before = -1;
         Play(animator, 0.4f, () => { if (before < 0) before = weapon.childCount; }, charge);
-        Assert.Equal(0, before);
-        Assert.Equal(1, weapon.childCount);
-        Assert.Equal(weapon.position, weapon.GetChild(0).position);
+        Assert.Equal(idle, before);
+        Assert.Equal(idle + 1, weapon.childCount);
+        Assert.Equal(weapon.position, weapon.GetChild(idle).position);
+        Assert.Equal(leftWeapon.position, leftWeapon.GetChild(idle).position);
         Assert.Equal(0, animator.GetInteger("Hit"));
         Host.Run(0.6f);
-        Assert.Equal(0, weapon.childCount);
+        Assert.Equal(idle, weapon.childCount);
+        Assert.Equal(idle, leftWeapon.childCount);
         Assert.Empty(Host.Exceptions);
     }
 

@@ -55,11 +55,13 @@ public static class World
         return go;
     }
 
-    static Transform HeldWeapon(GameObject owner, WeaponProperties weapon)
+    /// <summary>A hand's weapon holder: the item it holds and the weapon's effect, hidden.</summary>
+    static Transform HeldWeapon(GameObject owner, string name, WeaponProperties weapon, float x = 0.4f)
     {
-        GameObject held = Child(owner, weapon.name);
-        held.transform.localPosition = new Vector3(0.4f, 1f, 0.3f);
+        GameObject held = Child(owner, name);
+        held.transform.localPosition = new Vector3(x, 1f, 0.3f);
         held.AddComponent<ItemContainer>().itemProperties = weapon;
+        Child(held, "WeaponEffect", false);
         return held.transform;
     }
 
@@ -88,7 +90,7 @@ public static class World
         return stat;
     }
 
-    /// <summary>The player as its prefab holds it, facing +z, with a default weapon in the right hand.</summary>
+    /// <summary>The player as its prefab holds it, facing +z, with a default weapon in the right hand and an empty left hand.</summary>
     public static GameObject Player(Vector3 position)
     {
         GameObject player = Begin("Player", "Player", "ControllableCharacter", position);
@@ -105,12 +107,14 @@ public static class World
         energy.delay = 2;
         energy.regenRate = 5;
         energy.interval = 0.5f;
+        energy.regenPS = Prefab("EnergyRegen", "EnergyRegen");
         player.AddComponent<Exp>();
 
         EquipmentControl equipment = player.AddComponent<EquipmentControl>();
         equipment.defaultWeapon = Weapon("Sword", 20);
         equipment.rightHand = Child(player, "RightHand").transform;
-        equipment.rightWeapon = HeldWeapon(player, equipment.defaultWeapon);
+        equipment.rightWeapon = HeldWeapon(player, equipment.defaultWeapon.name, equipment.defaultWeapon);
+        equipment.leftWeapon = HeldWeapon(player, "LeftWeapon", null, -0.4f);
 
         ActionControl action = player.AddComponent<ActionControl>();
         action.centerPoint = Child(player, "Center").transform;
@@ -174,7 +178,7 @@ public static class World
         enemy.AddComponent<Health>();
 
         EquipmentControl equipment = enemy.AddComponent<EquipmentControl>();
-        equipment.rightWeapon = HeldWeapon(enemy, Weapon("Claw", 10));
+        equipment.rightWeapon = HeldWeapon(enemy, "Claw", Weapon("Claw", 10));
 
         EnemyBrain brain = enemy.AddComponent<EnemyBrain>();
         brain.UI = Child(enemy, "HPBar");
