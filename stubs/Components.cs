@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public partial class Animator : Behaviour
+    public class Animator : Behaviour
     {
         [NonSerialized] private readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 

@@ -266,7 +266,7 @@ namespace UnityEngine
         }
     }
 
-    public static partial class Time
+    public static class Time
     {
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
@@ -276,7 +276,7 @@ namespace UnityEngine
 
     public enum KeyCode { None, A, D, I, L, O, U, Space, Tab, Escape, Alpha1, Alpha2, Alpha3, Alpha4 }
 
-    public static partial class Input
+    public static class Input
     {
         internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
         internal static readonly HashSet<string> buttonsDown = new HashSet<string>();

@@ -205,7 +205,7 @@ namespace UnityEngine
         public static int Max(params int[] values) { int m = values[0]; foreach (int v in values) m = Math.Max(m, v); return m; }
     }
 
-    public static partial class Random
+    public static class Random
     {
         internal static System.Random generator = new System.Random();
 
