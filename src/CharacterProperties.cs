@@ -507,8 +507,7 @@ public class CharacterProperties : MonoBehaviour
     */
     public float CalculateDmgWillTake(Transform source, Transform dealer, Vector3 dealerForward, List<WeaponProperties.DmgForEachType> dmgList)
     {
-        // The attacker's stats give the base damage. The crit roll uses this character's
-        // CritChance and CritDmg.
+        // The attacker's stats give the base damage, CritChance and CritDmg.
         if (source != null)
         {
             CharacterProperties sourceStat = source.GetComponent<CharacterProperties>();
@@ -520,14 +519,14 @@ public class CharacterProperties : MonoBehaviour
 
 
             // Step 2: Crit Check
-            if (Random.Range(1, 100) <= CritChance) // (%)
+            if (Random.Range(1, 100) <= sourceStat.CritChance) // (%)
             {
                 // Crit Dmg (%)
-                damage = damage * (CritDmg / 100f);
+                damage = damage * (sourceStat.CritDmg / 100f);
 
                 // Replace Dmg from Source
                 for(int i = 0; i < dmgTypeContribution.Length; i++)
-                    sourceStat.dmgTypeContribution[i].damage *= CritDmg / 100f;
+                    sourceStat.dmgTypeContribution[i].damage *= sourceStat.CritDmg / 100f;
 
                 // The flag lives on Health so the damage display can show crit hits.
                 hp.IsCrit = true;
@@ -591,14 +590,14 @@ public class CharacterProperties : MonoBehaviour
 
 
             // Step 2: Crit Check
-            if (Random.Range(1f, 100f) <= CritChance) // (%)
+            if (Random.Range(1f, 100f) <= sourceStat.CritChance) // (%)
             {
                 // Crit Dmg (%)
-                damage = damage * (CritDmg / 100f);
+                damage = damage * (sourceStat.CritDmg / 100f);
 
                 // Replace Dmg from Source
                 for (int i = 0; i < dmgTypeContribution.Length; i++)
-                    sourceStat.dmgTypeContribution[i].damage *= CritDmg / 100f;
+                    sourceStat.dmgTypeContribution[i].damage *= sourceStat.CritDmg / 100f;
 
                 hp.IsCrit = true;
             }
@@ -618,7 +617,7 @@ public class CharacterProperties : MonoBehaviour
                     DamageBonus b = dmgBonusList.Find(bonus => bonus.dmgType == dmg.type);         // Elemental bonus card effect
 
                     damage += (dmg.damage * _damage / 100) * (1f + b.percent / 100f);               // Adding the new damage
-                    damage -= damage * (GetDmgReductionPercent(sourceStat.CurrentLevel, dmg.type, true)) / 100f;               // Reducing by max of those types
+                    damage -= damage * (GetDmgReductionPercent(sourceStat.CurrentLevel, dmg.type, ignoreArmor)) / 100f;               // Reducing by max of those types
                 }); ;
             }
             else
@@ -626,7 +625,7 @@ public class CharacterProperties : MonoBehaviour
                 // NORMAL DAMAGE
                 for (int i = 0; i < sourceStat.dmgTypeContribution.Length; i++)
                 {
-                    damage -= sourceStat.dmgTypeContribution[i].damage * (GetDmgReductionPercent(sourceStat.CurrentLevel, sourceStat.dmgTypeContribution[i].type, true)) / 100f;
+                    damage -= sourceStat.dmgTypeContribution[i].damage * (GetDmgReductionPercent(sourceStat.CurrentLevel, sourceStat.dmgTypeContribution[i].type, ignoreArmor)) / 100f;
                 }
             }
 

@@ -25,7 +25,8 @@ public class DisplayEXPText : DisplayPopUpText
 
     protected override void UpdateText(BarProgress bar)
     {
-        // A drop in experience does not update current.
+        // A drop in experience (a level up) only updates current, so the next gain shows its own
+        // amount.
         if (current < bar.CurrentValue)
         {
             GameObject temp = Instantiate(textObj, transform.TransformPoint(startPosition), Quaternion.Euler(0, -90, 0));
@@ -34,5 +35,6 @@ public class DisplayEXPText : DisplayPopUpText
             tmp.SetText(string.Format("EXP {0:0.#}", bar.CurrentValue - current));
             current = bar.CurrentValue;
         }
+        else current = bar.CurrentValue;
     }
 }

@@ -48,7 +48,8 @@ public class EnemySkillAtk : MonoBehaviour
     //determine which skill to evoke
     private IEnumerator SlowUpdate()
     {
-        while (true)
+        // The loop ends once this script is disabled, as at death.
+        while (enabled)
         {
             if (meleeAtk != null)
             {

@@ -149,8 +149,7 @@ public class InventoryUI : MonoBehaviour
     }
     #region HightlightFunctions
     /// <summary>
-    /// True when no covered cell is occupied. A block that runs past the grid edge skips the checks
-    /// and also returns true, so callers must bound-check or accept the overflow.
+    /// True when no covered cell is occupied. A block that runs past the grid edge is not available.
     /// </summary>
     public bool CheckAvailableBlock(ItemProperties.BlockSize blockSize, int row, int col)
     {
@@ -165,7 +164,9 @@ public class InventoryUI : MonoBehaviour
                             return false;
                 }
             }
+            else return false;
         }
+        else return false;
         return true;
     }
 
@@ -387,33 +388,34 @@ public class InventoryUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Frees the block and hands back the icon, moved to the canvas root and resized to its own
-    /// stored size. It returns at the first cell that has an icon, so only cells scanned up to that
-    /// point are cleared; callers are expected to pass the top-left cell.
+    /// Frees every cell of the block and hands back the icon, moved to the canvas root and resized
+    /// to its own stored size; callers are expected to pass the top-left cell.
     /// </summary>
     public GameObject UnassignItemBlock(ItemProperties item, int row, int col)
     {
+        GameObject ptr = null;
         for (int i = row; i < item.blockSize.y + row; i++)
         {
             for (int j = col; j < item.blockSize.x + col; j++)
             { 
                 // The icon is read before the cell is cleared, since clearing sets itemUIObj to
                 // null.
-                GameObject ptr = inventoryCells[i, j].itemUIObj;
+                if (inventoryCells[i, j].itemUIObj != null)
+                    ptr = inventoryCells[i, j].itemUIObj;
                 inventoryCells[i, j].firstCell = null;
                 inventoryCells[i, j].item = null;
                 inventoryCells[i, j].itemUIObj = null;
                 inventoryCells[i, j].isOccupied = false;
                 inventoryCells[i, j].cell.GetComponent<ItemSlotInfo>().itemUI = null;
                 inventoryCells[i, j].cell.GetComponent<ItemSlotInfo>().item = null;
-                if (ptr != null)
-                {
-                    ptr.transform.SetParent(transform.root);
-                    ItemSlotInfo slotInfo = ptr.GetComponent<ItemSlotInfo>();
-                    ptr.GetComponent<RectTransform>().sizeDelta = new Vector2(slotInfo.sizeX, slotInfo.sizeY);
-                    return ptr;
-                }
             }
+        }
+        if (ptr != null)
+        {
+            ptr.transform.SetParent(transform.root);
+            ItemSlotInfo slotInfo = ptr.GetComponent<ItemSlotInfo>();
+            ptr.GetComponent<RectTransform>().sizeDelta = new Vector2(slotInfo.sizeX, slotInfo.sizeY);
+            return ptr;
         }
 
         return null;

@@ -337,7 +337,7 @@ public class ItemIconClick : MonoBehaviour
 
     public void UseItemUIEventHotBar()
     {
-        inventoryUI.RemoveItemFromUI(slotInfo.item, slotInfo.y, slotInfo.x);
+        GameObject.FindGameObjectWithTag("Hotbar").GetComponentInChildren<InventoryUI>().RemoveItemFromUI(slotInfo.item, slotInfo.y, slotInfo.x);
     }
 
     public bool IsMoving { get => isMoving; set => isMoving = value; }

@@ -58,8 +58,8 @@ public class KnockBackPS1 : MonoBehaviour
     {
         GetTargetInRange(info.atkRange).ForEach(item =>
         {
-            // The player gains 1 health per enemy hit.
-            health.CurrentValue += 1;
+            // The player heals 1 health per enemy hit, up to the maximum.
+            health.SetCurrentValue(-1);
             float dmgDeal = item.GetComponent<CharacterProperties>().CalculateDmgWillTake(player, null, Vector3.zero, info.dmgList);
             item.GetComponent<Health>().SetCurrentValue(dmgDeal);
             item.GetComponent<EnemyBrain>().SetHitReaction();

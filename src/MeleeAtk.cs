@@ -35,7 +35,8 @@ public class MeleeAtk : MonoBehaviour
     //check if player is in attack range and the enemy is not executing atk, if true, pick an attack
     private IEnumerator SlowUpdate()
     {
-        while (true)
+        // The loop ends once this script is disabled, as at death.
+        while (enabled)
         {
             // An attack is only picked when no attack and no skill is running; the animation exit
             // sets Attack back to 0.

@@ -24,7 +24,8 @@ public class RangeAtk : MonoBehaviour
     //check if player is in attack range and the enemy is not executing atk, if true, pick an attack
     IEnumerator SlowUpdate()
     {
-        while (true)
+        // The loop ends once this script is disabled, as at death.
+        while (enabled)
         {
             // Unlike melee, this does not check brain.Skill.
             if (playerInAttackRange() && brain.Attack ==0 )

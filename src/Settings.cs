@@ -69,7 +69,9 @@ public class Settings : MonoBehaviour
 
     public void QuitToMainMenu()
     {
-        // Loads the scene at build index 0.
+        // Ends the pause, which outlives the scene, then loads the scene at build index 0.
+        Time.timeScale = 1f;
+        PauseMenu.isPaused = false;
         SceneManager.LoadScene(0);
     }
 }

@@ -60,13 +60,12 @@ public class ShurikenControl : MonoBehaviour
         {
             EquipmentControl temp = caster.GetComponent<EquipmentControl>();
             float dmg = other.GetComponent<CharacterProperties>().CalculateDmgWillTake(caster, null, Vector3.zero, temp.GetCombineDamageList());
-            // A shuriken hit does a third of the full weapon damage but triggers the hit reaction
-            // with the full amount.
+            // A shuriken hit does a third of the full weapon damage.
             other.GetComponent<Health>().SetCurrentValue(dmg / 3);
             caster.GetComponent<Energy>().SetCurrentValue(-energySteal);
 
             if (stagger)
-                other.GetComponent<ActionControl>().SetHitReaction(dmg);
+                other.GetComponent<EnemyBrain>().SetHitReaction();
         }
 
         // Only catches on the return trip, so it never vanishes while leaving the caster.

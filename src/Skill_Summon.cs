@@ -18,10 +18,9 @@ public class Skill_Summon : Skill
 
     public override void ExecuteSkill()
     {
-        // Takes a z offset from 3 to range; multiplying by forward.z flips the result, caster z
-        // included, for callers facing backward, e.g. z 10 plus offset 4, facing -1, gives -14.
-        float t = Random.Range(3, range) + Caster.position.z;
-        t *= Caster.forward.z;
+        // Takes a z offset from 3 to range along the facing, from the caster's z: z 10, offset 4,
+        // facing -1 gives 6.
+        float t = Caster.position.z + Random.Range(3, range) * Caster.forward.z;
         // x is fixed at 0, so minions spawn on the z axis.
         Vector3 pos = new Vector3(0.0f, Caster.position.y + 0.5f, t);
         Debug.Log(pos);

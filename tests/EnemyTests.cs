@@ -86,9 +86,9 @@ public class EnemyTests
     {
         GameObject player = World.Player(Vector3.zero);
         Health playerHP = player.GetComponent<Health>();
-        player.GetComponent<ActionControl>().hitReactionMissingHP = 1;
-        player.GetComponent<CharacterProperties>().CritChance = 0;
+        player.GetComponent<ActionControl>().hitReactionMissingHP = 0.5f;
         GameObject enemy = Enemy(new Vector3(0, 0, -6), go => { Movement(go); Melee(go, 2); });
+        enemy.GetComponent<CharacterProperties>().CritChance = 0;
         EnemyBrain brain = enemy.GetComponent<EnemyBrain>();
         Host.Run(0.3f);
         Assert.True(brain.Run);
@@ -157,7 +157,7 @@ public class EnemyTests
     {
         GameObject player = World.Player(Vector3.zero);
         Health playerHP = player.GetComponent<Health>();
-        player.GetComponent<ActionControl>().hitReactionMissingHP = 1;
+        player.GetComponent<ActionControl>().hitReactionMissingHP = 0.5f;
         GameObject arrow = World.Prefab("Arrow", "Projectile");
         arrow.AddComponent<SphereCollider>().isTrigger = true;
         ProjectileControl arrowControl = arrow.AddComponent<ProjectileControl>();
@@ -470,6 +470,53 @@ public class EnemyTests
         player.GetComponent<ActionControl>().Dead = true;
         Host.Run(1);
         Assert.Equal(0, brain.Skill);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void DeadEnemiesNeitherAttackNorCast()
+    {
+        World.Player(new Vector3(0, 0, -0.5f));
+        GameObject boss = Boss(new List<SkillInfo> { Info<SmashInfo>(Skill.SkillName.Smash, null) }, 0.1f, Chance(Skill.SkillName.Smash));
+        GameObject archer = Enemy(new Vector3(3, 0, 0), go =>
+        {
+            RangeAtk ranged = go.AddComponent<RangeAtk>();
+            ranged.minUpdateRate = ranged.maxUpdateRate = 0.1f;
+            ranged.attackRange = 8;
+            ranged.maxAttack = 2;
+        });
+        Host.Run(0.3f);
+        GameObject[] enemies = { boss, archer };
+        foreach (GameObject enemy in enemies)
+        {
+            enemy.GetComponent<Health>().SetCurrentValue(10000);
+            enemy.GetComponent<EnemyBrain>().resetStatus();
+            enemy.transform.rotation = Quaternion.identity;
+        }
+
+        Host.Run(0.5f);
+        Assert.All(enemies, enemy => Assert.True(enemy.GetComponent<EnemyBrain>().Attack == 0 && enemy.GetComponent<EnemyBrain>().Skill == 0 && enemy.transform.forward == Vector3.forward));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void BossSummonsMinionsInFrontOfItWhereverItStands()
+    {
+        World.Player(new Vector3(0, 0, -50));
+        GameObject monster = Enemy(new Vector3(0, 0, 100), go => Melee(go, 1));
+        monster.transform.SetParent(World.Prefab("Prefabs").transform);
+        monster.GetComponent<MeleeAtk>().enabled = false;
+        SummonInfo summon = Info<SummonInfo>(Skill.SkillName.Summon, null);
+        summon.range = 4;
+        summon.monster = monster;
+        GameObject boss = Boss(new List<SkillInfo> { summon }, 100, Chance(Skill.SkillName.Summon));
+        boss.transform.position = new Vector3(0, 0, 5);
+
+        // Facing -z from z = 5, minions land 3 to 4 in front: z 1 to 2.
+        for (int i = 0; i < 5; i++) boss.GetComponent<SkillManager>().skills[0].ExecuteSkill();
+        GameObject[] summoned = Array.FindAll(GameObject.FindGameObjectsWithTag("Enemy"), enemy => enemy != boss && enemy != monster);
+        Assert.Equal(5, summoned.Length);
+        Assert.All(summoned, enemy => Assert.InRange(enemy.transform.position.z, 1f, 2f));
         Assert.Empty(Host.Exceptions);
     }
 

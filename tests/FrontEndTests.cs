@@ -196,6 +196,25 @@ public class FrontEndTests
     }
 
     [Fact]
+    public void QuittingToTheMainMenuEndsThePause()
+    {
+        GameObject player = World.Player(Vector3.zero);
+        player.SetActive(false);
+        player.AddComponent<PauseMenu>().pauseMenuUI = World.Child(null, "PauseMenu", false);
+        player.SetActive(true);
+        PauseMenu.isPaused = false;
+        Host.PressKey(KeyCode.Escape);
+        Host.Step();
+        Assert.Equal(0, Time.timeScale);
+
+        new GameObject("SettingMenu").AddComponent<Settings>().QuitToMainMenu();
+        Assert.Equal(0, Host.LoadedScene);
+        Assert.Equal(1, Time.timeScale);
+        Assert.False(PauseMenu.isPaused);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
     public void HoveredButtonsGrowAndShowTheHoverText()
     {
         GameObject canvas = World.Canvas();

@@ -199,6 +199,26 @@ public class HudTests
     }
 
     [Fact]
+    public void EXPTextShowsEachGainAfterALevelUp()
+    {
+        GameObject expText = PopUpPrefab("EXPText");
+        expText.AddComponent<EXPTextControl>().lifeTime = 5;
+        HeadPanel<DisplayEXPText>(player, expText);
+        Exp exp = player.GetComponent<Exp>();
+        Host.Step();
+
+        // 70 / 100, then 45 more levels up to 15 / 150; the later kills show 50 and 40.
+        foreach (float gain in new[] { 70f, 45f, 50f, 40f })
+        {
+            exp.SetCurrentValue(gain);
+            Host.Step();
+        }
+        Assert.Equal(105, exp.CurrentValue);
+        Assert.Equal(new[] { "EXP 40", "EXP 50", "EXP 70" }, Spawned("EXPText").Select(text => text.GetComponent<TextMeshPro>().text).OrderBy(text => text));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
     public void DamageTextIsOrangeOnlyForCritsAndHealingShowsNone()
     {
         GameObject enemy = World.Enemy(new Vector3(0, 0, 3));

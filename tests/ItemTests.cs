@@ -177,6 +177,39 @@ public class ItemTests
     }
 
     [Fact]
+    public void ABlockPastTheGridEdgeIsNotAvailable()
+    {
+        OpenInventory();
+        InventoryManager manager = player.GetComponent<InventoryManager>();
+        for (int i = 0; i < 4; i++) manager.AddItem(Item("Ring" + i));
+        GameObject spear = Object.Instantiate(Loot(Item("Spear", 1, 2)), player.transform.position, Quaternion.identity);
+        Host.Step();
+        Assert.False(spear == null);
+        Assert.Equal(4, manager.itemList.Count);
+        Assert.False(inventory.inventoryCells[2, 0].isOccupied);
+        Assert.False(player.GetComponent<ActionControl>().textPickupUI.activeSelf);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void AMovedMultiCellItemFreesEveryCellItLeaves()
+    {
+        OpenInventory();
+        InventoryManager manager = player.GetComponent<InventoryManager>();
+        manager.AddItem(Item("Sword"));
+        manager.AddItem(Item("Dagger"));
+        manager.AddItem(Item("Club", 1, 2));
+        GameObject clubIcon = inventory.inventoryCells[0, 2].itemUIObj;
+        Assert.Same(clubIcon, inventory.inventoryCells[1, 2].itemUIObj);
+
+        Click(clubIcon, Over(inventory, 0, 2));
+        Click(clubIcon, Over(inventory, 0, 3));
+        Assert.Same(clubIcon, inventory.inventoryCells[1, 3].itemUIObj);
+        Assert.False(inventory.inventoryCells[0, 2].isOccupied || inventory.inventoryCells[1, 2].isOccupied);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
     public void IconsMoveSwapAndStackBetweenInventoryAndHotbar()
     {
         OpenInventory();
@@ -266,6 +299,29 @@ public class ItemTests
         Host.ReleaseKey(KeyCode.Alpha1);
         Assert.Equal(50, energy.CurrentValue);
         Assert.Equal(1, hotbar.inventoryCells[0, 0].itemUIObj.transform.Find("Stack").GetComponent<InventoryCellAmount>().Amount);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void AHotbarKeyTakesFromTheHotbarWhereverThePointerIs()
+    {
+        OpenInventory();
+        InventoryManager manager = player.GetComponent<InventoryManager>();
+        Health hp = player.GetComponent<Health>();
+        hp.CurrentValue = 10;
+        ConsumableProperties potion = Consumable<SmallHpPotionExecute>(20);
+        manager.AddItem(hotbar, potion);
+        manager.AddItem(hotbar, potion);
+        manager.AddItem(Item("Ruby"));
+        Input.mousePosition = Over(inventory, 0, 0);
+        Host.Step();
+        Host.PressKey(KeyCode.Alpha1);
+        Host.Step();
+        Host.ReleaseKey(KeyCode.Alpha1);
+        Host.Step();
+        Assert.Equal(10 + 0.2f * hp.MaxValue, hp.CurrentValue);
+        Assert.Equal(1, hotbar.inventoryCells[0, 0].itemUIObj.transform.Find("Stack").GetComponent<InventoryCellAmount>().Amount);
+        Assert.Equal("Ruby", inventory.inventoryCells[0, 0].itemUIObj.GetComponent<ItemSlotInfo>().item.itemName);
         Assert.Empty(Host.Exceptions);
     }
 

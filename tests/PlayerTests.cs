@@ -21,11 +21,12 @@ public class PlayerTests
         Host.Reset();
     }
 
-    /// <summary>The player standing on the ground, its energy regeneration effect set.</summary>
+    /// <summary>The player standing on the ground, its energy regeneration effect set, with no crits.</summary>
     GameObject Player()
     {
         World.Ground();
         GameObject player = World.Player(Vector3.zero);
+        player.GetComponent<CharacterProperties>().CritChance = 0;
         Host.Step();
         return player;
     }
@@ -117,13 +118,6 @@ public class PlayerTests
         return box;
     }
 
-    static GameObject Enemy(Vector3 position)
-    {
-        GameObject enemy = World.Enemy(position);
-        enemy.GetComponent<CharacterProperties>().CritChance = 0;
-        return enemy;
-    }
-
     static T Ui<T>(out GameObject go) where T : MonoBehaviour
     {
         go = new GameObject(typeof(T).Name);
@@ -192,7 +186,7 @@ public class PlayerTests
         GameObject player = Player();
         Animator animator = player.GetComponent<Animator>();
         Energy energy = player.GetComponent<Energy>();
-        GameObject enemy = Enemy(new Vector3(0, 0, 1.5f));
+        GameObject enemy = World.Enemy(new Vector3(0, 0, 1.5f));
         Health enemyHealth = enemy.GetComponent<Health>();
         GameObject box = DropBox(new Vector3(0, 0, -1));
         List<EnableCounter> slashes = player.GetComponent<SlashFXContrainer>().slashFXList.ConvertAll(fx => fx.AddComponent<EnableCounter>());
@@ -255,7 +249,7 @@ public class PlayerTests
     {
         GameObject player = Player();
         Energy energy = player.GetComponent<Energy>();
-        GameObject enemy = Enemy(new Vector3(0, 0, 2));
+        GameObject enemy = World.Enemy(new Vector3(0, 0, 2));
         Health enemyHealth = enemy.GetComponent<Health>();
         GameObject shuriken = World.Prefab("Shuriken", "Shuriken");
         shuriken.AddComponent<Animation>();
@@ -264,6 +258,7 @@ public class PlayerTests
         control.speed = 10;
         control.range = 3;
         control.energySteal = 5;
+        control.stagger = true;
         ThrowShurikenBehaviour throwing = ScriptableObject.CreateInstance<ThrowShurikenBehaviour>();
         throwing.sequenceIndex = 3;
         throwing.start = 0.5f;
@@ -287,6 +282,7 @@ public class PlayerTests
         float hits = (energy.CurrentValue - 50) / control.energySteal;
         Assert.True(hits >= 1);
         Assert.Equal(enemyHealth.MaxValue - hits * hit / 3, enemyHealth.CurrentValue, 3);
+        Assert.InRange(enemy.GetComponent<Animator>().GetInteger("Hit"), 1, 2);
         Assert.Empty(Host.Exceptions);
     }
 
@@ -329,7 +325,7 @@ public class PlayerTests
         Energy energy = player.GetComponent<Energy>();
         Health health = player.GetComponent<Health>();
         player.GetComponent<CharacterProperties>().CurrentLevel = 3;
-        GameObject enemy = Enemy(new Vector3(0, 0, 2));
+        GameObject enemy = World.Enemy(new Vector3(0, 0, 2));
         Health enemyHealth = enemy.GetComponent<Health>();
         GameObject box = DropBox(new Vector3(0, 0, 3));
         // Each skill does 100% of the sword's 20 + str 10%, less the enemy's armor 5 against level 3.
@@ -371,8 +367,8 @@ public class PlayerTests
         Host.Run(0.5f);
         Assert.Equal(2 * hit, enemyHealth.MaxValue - enemyHealth.CurrentValue, 3);
 
-        health.SetCurrentValue(10);
-        float hurt = health.CurrentValue;
+        // Half an HP short: the 1 HP heal fills the bar and no more.
+        health.CurrentValue = health.MaxValue - 0.5f;
         Host.PressButton("Skill3");
         Host.Step();
         Assert.Equal(3, animator.GetInteger("Skill"));
@@ -388,7 +384,7 @@ public class PlayerTests
         Assert.Equal(0.7f, holder.volume);
         Assert.True(holder.isPlaying);
         Assert.Equal(3 * hit, enemyHealth.MaxValue - enemyHealth.CurrentValue, 3);
-        Assert.Equal(hurt + 1, health.CurrentValue);
+        Assert.Equal(health.MaxValue, health.CurrentValue);
         Assert.Equal(40f, energy.CurrentValue);
         Assert.True(enemy.transform.position.z < 2);
 
@@ -469,9 +465,9 @@ public class PlayerTests
     {
         GameObject player = Player();
         CharacterProperties target = player.GetComponent<CharacterProperties>();
-        Transform attacker = Enemy(new Vector3(0, 0, 5)).transform;
+        Transform attacker = World.Enemy(new Vector3(0, 0, 5)).transform;
         CharacterProperties attackerStat = attacker.GetComponent<CharacterProperties>();
-        target.CritChance = 0;
+        attackerStat.CritChance = 0;
         target.Armor = 40;
 
         // The enemy's claw gives 10 + 5% = 10.5; armor 40 + str 10 = 50 takes half at level 1, a third at level 2.
@@ -485,10 +481,16 @@ public class PlayerTests
         Assert.Equal(5.25f, target.CalculateDmgWillTake(attacker, null, Vector3.zero, Damage(Element.Physical, 100)), 3);
         // Ignoring armor leaves all-resistance: intell 5 gives 0.5, 0.5 / 5.5 of the damage.
         Assert.Equal(9.545f, target.CalculateDmgWillTake(attacker, null, Vector3.zero, Damage(Element.Physical, 100), true), 3);
+        Assert.Equal(5.25f, target.CalculateDmgWillTake(attacker, null, Vector3.zero, Damage(Element.Physical, 100), false), 3);
         Assert.Equal(0f, target.CalculateDmgWillTake(null, null, Vector3.zero, null));
 
+        // The crit roll and its scale are the attacker's, not the target's.
         target.CritChance = 100;
+        target.CritDmg = 300;
+        Assert.Equal(5.25f, target.CalculateDmgWillTake(attacker, null, Vector3.zero, null), 3);
+        attackerStat.CritChance = 100;
         Assert.Equal(5.25f * 1.5f, target.CalculateDmgWillTake(attacker, null, Vector3.zero, null), 3);
+        Assert.Equal(5.25f * 1.5f, target.CalculateDmgWillTake(attacker, null, Vector3.zero, Damage(Element.Physical, 100), false), 3);
         player.GetComponent<Health>().GetIsCrit(out bool crit);
         Assert.True(crit);
         player.GetComponent<Health>().GetIsCrit(out crit);
