@@ -41,6 +41,27 @@ public class EnemyTests
         melee.pushbackRange = 4;
     }
 
+    static RangeAtk Ranged(GameObject enemy)
+    {
+        RangeAtk ranged = enemy.AddComponent<RangeAtk>();
+        ranged.minUpdateRate = ranged.maxUpdateRate = 0.1f;
+        ranged.attackRange = 8;
+        ranged.maxAttack = 2;
+        return ranged;
+    }
+
+    /// <summary>A summon skill whose minion prefab is a melee enemy, its attacks off until the skill wakes it.</summary>
+    static SummonInfo Summon(float range)
+    {
+        GameObject monster = Enemy(new Vector3(0, 0, 100), go => Melee(go, 1));
+        monster.transform.SetParent(World.Prefab("Prefabs").transform);
+        monster.GetComponent<MeleeAtk>().enabled = false;
+        SummonInfo summon = Info<SummonInfo>(Skill.SkillName.Summon, null);
+        summon.range = range;
+        summon.monster = monster;
+        return summon;
+    }
+
     static List<WeaponProperties.DmgForEachType> Damage(float percent)
     {
         return new List<WeaponProperties.DmgForEachType> { new WeaponProperties.DmgForEachType { type = ItemProperties.ElementType.Physical, damage = percent } };
@@ -171,10 +192,7 @@ public class EnemyTests
         RangeAtk ranged = null;
         GameObject enemy = Enemy(new Vector3(0, 0, -6), go =>
         {
-            ranged = go.AddComponent<RangeAtk>();
-            ranged.minUpdateRate = ranged.maxUpdateRate = 0.1f;
-            ranged.attackRange = 8;
-            ranged.maxAttack = 2;
+            ranged = Ranged(go);
             ranged.projectile = arrow;
             ranged.spawnPoint = World.Child(go, "SpawnPoint").transform;
         });
@@ -340,13 +358,8 @@ public class EnemyTests
         PoisonBreathInfo poison = Info<PoisonBreathInfo>(Skill.SkillName.PoisonBreath, null);
         poison.interval = 0.3f;
         poison.dmgList = Damage(10);
-        GameObject monster = Enemy(new Vector3(0, 0, 100), go => Melee(go, 1));
-        monster.transform.SetParent(World.Prefab("Prefabs").transform);
-        monster.GetComponent<MeleeAtk>().enabled = false;
-        SummonInfo summon = Info<SummonInfo>(Skill.SkillName.Summon, null);
-        summon.range = 3;
+        SummonInfo summon = Summon(3);
         summon.interval = 0.5f;
-        summon.monster = monster;
         GameObject wrack = World.Prefab("SmashEffect");
         wrack.AddComponent<SmashPS1>().wrack = new List<GameObject> { World.Prefab("Wrack", "Wrack") };
         SmashInfo smash = Info<SmashInfo>(Skill.SkillName.Smash, wrack);
@@ -478,13 +491,7 @@ public class EnemyTests
     {
         World.Player(new Vector3(0, 0, -0.5f));
         GameObject boss = Boss(new List<SkillInfo> { Info<SmashInfo>(Skill.SkillName.Smash, null) }, 0.1f, Chance(Skill.SkillName.Smash));
-        GameObject archer = Enemy(new Vector3(3, 0, 0), go =>
-        {
-            RangeAtk ranged = go.AddComponent<RangeAtk>();
-            ranged.minUpdateRate = ranged.maxUpdateRate = 0.1f;
-            ranged.attackRange = 8;
-            ranged.maxAttack = 2;
-        });
+        GameObject archer = Enemy(new Vector3(3, 0, 0), go => Ranged(go));
         Host.Run(0.3f);
         GameObject[] enemies = { boss, archer };
         foreach (GameObject enemy in enemies)
@@ -503,18 +510,12 @@ public class EnemyTests
     public void BossSummonsMinionsInFrontOfItWhereverItStands()
     {
         World.Player(new Vector3(0, 0, -50));
-        GameObject monster = Enemy(new Vector3(0, 0, 100), go => Melee(go, 1));
-        monster.transform.SetParent(World.Prefab("Prefabs").transform);
-        monster.GetComponent<MeleeAtk>().enabled = false;
-        SummonInfo summon = Info<SummonInfo>(Skill.SkillName.Summon, null);
-        summon.range = 4;
-        summon.monster = monster;
-        GameObject boss = Boss(new List<SkillInfo> { summon }, 100, Chance(Skill.SkillName.Summon));
+        GameObject boss = Boss(new List<SkillInfo> { Summon(4) }, 100, Chance(Skill.SkillName.Summon));
         boss.transform.position = new Vector3(0, 0, 5);
 
         // Facing -z from z = 5, minions land 3 to 4 in front: z 1 to 2.
         for (int i = 0; i < 5; i++) boss.GetComponent<SkillManager>().skills[0].ExecuteSkill();
-        GameObject[] summoned = Array.FindAll(GameObject.FindGameObjectsWithTag("Enemy"), enemy => enemy != boss && enemy != monster);
+        GameObject[] summoned = Array.FindAll(GameObject.FindGameObjectsWithTag("Enemy"), enemy => enemy != boss);
         Assert.Equal(5, summoned.Length);
         Assert.All(summoned, enemy => Assert.InRange(enemy.transform.position.z, 1f, 2f));
         Assert.Empty(Host.Exceptions);
