@@ -25,16 +25,15 @@ public class DisplayEXPText : DisplayPopUpText
 
     protected override void UpdateText(BarProgress bar)
     {
-        // A drop in experience (a level up) only updates current, so the next gain shows its own
-        // amount.
         if (current < bar.CurrentValue)
         {
             GameObject temp = Instantiate(textObj, transform.TransformPoint(startPosition), Quaternion.Euler(0, -90, 0));
             TextMeshPro tmp = temp.GetComponent<TextMeshPro>();
             // A gain from 40 to 55.5 shows "EXP 15.5".
             tmp.SetText(string.Format("EXP {0:0.#}", bar.CurrentValue - current));
-            current = bar.CurrentValue;
         }
-        else current = bar.CurrentValue;
+        // current follows the bar up and down (a level up drops it), so each gain shows its own
+        // amount.
+        current = bar.CurrentValue;
     }
 }
