@@ -118,6 +118,7 @@ public class ActionControl : MonoBehaviour
     public void SetFall(bool value)
     {
         ResetStatus();
+        fall = value;
         anim.SetInteger("Hit", 0);
         anim.SetBool("Fall", value);
     }

@@ -37,8 +37,9 @@ public class BatMove : MonoBehaviour
         {
             if (IsPlayerInRange(dropRange))
             {
-                // Play restarts every frame while diving.
-                audioSource.Play();
+                // The dive sound starts once and is not restarted while it plays.
+                if (!audioSource.isPlaying)
+                    audioSource.Play();
                 transform.position = Vector3.MoveTowards(transform.position, player.position, flySpeed*2 * Time.deltaTime);
             }
             else
@@ -52,7 +53,7 @@ public class BatMove : MonoBehaviour
         }
 
 
-        transform.rotation = Quaternion.LookRotation(-player.position);
+        transform.rotation = Quaternion.LookRotation(player.position - transform.position);
     }
 
     private bool IsPlayerInRange(float range)

@@ -287,8 +287,8 @@ public class CharacterProperties : MonoBehaviour
             // Unlock Skill
             if(dashSkill != null)
             {
-                // Level 1 or higher always unlocks dash on the first level-up, and each later
-                // threshold adds one skill.
+                // Dash is shown from level 1 (Start hides only the other two); knock back unlocks
+                // at level 2 and dagger at 3.
                 if (CurrentLevel >= 1 && !dashSkill.activeInHierarchy)
                     dashSkill.SetActive(true);
 
@@ -328,16 +328,18 @@ public class CharacterProperties : MonoBehaviour
     {
         string letter = " ";
 
-        // Levels outside 2..4 show "NEW SKILL: " followed by a blank.
+        // Each level names the skill it unlocks: dash is there from level 1, knock back comes at
+        // 2 and dagger at 3, as in LevelUp and SkillAtk. Other levels show "NEW SKILL: " followed
+        // by a blank.
         switch (CurrentLevel)
         {
-            case 2:
+            case 1:
                 letter = "SHADOW DANCE - PRESS Q";
                 break;
-            case 3:
+            case 2:
                 letter = "KNOCK BACK - PRESS W";
                 break;
-            case 4:
+            case 3:
                 letter = "SPECTRAL DAGGER - PRESS E";
                 break;
         }

@@ -84,9 +84,8 @@ public class DialogManager : MonoBehaviour
 
     public void StopConversation()
     {
-        // StopCoroutine here is given a new enumerator that was never started, so it doesn't stop
-        // the running sequence; only the panel is hidden.
-        StopCoroutine(DisplayDialogs());
+        // Stops the running sequence too, so it no longer changes the text once the panel is hidden.
+        StopAllCoroutines();
         conversationUI.SetActive(false);
     }
 

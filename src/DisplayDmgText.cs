@@ -28,8 +28,7 @@ public class DisplayDmgText : DisplayPopUpText
 
     protected override void UpdateText(BarProgress bar)
     {
-        // Only a drop in health spawns text; healing updates nothing, so current stays at its
-        // older, lower value.
+        // Only a drop in health spawns text.
         if (current > bar.CurrentValue)
         {
             GameObject temp = Instantiate(textObj, transform.TransformPoint(startPosition), Quaternion.Euler(0, -90, 0));
@@ -39,7 +38,9 @@ public class DisplayDmgText : DisplayPopUpText
             hp.GetIsCrit(out bool bonusCrit);
             // Crit hits are shown in orange.
             if (bonusCrit) tmp.color = new Color32(255, 106, 0, 255);
-            current = bar.CurrentValue;
         }
+        // current follows the bar up and down (healing raises it), so each hit shows its own
+        // amount.
+        current = bar.CurrentValue;
     }
 }

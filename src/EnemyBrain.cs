@@ -133,7 +133,7 @@ public class EnemyBrain : MonoBehaviour
 
 
             // Despawn Item
-            if (subCorpse != null && Random.Range(0, 101) <= explodeChance)
+            if (subCorpse != null && Random.Range(1, 101) <= explodeChance)
             {
                 Instantiate(subCorpse, transform.position, transform.rotation);
                 Destroy(gameObject);

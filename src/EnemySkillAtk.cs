@@ -124,11 +124,12 @@ public class EnemySkillAtk : MonoBehaviour
     }
 
     /// <summary>
-    /// OnEnable fetches components again and starts the loop, so every re-enable begins a new
-    /// SlowUpdate.
+    /// OnEnable fetches components again and restarts the loop, stopping the old one so that
+    /// re-enabling never runs two.
     /// </summary>
     private void OnEnable()
     {
+        StopAllCoroutines();
         brain = GetComponent<EnemyBrain>();
         skillManager = GetComponent<SkillManager>();
         meleeAtk = GetComponent<MeleeAtk>();

@@ -128,20 +128,24 @@ public class EquipmentControl : MonoBehaviour
                     ItemProperties currentRightWeapon = rightWeapon.GetComponent<ItemContainer>().itemProperties;
                     ItemProperties currentLeftWeapon = leftWeapon.GetComponent<ItemContainer>().itemProperties;
 
+                    // The removed weapon's effect goes out with it.
                     if (removeWeapon.weaponSide == WeaponProperties.WeaponSide.Right)
                     {
                         currentRightWeapon = null;
-                        SetWeaponPS(rightWeapon, removeWeapon.weaponPSIndex);
+                        rightWeapon.GetChild(removeWeapon.weaponPSIndex).gameObject.SetActive(false);
                     }
                     else
                     {
-                        SetWeaponPS(leftWeapon, removeWeapon.weaponPSIndex);
+                        leftWeapon.GetChild(removeWeapon.weaponPSIndex).gameObject.SetActive(false);
                         currentLeftWeapon = null;
                     }
 
-                    //if remove all weapon (no weapon) then equip default weapon
+                    //if remove all weapon (no weapon) then equip default weapon, with its effect
                     if (currentRightWeapon == null && currentLeftWeapon == null)
+                    {
                         currentRightWeapon = defaultWeapon;
+                        SetWeaponPS(rightWeapon, defaultWeapon.weaponPSIndex);
+                    }
 
                     //store weapon
                     rightWeapon.GetComponent<ItemContainer>().itemProperties = currentRightWeapon;

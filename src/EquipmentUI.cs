@@ -108,9 +108,8 @@ public class EquipmentUI : MonoBehaviour
 			currentSlotInfo.itemUI.transform.SetParent(currentSlotInfo.transform);
 			RectTransform rect = currentSlotInfo.itemUI.GetComponent<RectTransform>();
 			currentSlotInfo.itemUI.GetComponent<RectTransform>().localPosition = Vector3.zero;
-			// Size comes from the drop target, not the chosen slot, so a weapon dropped on slot A
-			// but placed in slot B takes A's size.
-			rect.sizeDelta = new Vector2(pointEquipmentSlotInfo.sizeX, pointEquipmentSlotInfo.sizeY); // Assign the image size that the originator has to this one.
+			// Size comes from the slot the icon is placed in, which may differ from the drop target.
+			rect.sizeDelta = new Vector2(currentSlotInfo.sizeX, currentSlotInfo.sizeY); // Assign the image size that the originator has to this one.
 			return true; // It is an internal move
 		}
 		else

@@ -34,9 +34,9 @@ public class InteractionTrigger : MonoBehaviour
                 if (anim.GetInteger("Talk") == 0)
                     anim.SetInteger("Talk", Random.Range(1, numOfInteractAnimations + 1));
 
-                // With forceAuto on, this runs on every physics step the player stays inside,
-                // restarting the dialog and assigning the quest each time.
-                if (Input.GetButtonDown("Interact") || forceAuto)
+                // With forceAuto on, this runs once when the player comes in; leaving the zone
+                // clears isInteracted so the next visit starts it again.
+                if (Input.GetButtonDown("Interact") || (forceAuto && !isInteracted))
                 {
                     isInteracted = true;
                     GetComponent<QuestListener>().enabled = true;

@@ -16,8 +16,8 @@ public class InventoryManager : MonoBehaviour
     void Start()
     {
         itemList = new List<ItemProperties>();
-        // Without a UI at start, rows and cols stay 0 and the bounds checks on the overloads
-        // without an explicit UI always fail.
+        // Without a UI at start, rows and cols stay 0 and the bounds check of AssignItem without
+        // an explicit UI always fails.
         if (inventoryUI != null)
         {
             rows = inventoryUI.rows;
@@ -41,9 +41,8 @@ public class InventoryManager : MonoBehaviour
 
     public void AddItem(ItemProperties item, int row, int col)
     {
-        // The UI placement call runs before the bounds check, so it can succeed while the item is
-        // still left out of itemList.
-        if (inventoryUI.AddItemToUI(item, row, col) && item.blockSize.y + row <= rows && item.blockSize.x + col <= cols)
+        // Bounds are read from the UI itself, so an item the UI places is always listed.
+        if (inventoryUI.AddItemToUI(item, row, col) && item.blockSize.y + row <= inventoryUI.rows && item.blockSize.x + col <= inventoryUI.cols)
             itemList.Add(item);
     }
 

@@ -79,12 +79,13 @@ public class InventoryUI : MonoBehaviour
         //Consumable Item Loop, Assign new stack
         if (item.itemType == ItemProperties.ItemType.Consumable)
         {
-            for (int x = 0; x < rows; x += item.blockSize.y)
+            for (int x = 0; x < rows; x++)
             {
-                for (int y = 0; y < cols; y += item.blockSize.x)
+                for (int y = 0; y < cols; y++)
                 {
-                    //Then search the same id by stacking amount
-                    if (!CheckAvailableBlock(item.blockSize, x, y))
+                    //Then search the same id by stacking amount, from the top-left cell of a stack
+                    //of this item, which holds its icon
+                    if (!CheckAvailableBlock(item.blockSize, x, y) && inventoryCells[x, y].item == item && inventoryCells[x, y].firstCell == inventoryCells[x, y].cell)
                     {
                         if (CheckAvailableBlockStack(item, x, y))
                         {
@@ -424,19 +425,22 @@ public class InventoryUI : MonoBehaviour
     //Unassign an amount from stack
     public GameObject UnassignItemBlockStack(ItemProperties item, int row, int col, int amount)
     {
+        GameObject ptr = null;
         for (int i = row; i < item.blockSize.y + row; i++)
         {
             for (int j = col; j < item.blockSize.x + col; j++)
             {
-                // The same icon is shared by every covered cell, so a multi-cell block is
-                // decremented once per covered cell.
+                // The same icon is shared by every covered cell: a stack above one loses the
+                // amount once, and the last one frees every covered cell.
                 if (inventoryCells[i, j].itemUIObj != null && !inventoryCells[i, j].itemUIObj.transform.GetChild(1).GetComponent<InventoryCellAmount>().IsSingle())   //stack number is not one
                 {
                     inventoryCells[i, j].itemUIObj.transform.GetChild(1).GetComponent<InventoryCellAmount>().DecrementStack(amount);
+                    return null;
                 }
                 else //stack number is one
                 {
-                    GameObject ptr = inventoryCells[i, j].itemUIObj;
+                    if (inventoryCells[i, j].itemUIObj != null)
+                        ptr = inventoryCells[i, j].itemUIObj;
 
                     inventoryCells[i, j].firstCell = null;
                     inventoryCells[i, j].item = null;
@@ -444,15 +448,15 @@ public class InventoryUI : MonoBehaviour
                     inventoryCells[i, j].isOccupied = false;
                     inventoryCells[i, j].cell.GetComponent<ItemSlotInfo>().itemUI = null;
                     inventoryCells[i, j].cell.GetComponent<ItemSlotInfo>().item = null;
-                    if (ptr != null)
-                    {
-                        ptr.transform.SetParent(transform.root);
-                        ItemSlotInfo slotInfo = ptr.GetComponent<ItemSlotInfo>();
-                        ptr.GetComponent<RectTransform>().sizeDelta = new Vector2(slotInfo.sizeX, slotInfo.sizeY);
-                        return ptr;
-                    }
                 }
             }
+        }
+        if (ptr != null)
+        {
+            ptr.transform.SetParent(transform.root);
+            ItemSlotInfo slotInfo = ptr.GetComponent<ItemSlotInfo>();
+            ptr.GetComponent<RectTransform>().sizeDelta = new Vector2(slotInfo.sizeX, slotInfo.sizeY);
+            return ptr;
         }
         return null;
     }
@@ -460,6 +464,7 @@ public class InventoryUI : MonoBehaviour
     //Unassign a single amount from stack
     public GameObject UnassignItemBlockStack(ItemProperties item, int row, int col)
     {
+        GameObject ptr = null;
         for (int i = row; i < item.blockSize.y + row; i++)
         {
             for (int j = col; j < item.blockSize.x + col; j++)
@@ -467,10 +472,12 @@ public class InventoryUI : MonoBehaviour
                 if (inventoryCells[i, j].itemUIObj != null && !inventoryCells[i, j].itemUIObj.transform.GetChild(1).GetComponent<InventoryCellAmount>().IsSingle())   //stack number is not one
                 {
                     inventoryCells[i, j].itemUIObj.transform.GetChild(1).GetComponent<InventoryCellAmount>().DecrementStack();
+                    return null;
                 }
                 else //stack number is one
                 {
-                    GameObject ptr = inventoryCells[i, j].itemUIObj;
+                    if (inventoryCells[i, j].itemUIObj != null)
+                        ptr = inventoryCells[i, j].itemUIObj;
 
                     inventoryCells[i, j].firstCell = null;
                     inventoryCells[i, j].item = null;
@@ -478,15 +485,15 @@ public class InventoryUI : MonoBehaviour
                     inventoryCells[i, j].isOccupied = false;
                     inventoryCells[i, j].cell.GetComponent<ItemSlotInfo>().itemUI = null;
                     inventoryCells[i, j].cell.GetComponent<ItemSlotInfo>().item = null;
-                    if (ptr != null)
-                    {
-                        ptr.transform.SetParent(transform.root);
-                        ItemSlotInfo slotInfo = ptr.GetComponent<ItemSlotInfo>();
-                        ptr.GetComponent<RectTransform>().sizeDelta = new Vector2(slotInfo.sizeX, slotInfo.sizeY);
-                        return ptr;
-                    }
                 }
             }
+        }
+        if (ptr != null)
+        {
+            ptr.transform.SetParent(transform.root);
+            ItemSlotInfo slotInfo = ptr.GetComponent<ItemSlotInfo>();
+            ptr.GetComponent<RectTransform>().sizeDelta = new Vector2(slotInfo.sizeX, slotInfo.sizeY);
+            return ptr;
         }
         return null;
     }

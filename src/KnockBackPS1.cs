@@ -16,6 +16,9 @@ public class KnockBackPS1 : MonoBehaviour
     private void Start()
     {
         health = player.GetComponent<Health>();
+        // With no enemy in range no push starts, so the effect ends on its own timer at once.
+        if (GetTargetInRange(info.atkRange).Count == 0)
+            GetComponent<DestroyObject>().enabled = true;
         DealDmg();
     }
 

@@ -23,6 +23,8 @@ public class LevelUpIconControl : MonoBehaviour
     void Awake()
     {
         icon = GetComponent<Image>();
+        // Read before the first OnEnable, which runs ahead of Start and moves the icon to yPos.
+        yPos = transform.localPosition.y;
     }
 
     /// <summary>

@@ -26,6 +26,7 @@ public class MeleeAtk : MonoBehaviour
 
     protected EquipmentControl equipment;
     private SoundManager sound;
+    private bool pushing;
 
     // Start is called before the first frame update
     void Start()
@@ -112,18 +113,27 @@ public class MeleeAtk : MonoBehaviour
         // Collisions between the AI and ControllableCharacter layers are off for the whole push so
         // the player can slide past enemies.
         Physics.IgnoreLayerCollision(LayerMask.NameToLayer("AI"), LayerMask.NameToLayer("ControllableCharacter"));
-        while (itemRb != null)
+        pushing = true;
+        while (itemRb != null && enabled)
         {
             itemRb.AddForce(pushBackPower * Time.deltaTime * pushBackDirection, ForceMode.VelocityChange);
-            // Collisions come back only when the player reaches pushbackRange; if itemRb is
-            // destroyed first the layers stay ignored.
+            // The push ends when the player reaches pushbackRange, when itemRb is destroyed or
+            // when this script is disabled, as at death; collisions come back in every case.
             if (Vector3.Distance(itemRb.position, transform.position) >= pushbackRange)
             {
-                Physics.IgnoreLayerCollision(LayerMask.NameToLayer("AI"), LayerMask.NameToLayer("ControllableCharacter"), false);
                 break;
             }
             yield return new WaitForEndOfFrame();
         }
+        pushing = false;
+        Physics.IgnoreLayerCollision(LayerMask.NameToLayer("AI"), LayerMask.NameToLayer("ControllableCharacter"), false);
+    }
+
+    private void OnDestroy()
+    {
+        // An enemy removed mid-push, as a corpse that explodes, gives the collisions back too.
+        if (pushing)
+            Physics.IgnoreLayerCollision(LayerMask.NameToLayer("AI"), LayerMask.NameToLayer("ControllableCharacter"), false);
     }
     #region Execute at Start
 

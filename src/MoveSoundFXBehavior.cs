@@ -44,8 +44,8 @@ public class MoveSoundFXBehavior : StateMachineBehaviour
                 }          
             }
 
-            // Reset
-            if (leftFoot && rightFoot)
+            // Reset once the next cycle starts, before either step time
+            if (leftFoot && rightFoot && currentCycleTime < rFootTime && currentCycleTime < lFootTime)
             {
                 leftFoot = rightFoot = false;
             }

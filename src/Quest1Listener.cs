@@ -67,9 +67,8 @@ public class Quest1Listener : QuestListener
             // For example 2 of 5 herbs shows as "2/5".
             questContainer.quests[0].questNodes[0].progress = herb + "/" + maxHerb;
             questContainer.UpdateProgress(questContainer.quests[0].questName);
-            // Any setter call at or above maxHerb advances the quest, so extra herbs advance it
-            // again.
-            if (herb >= maxHerb)
+            // Reaching maxHerb advances the quest once; extra herbs only change the count.
+            if (herb >= maxHerb && !herbGather)
             {
                 herbGather = true;
                 questContainer.NextNode(questContainer.quests[0].questName);

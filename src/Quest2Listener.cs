@@ -109,7 +109,8 @@ public class Quest2Listener : QuestListener
             // Herb count is shown on node 4, for example "3/4".
             questContainer.quests[0].questNodes[4].progress = herb + "/" + maxHerb;
             questContainer.UpdateProgress(questContainer.quests[0].questName);
-            if (herb >= maxHerb)
+            // Reaching maxHerb advances the quest once; extra herbs only change the count.
+            if (herb >= maxHerb && !herbGather)
             {
                 herbGather = true;
                 questContainer.NextNode(questContainer.quests[0].questName);

@@ -49,10 +49,12 @@ public class ShadowDashExe : MonoBehaviour
         List<GameObject> enemies = new List<GameObject>(GameObject.FindGameObjectsWithTag("Enemy"));
 
         // dash and deal dmg
-        while (Vector3.Distance(rb.position, shadowDash.OldPos) < shadowDash.dashDistance && !CheckFront())
+        float dashTime = 0f;
+        while (Vector3.Distance(rb.position, shadowDash.OldPos) < shadowDash.dashDistance && dashTime < shadowDash.dashDistance / shadowDash.dashSpeed && !CheckFront())
         {
             // dash
             rb.MovePosition(rb.position + shadowDash.OldDirection * shadowDash.dashSpeed * Time.deltaTime);
+            dashTime += Time.deltaTime;
 
             // deal dmg
             List<GameObject> affectedEnemies = new List<GameObject>();
@@ -82,8 +84,9 @@ public class ShadowDashExe : MonoBehaviour
             });
             // Hit enemies leave the list, so each enemy takes damage at most once per dash.
             affectedEnemies.ForEach(item => enemies.Remove(item));
-            // One step per physics tick; the loop ends after dashDistance from OldPos or when a
-            // wall blocks the front.
+            // One step per physics tick; the loop ends after dashDistance from OldPos, when a wall
+            // blocks the front, or once the time to cover dashDistance has passed (a collider in
+            // the way holds the caster back).
             yield return new WaitForFixedUpdate();
         }
 

@@ -17,10 +17,12 @@ public class SkillCDUpdater : MonoBehaviour
     void Update()
     {
         float CurrentCD = skillManager.CurrentCDSkill(skillName);
-        // At zero or below, the text is left unchanged, so the last value shown stays visible.
+        // At zero or below, the skill is ready and the text is cleared.
         if (CurrentCD > 0)
         {
             text.SetText(CurrentCD.ToString());
         }
+        else
+            text.SetText("");
     }
 }

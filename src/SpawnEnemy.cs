@@ -55,11 +55,12 @@ public class SpawnEnemy : MonoBehaviour
             // Timer counts simulated time in respawnInterval steps, not real elapsed time.
             timer += respawnInterval;
             // Once the cap stops spawning, timer climbs until it reaches spawnTimeAfterStop; the
-            // count then resets and a new burst can begin. With interval 1 and stop time 3, the
-            // next burst starts about three ticks after the last spawn.
+            // count and timer then reset and a new burst can begin. With interval 1 and stop time
+            // 3, the next burst starts about three ticks after the last spawn.
             if (timer >= spawnTimeAfterStop)
             {
                 numberSpawned = 0;
+                timer = 0;
             }
 
             yield return new WaitForSeconds(respawnInterval);

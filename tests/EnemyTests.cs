@@ -5,6 +5,13 @@ using UnityEngine.UI;
 using TMPro;
 using Xunit;
 
+/// <summary>Counts the collisions its object takes part in.</summary>
+public class CollisionCounter : MonoBehaviour
+{
+    public int hits;
+    void OnCollisionEnter(Collision collision) { hits++; }
+}
+
 public class EnemyTests
 {
     public EnemyTests() { Host.Reset(); }
@@ -137,6 +144,17 @@ public class EnemyTests
         bossSwing.atkList = new List<BossMeleeAtkBehaviour.AtkList> { new BossMeleeAtkBehaviour.AtkList { start = 0.1f, end = 0.2f }, new BossMeleeAtkBehaviour.AtkList { start = 0.3f, end = 0.4f } };
         Host.RunState(brain.animator, bossSwing, 0.5f);
         Assert.Equal(afterSwing - 2 * (playerHP.MaxValue - afterSwing), playerHP.CurrentValue, 3);
+
+        // Killed mid-push, an enemy whose corpse explodes gives the collisions back.
+        brain.subCorpse = World.Prefab("Corpse");
+        brain.explodeChance = 100;
+        player.transform.position = Vector3.zero;
+        brain.Attack = 1;
+        enemy.GetComponent<MeleeAtk>().DealDmg();
+        enemy.GetComponent<Health>().SetCurrentValue(10000);
+        CollisionCounter touches = World.Enemy(Vector3.zero).AddComponent<CollisionCounter>();
+        Host.Run(0.1f);
+        Assert.True(enemy == null && touches.hits > 0);
         Assert.Empty(Host.Exceptions);
     }
 
@@ -507,6 +525,21 @@ public class EnemyTests
     }
 
     [Fact]
+    public void ASkillLoopSwitchedOffAndOnRunsOnce()
+    {
+        World.Player(new Vector3(0, 0, -3));
+        GameObject boss = Boss(new List<SkillInfo> { Summon(4) }, 0.1f, Chance(Skill.SkillName.Summon, 100, false));
+        Host.Step();
+        EnemySkillAtk skillAtk = boss.GetComponent<EnemySkillAtk>();
+        skillAtk.enabled = false;
+        skillAtk.enabled = true;
+        Host.Run(0.5f);
+        // One loop summons a minion every 0.1 s.
+        Assert.InRange(Count("Enemy") - 1, 5, 7);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
     public void BossSummonsMinionsInFrontOfItWhereverItStands()
     {
         World.Player(new Vector3(0, 0, -50));
@@ -539,7 +572,7 @@ public class EnemyTests
         SpawnEnemy spawner = new GameObject("EnemySpawner").AddComponent<SpawnEnemy>();
         spawner.transform.position = new Vector3(5, 0, 20);
         spawner.respawnInterval = 0.5f;
-        spawner.spawnTimeAfterStop = 1.5f;
+        spawner.spawnTimeAfterStop = 1.2f;
         spawner.spawnRange = 3;
         spawner.maxNumberSpawn = 2;
         spawner.enemy = monster;
@@ -585,6 +618,8 @@ public class EnemyTests
         batSpawner.SetActive(true);
         Host.Run(0.1f);
         Assert.Equal(1, Count("Bat"));
+        Transform flying = GameObject.FindGameObjectWithTag("Bat").transform;
+        Assert.True(Vector3.Dot(flying.forward, (player.transform.position - flying.position).normalized) > 0.99f);
         Host.Run(1.5f);
         Assert.Equal(0, Count("Bat"));
         Assert.Equal(1, Count("BatBurst"));

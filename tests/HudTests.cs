@@ -238,6 +238,7 @@ public class HudTests
         health.SetCurrentValue(20);
         Host.Step();
         Assert.Equal((Color)new Color32(255, 106, 0, 255), Spawned("DmgText")[1].GetComponent<TextMeshPro>().color);
+        Assert.Equal("20", Spawned("DmgText")[1].GetComponent<TextMeshPro>().text);
         Assert.Empty(Host.Exceptions);
     }
 }

@@ -188,6 +188,9 @@ public class ItemPanelTests
         ArmorProperties leatherCap = Helmet("Leather Cap", 5, 1, 20);
         AccessoryProperties ring = Ring("Ruby Ring", 5, 30);
         WeaponProperties axe = Axe();
+        axe.weaponPSIndex = 1;
+        Transform hand = equipmentUI.equipment.rightWeapon;
+        World.Child(hand.gameObject, "AxeEffect", false);
         Host.Step();
         inventoryManager.AddItem(ironHelmet);
         inventoryManager.AddItem(leatherCap);
@@ -223,6 +226,7 @@ public class ItemPanelTests
         Assert.Equal("VITALITY: 5<color=#000000> (+0)", Shown<DisplayVitStat>());
         Assert.Equal(0, FireResistance());
         Assert.Equal("DAMAGE: 22<color=#000000>(+0)", Shown<DisplayDamageStat>());
+        Assert.True(hand.GetChild(0).gameObject.activeSelf && !hand.GetChild(1).gameObject.activeSelf);
         Assert.Empty(Host.Exceptions);
     }
 

@@ -192,6 +192,30 @@ public class ItemTests
     }
 
     [Fact]
+    public void AWideStackGrowsWhereItLiesAndItsLastOneFreesEveryCell()
+    {
+        OpenInventory();
+        InventoryManager manager = player.GetComponent<InventoryManager>();
+        ConsumableProperties bread = Consumable<SmallHpPotionExecute>(20);
+        bread.blockSize = new ItemProperties.BlockSize { x = 2, y = 1 };
+        manager.AddItem(Item("Ring"));
+        manager.AddItem(bread, 0, 1);
+        manager.AddItem(bread);
+        GameObject loaf = inventory.inventoryCells[0, 1].itemUIObj;
+        Assert.Equal("2", StackText(loaf));
+        Assert.Equal("Ring", inventory.inventoryCells[0, 0].item.itemName);
+
+        inventory.RemoveItemFromUI(bread, 0, 1);
+        Host.Step();
+        Assert.Equal("", StackText(loaf));
+        inventory.RemoveItemFromUI(bread, 0, 1);
+        Host.Step();
+        Assert.True(loaf == null);
+        Assert.False(inventory.inventoryCells[0, 1].isOccupied || inventory.inventoryCells[0, 2].isOccupied);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
     public void AMovedMultiCellItemFreesEveryCellItLeaves()
     {
         OpenInventory();

@@ -27,6 +27,9 @@ public class LevelTests
         stat.knockbackSkill = World.Child(player, "KnockBack");
         stat.daggerSkill = World.Child(player, "Dagger");
         stat.skillText = World.Child(player, "SkillText", false).AddComponent<TextMeshProUGUI>();
+        LevelUpIconControl icon = stat.levelUpIcons.transform.GetChild(0).gameObject.AddComponent<LevelUpIconControl>();
+        icon.lifeTime = 2;
+        icon.transform.localPosition = new Vector3(0, 1, 0);
         GameObject killed = World.Enemy(new Vector3(0, 0, 1), exp: 120);
         GameObject inFront = World.Enemy(new Vector3(0, 0, 2.5f));
         GameObject behind = World.Enemy(new Vector3(0, 0, -2));
@@ -53,14 +56,15 @@ public class LevelTests
         Assert.True(hp.MaxValue > maxHPBefore);
         Assert.Equal(hp.MaxValue, hp.CurrentValue);
         Assert.Equal(energy.MaxValue, energy.CurrentValue);
-        Assert.True(stat.levelUpIcons.transform.GetChild(0).gameObject.activeSelf);
+        Assert.True(icon.gameObject.activeSelf);
+        Assert.Equal(1, icon.transform.localPosition.y);
         Assert.Single(GameObject.FindGameObjectsWithTag("LevelUpText"));
         Assert.True(inFront.GetComponent<Health>().CurrentValue < inFront.GetComponent<Health>().MaxValue);
         Assert.Equal(behind.GetComponent<Health>().MaxValue, behind.GetComponent<Health>().CurrentValue);
         Assert.True(stat.dashSkill.activeSelf && stat.knockbackSkill.activeSelf);
         Assert.False(stat.daggerSkill.activeSelf);
         Assert.True(stat.skillText.gameObject.activeSelf);
-        Assert.Equal("NEW SKILL: SHADOW DANCE - PRESS Q", stat.skillText.text);
+        Assert.Equal("NEW SKILL: KNOCK BACK - PRESS W", stat.skillText.text);
         Assert.Empty(Host.Exceptions);
     }
 

@@ -152,9 +152,12 @@ public class PlayerTests
         MoveSoundFXBehavior steps = ScriptableObject.CreateInstance<MoveSoundFXBehavior>();
         steps.rFootTime = 0.25f;
         steps.lFootTime = 0.75f;
-        Play(animator, 0.4f, null, steps);
+        // A short left step ends as soon as it starts: it plays once in the cycle all the same.
+        AudioSource leftStep = action.leftFootStep.GetComponent<AudioSource>();
+        int leftSteps = 0;
+        Play(animator, 0.4f, () => { if (leftStep.isPlaying) { leftSteps++; leftStep.Stop(); } }, steps);
         Assert.True(action.rightFootStep.GetComponent<AudioSource>().isPlaying);
-        Assert.True(action.leftFootStep.GetComponent<AudioSource>().isPlaying);
+        Assert.Equal(1, leftSteps);
 
         Host.SetAxis("Horizontal", 1);
         Host.PressButton("Jump");
@@ -162,6 +165,7 @@ public class PlayerTests
         Assert.Equal(10f, body.velocity.y, 3);
         Host.Run(0.2f);
         Assert.False(action.grounded);
+        Assert.True(action.IsFall());
         Assert.True(body.velocity.z > 0);
 
         GameObject wall = new GameObject("Wall");
@@ -528,9 +532,11 @@ public class PlayerTests
         Host.Step();
         Assert.Equal(0, animator.GetInteger("Skill"));
 
+        // A collider off the Map layer holds the caster where it stands: the dash ends all the same.
         energy.ResetCurrentValue();
         Host.PressButton("Skill1");
-        Host.Run(0.5f);
+        for (int i = 0; i < 25; i++, Host.Step()) player.transform.position = Vector3.zero;
+        Assert.True(player.GetComponent<ShadowDashExe>() == null);
         Assert.Equal(80f, energy.CurrentValue);
         Host.PressButton("Skill1");
         Host.Step();

@@ -258,6 +258,12 @@ public class WorldTests
         Host.Step();
         Assert.False(npc.GetComponentInChildren<Outline>().enabled);
         Assert.False(dialog.conversationUI.activeSelf);
+
+        // An NPC that talks on its own starts the dialog once while the player stays near.
+        npc.GetComponent<InteractionTrigger>().forceAuto = true;
+        player.transform.position = new Vector3(0, 0, 1);
+        Host.Run(1.1f);
+        Assert.Equal("Help me", dialog.text.text);
         Assert.Empty(Host.Exceptions);
     }
 
@@ -290,6 +296,10 @@ public class WorldTests
         Object.Destroy(listener.herbs[1]);
         Host.Step();
         Assert.Equal("Report back", Shown(manager));
+        // A herb more, or one gone with the scene, leaves the quest where it is.
+        GameObject extra = World.Child(null, "Herb");
+        extra.AddComponent<Quest1GetHerb>().listener = listener;
+        Object.Destroy(extra);
         Host.Run(1);
         Assert.Single(manager.quests);
 
@@ -384,6 +394,10 @@ public class WorldTests
         Host.Step();
         Assert.Equal("Herbs 1/2", Shown(manager));
         Object.Destroy(listener.herbs[1]);
+        Host.Step();
+        GameObject extra = World.Child(null, "Herb");
+        extra.AddComponent<Quest2GetHerb>().listener = listener;
+        Object.Destroy(extra);
         Host.Step();
         Assert.Equal("Heal her", Shown(manager));
 
