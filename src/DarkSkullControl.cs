@@ -33,9 +33,9 @@ public class DarkSkullControl : ProjectileControl
             EquipmentControl controller = caster.GetComponent<EquipmentControl>();
             // The damage comes from the caster's equipment, so the caster needs an
             // EquipmentControl.
-            float currentHP = other.GetComponent<CharacterProperties>().CalculateDmgWillTake(caster, null, Vector3.zero, controller.GetCombineDamageList());
+            float dmg = other.GetComponent<CharacterProperties>().CalculateDmgWillTake(caster, null, Vector3.zero, controller.GetCombineDamageList());
 
-            other.GetComponent<Health>().SetCurrentValue(currentHP);
+            other.GetComponent<Health>().SetCurrentValue(dmg);
                 
             if (stagger)
                 other.GetComponent<ActionControl>().SetHitReaction(1);
