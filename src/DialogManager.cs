@@ -84,7 +84,7 @@ public class DialogManager : MonoBehaviour
 
     public void StopConversation()
     {
-        // Stops the running sequence too, so it no longer changes the text once the panel is hidden.
+        // Stopping the running sequence keeps it from changing the text once the panel is hidden.
         StopAllCoroutines();
         conversationUI.SetActive(false);
     }
