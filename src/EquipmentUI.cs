@@ -292,11 +292,11 @@ public class EquipmentUI : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Despite the local's name, true means a free slot was found and put in result.
+	/// True means a free slot was found and put in result.
 	/// </summary>
 	public bool CheckFreeSlot(EquipmentSlotInfo slotInfo, out EquipmentSlotInfo result)
 	{
-		bool isOccupied = false;
+		bool isFree = false;
 		result = null;
 		switch (slotInfo.item.itemType)
 		{
@@ -304,12 +304,12 @@ public class EquipmentUI : MonoBehaviour
 				// Main weapon is tried before the second slot; rings try right before left.
 				if (mainWeaponSlotInfo.item == null)
 				{
-					isOccupied = true;
+					isFree = true;
 					result = mainWeaponSlotInfo;
 				}
 				else if (secondWeaponSlotInfo.item == null)
 				{
-					isOccupied = true;
+					isFree = true;
 					result = secondWeaponSlotInfo;
 				}
 				break;
@@ -320,35 +320,35 @@ public class EquipmentUI : MonoBehaviour
 					case ItemProperties.ArmorType.Boot:
 						if (legsSlotInfo.item == null)
 						{
-							isOccupied = true;
+							isFree = true;
 							result = legsSlotInfo;
 						}
 						break;
 					case ItemProperties.ArmorType.Head:
 						if (headSlotInfo.item == null)
 						{
-							isOccupied = true;
+							isFree = true;
 							result = headSlotInfo;
 						}
 						break;
 					case ItemProperties.ArmorType.Hand:
 						if (handSlotInfo.item == null)
 						{
-							isOccupied = true;
+							isFree = true;
 							result = handSlotInfo;
 						}
 						break;
 					case ItemProperties.ArmorType.Torso:
 						if (torsoSlotInfo.item == null)
 						{
-							isOccupied = true;
+							isFree = true;
 							result = torsoSlotInfo;
 						}
 						break;
 					case ItemProperties.ArmorType.Trouser:
 						if (trouserSlotInfo.item == null)
 						{
-							isOccupied = true;
+							isFree = true;
 							result = trouserSlotInfo;
 						}
 						break;
@@ -361,7 +361,7 @@ public class EquipmentUI : MonoBehaviour
 					case ItemProperties.AccessoryType.Necklace:
 						if (amuletSlotInfo.item == null)
 						{
-							isOccupied = true;
+							isFree = true;
 							result = amuletSlotInfo;
 						}
 						break;
@@ -370,19 +370,19 @@ public class EquipmentUI : MonoBehaviour
 						result = rightRingSlotInfo;
 						if (rightRingSlotInfo.item == null)
 						{
-							isOccupied = true;
+							isFree = true;
 							result = rightRingSlotInfo;
 						}
 						else if (leftRingSlotInfo.item == null)
 						{
-							isOccupied = true;
+							isFree = true;
 							result = leftRingSlotInfo;
 						}
 						break;
 				}
 				break;
 		}
-		return isOccupied;
+		return isFree;
 	}
 
 	// Remove the item and its component; turns it to default background
