@@ -39,10 +39,10 @@ public class MeteorPS1 : MonoBehaviour
         if (other.tag == "Player")
         {
             CharacterProperties stat = other.GetComponent<CharacterProperties>();
-            float currentHP = stat.CalculateDmgWillTake(caster, caster, Vector3.zero, skillInfo.dmgList);
+            float dmgTaken = stat.CalculateDmgWillTake(caster, caster, Vector3.zero, skillInfo.dmgList);
 
             Health health = other.GetComponent<Health>();
-            health.SetCurrentValue(currentHP);
+            health.SetCurrentValue(dmgTaken);
             other.GetComponent<ActionControl>().SetHitReaction(float.MaxValue);
         }
     }
