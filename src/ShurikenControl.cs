@@ -58,8 +58,8 @@ public class ShurikenControl : MonoBehaviour
     {
         if (other.tag == "Enemy")
         {
-            EquipmentControl temp = caster.GetComponent<EquipmentControl>();
-            float dmg = other.GetComponent<CharacterProperties>().CalculateDmgWillTake(caster, null, Vector3.zero, temp.GetCombineDamageList());
+            EquipmentControl casterEquipment = caster.GetComponent<EquipmentControl>();
+            float dmg = other.GetComponent<CharacterProperties>().CalculateDmgWillTake(caster, null, Vector3.zero, casterEquipment.GetCombineDamageList());
             // A shuriken hit does a third of the full weapon damage.
             other.GetComponent<Health>().SetCurrentValue(dmg / 3);
             caster.GetComponent<Energy>().SetCurrentValue(-energySteal);
