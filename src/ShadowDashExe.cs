@@ -134,9 +134,7 @@ public class ShadowDashExe : MonoBehaviour
     {
         if (collision.collider.tag == "DropBox")
         {
-            DropBoxControl temp = collision.collider.GetComponent<DropBoxControl>();
-
-            temp.SpawnItem();
+            collision.collider.GetComponent<DropBoxControl>().SpawnItem();
         }
     }
 
