@@ -50,8 +50,8 @@ public class Skill_MirrorAtk : Skill
         // degrees from the caster's forward.
         if (Vector3.Distance(player.position, Caster.position) <= range && Vector3.Dot(Caster.forward, (player.position - Caster.position).normalized) > 0)
         {
-            float currentHP = playerStat.CalculateDmgWillTake(Caster.transform, null, Vector3.zero, (skillInfo as MirrorAtkInfo).dmgList);
-            playerHP.SetCurrentValue(currentHP);
+            float dmg = playerStat.CalculateDmgWillTake(Caster.transform, null, Vector3.zero, (skillInfo as MirrorAtkInfo).dmgList);
+            playerHP.SetCurrentValue(dmg);
             // float.MaxValue is passed as the hit reaction value, unlike the value 1 used by the
             // staggering projectile.
             playerAction.SetHitReaction(float.MaxValue);
