@@ -20,9 +20,9 @@ public class Skill_Summon : Skill
     {
         // Takes a z offset from 3 to range along the facing, from the caster's z: z 10, offset 4,
         // facing -1 gives 6.
-        float t = Caster.position.z + Random.Range(3, range) * Caster.forward.z;
+        float posZ = Caster.position.z + Random.Range(3, range) * Caster.forward.z;
         // x is fixed at 0, so minions spawn on the z axis.
-        Vector3 pos = new Vector3(0.0f, Caster.position.y + 0.5f, t);
+        Vector3 pos = new Vector3(0.0f, Caster.position.y + 0.5f, posZ);
         Debug.Log(pos);
         GameObject go = GameObject.Instantiate(monster, pos, Quaternion.identity);
         go.transform.position = pos;
