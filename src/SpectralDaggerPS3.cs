@@ -17,9 +17,7 @@ public class SpectralDaggerPS3 : MonoBehaviour
     {
         if (followTarget != null)
         {
-            Vector3 pos = followTarget.position;
-
-            transform.position = pos;
+            transform.position = followTarget.position;
             transform.rotation = Quaternion.LookRotation(-followTarget.parent.forward);
         }
 
