@@ -16,7 +16,6 @@ public class EnemyTests
 {
     public EnemyTests() { Host.Reset(); }
 
-    /// <summary>A prefab template that copies come out active from: an active object under an inactive holder.</summary>
     /// <summary>The World enemy with more parts added before it wakes again.</summary>
     static GameObject Enemy(Vector3 position, Action<GameObject> build)
     {
