@@ -377,9 +377,9 @@ public class EnemyTests
         poison.dmgList = Damage(10);
         SummonInfo summon = Summon(3);
         summon.interval = 0.5f;
-        GameObject wrack = World.Prefab("SmashEffect");
-        wrack.AddComponent<SmashPS1>().wrack = new List<GameObject> { World.Prefab("Wrack", "Wrack") };
-        SmashInfo smash = Info<SmashInfo>(Skill.SkillName.Smash, wrack);
+        GameObject smashEffect = World.Prefab("SmashEffect");
+        smashEffect.AddComponent<SmashPS1>().wrack = new List<GameObject> { World.Prefab("Wrack", "Wrack") };
+        SmashInfo smash = Info<SmashInfo>(Skill.SkillName.Smash, smashEffect);
         smash.range = 4;
         smash.pushbackPower = 50;
         smash.dmgList = Damage(10);
