@@ -246,7 +246,7 @@ public static class World
         ui.equipment = equipment;
         ItemProperties.ArmorType[] armorTypes = { ItemProperties.ArmorType.Head, ItemProperties.ArmorType.Torso, ItemProperties.ArmorType.Hand, ItemProperties.ArmorType.Trouser, ItemProperties.ArmorType.Boot };
         GameObject[] slots = new GameObject[10];
-        for (int i = 0; i < 10; i++)
+        for (int i = 0; i < slots.Length; i++)
         {
             slots[i] = Rect(panel, "Slot" + i, new Vector2(x - 150 + i % 5 * 75, y + 50 - i / 5 * 100), new Vector2(60, 60), "EquipmentSlot");
             EquipmentSlotInfo info = slots[i].AddComponent<EquipmentSlotInfo>();
