@@ -369,11 +369,11 @@ public class ItemPanelTests
         // Text cut back to each length (as by deleting), then the next digit typed: the text
         // reaches that digit and the separators after it, the caret at its end.
         int[] shapedLength = { 2, 2, 3, 6, 7, 7, 7, 8, 10, 11, 11, 12, 13, 14, 14 };
-        for (int length = 0; length <= 14; length++)
+        for (int length = 0; length <= number.Length; length++)
         {
             string text = number.Substring(0, length);
             int caret = length;
-            char next = length < 14 ? number.Skip(length).First(char.IsDigit) : '5';
+            char next = length < number.Length ? number.Skip(length).First(char.IsDigit) : '5';
             Assert.Equal(next, phone.Validate(ref text, ref caret, next));
             Assert.Equal(number.Substring(0, shapedLength[length]), text);
             Assert.Equal(shapedLength[length], caret);
