@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class SmallHpPotionExecute : ConsumableExecute
+public class SmallHPPotionExecute : ConsumableExecute
 {
     Health hp;
 

@@ -86,7 +86,7 @@ public class ItemTests
     [Fact]
     public void DeadEnemyRollsItsLootAndABrokenBoxDropsItsItem()
     {
-        ConsumableProperties potion = Consumable<SmallHpPotionExecute>(20);
+        ConsumableProperties potion = Consumable<SmallHPPotionExecute>(20);
         potion.dropRate = 100;
         ItemProperties rare = Item("Rare");
         GameObject enemy = World.Enemy(new Vector3(0, 0, 5));
@@ -123,7 +123,7 @@ public class ItemTests
     public void PlayerPicksUpLootIntoTheInventory()
     {
         OpenInventory();
-        ConsumableProperties potion = Consumable<SmallHpPotionExecute>(20);
+        ConsumableProperties potion = Consumable<SmallHPPotionExecute>(20);
         Object.Instantiate(Loot(potion), player.transform.position, Quaternion.identity);
         Object.Instantiate(potion.itemObj, player.transform.position, Quaternion.identity);
         Object.Instantiate(Loot(Item("Sword")), player.transform.position, Quaternion.identity);
@@ -151,7 +151,7 @@ public class ItemTests
     {
         OpenInventory(2, 4);
         InventoryManager manager = player.GetComponent<InventoryManager>();
-        ConsumableProperties potion = Consumable<SmallHpPotionExecute>(20, maxStack: 2);
+        ConsumableProperties potion = Consumable<SmallHPPotionExecute>(20, maxStack: 2);
         for (int i = 0; i < 3; i++) manager.AddItem(potion);
         Assert.Equal("2", StackText(inventory.inventoryCells[0, 0].itemUIObj));
         Assert.Equal("", StackText(inventory.inventoryCells[0, 1].itemUIObj));
@@ -196,7 +196,7 @@ public class ItemTests
     {
         OpenInventory();
         InventoryManager manager = player.GetComponent<InventoryManager>();
-        ConsumableProperties bread = Consumable<SmallHpPotionExecute>(20);
+        ConsumableProperties bread = Consumable<SmallHPPotionExecute>(20);
         bread.blockSize = new ItemProperties.BlockSize { x = 2, y = 1 };
         manager.AddItem(Item("Ring"));
         manager.AddItem(bread, 0, 1);
@@ -238,7 +238,7 @@ public class ItemTests
     {
         OpenInventory();
         InventoryManager manager = player.GetComponent<InventoryManager>();
-        ConsumableProperties potion = Consumable<SmallHpPotionExecute>(20);
+        ConsumableProperties potion = Consumable<SmallHPPotionExecute>(20);
         manager.AddItem(potion);
         manager.AddItem(Item("Sword"));
         GameObject potionIcon = inventory.inventoryCells[0, 0].itemUIObj;
@@ -298,7 +298,7 @@ public class ItemTests
         Energy energy = player.GetComponent<Energy>();
         hp.CurrentValue = 10;
         energy.CurrentValue = 10;
-        ConsumableProperties hpPotion = Consumable<SmallHpPotionExecute>(20);
+        ConsumableProperties hpPotion = Consumable<SmallHPPotionExecute>(20);
         manager.AddItem(hpPotion);
         manager.AddItem(hpPotion);
         GameObject hpIcon = inventory.inventoryCells[0, 0].itemUIObj;
@@ -333,7 +333,7 @@ public class ItemTests
         InventoryManager manager = player.GetComponent<InventoryManager>();
         Health hp = player.GetComponent<Health>();
         hp.CurrentValue = 10;
-        ConsumableProperties potion = Consumable<SmallHpPotionExecute>(20);
+        ConsumableProperties potion = Consumable<SmallHPPotionExecute>(20);
         manager.AddItem(hotbar, potion);
         manager.AddItem(hotbar, potion);
         manager.AddItem(Item("Ruby"));
