@@ -18,10 +18,10 @@ public class SmashPS1 : MonoBehaviour
     {
         // Stores the spot at cast time, so the waves stay put even if the caster moves.
         castLocation = caster.position;
-        StartCoroutine(instantiate());
+        StartCoroutine(SpawnWaves());
     }
 
-    IEnumerator instantiate()
+    IEnumerator SpawnWaves()
     {
         while (wave < wrack.Count)
         {
