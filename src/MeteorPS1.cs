@@ -39,10 +39,10 @@ public class MeteorPS1 : MonoBehaviour
         if (other.tag == "Player")
         {
             CharacterProperties stat = other.GetComponent<CharacterProperties>();
-            float dmgTaken = stat.CalculateDmgWillTake(caster, caster, Vector3.zero, skillInfo.dmgList);
+            float dmg = stat.CalculateDmgWillTake(caster, caster, Vector3.zero, skillInfo.dmgList);
 
             Health health = other.GetComponent<Health>();
-            health.SetCurrentValue(dmgTaken);
+            health.SetCurrentValue(dmg);
             other.GetComponent<ActionControl>().SetHitReaction(float.MaxValue);
         }
     }
