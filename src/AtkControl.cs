@@ -91,10 +91,10 @@ public class AtkControl : MonoBehaviour
 
     public List<Transform> GetTargetInRange()
     {
-        var GetEnemies = new List<GameObject>(GameObject.FindGameObjectsWithTag("Enemy"));
+        var enemies = new List<GameObject>(GameObject.FindGameObjectsWithTag("Enemy"));
         var targetsInRange = new List<Transform>();
 
-        GetEnemies.ForEach(item => {
+        enemies.ForEach(item => {
             if (!item.GetComponent<EnemyBrain>().Dead)
             {
                 // A positive dot product keeps only enemies in front of the player, within
@@ -108,10 +108,10 @@ public class AtkControl : MonoBehaviour
 
     public List<Transform> GetTargetInRange(float range)
     {
-        var GetEnemies = new List<GameObject>(GameObject.FindGameObjectsWithTag("Enemy"));
+        var enemies = new List<GameObject>(GameObject.FindGameObjectsWithTag("Enemy"));
         var targetsInRange = new List<Transform>();
 
-        GetEnemies.ForEach(item => {
+        enemies.ForEach(item => {
             if (!item.GetComponent<EnemyBrain>().Dead)
             {
                 if (Vector3.Distance(item.transform.position, transform.position) <= range && Vector3.Dot(transform.forward, (item.transform.position - transform.position).normalized) > 0)
@@ -124,10 +124,10 @@ public class AtkControl : MonoBehaviour
     public List<Transform> GetDestroyableInRange()
     {
         // Destroyables are matched by distance alone, with no facing check.
-        var GetDestroyables = new List<GameObject>(GameObject.FindGameObjectsWithTag("DropBox"));
+        var destroyables = new List<GameObject>(GameObject.FindGameObjectsWithTag("DropBox"));
         var destroyablesInRange = new List<Transform>();
 
-        GetDestroyables.ForEach(item => {
+        destroyables.ForEach(item => {
             if (Vector3.Distance(item.transform.position, transform.position) <= atkRange)
             {
                 destroyablesInRange.Add(item.transform);

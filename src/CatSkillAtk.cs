@@ -45,9 +45,9 @@ public class CatSkillAtk : MonoBehaviour
             {
                 // The cat faces the player's position, not the enemy. The height is flattened so
                 // that LookAt only rotates around the vertical axis.
-                Vector3 lookDirection = catBehaviour.player.position;
-                lookDirection.y = transform.position.y;
-                transform.LookAt(lookDirection);
+                Vector3 lookAtPos = catBehaviour.player.position;
+                lookAtPos.y = transform.position.y;
+                transform.LookAt(lookAtPos);
                 (skillManager.skills[0] as Skill_IceScatterSphere).ExecuteSkill();
             }
 

@@ -6,8 +6,8 @@ public class ChangeScene : MonoBehaviour
     /// <summary>
     /// The argument is a build index, not a scene name.
     /// </summary>
-    public void changeToScene(int changeTheScene)
+    public void changeToScene(int sceneIndex)
     {
-        SceneManager.LoadScene(changeTheScene);
+        SceneManager.LoadScene(sceneIndex);
     }
 }

@@ -203,18 +203,18 @@ public class CharacterProperties : MonoBehaviour
     /**
     * Initialize LIST: DAMAGE BONUS
     * 
-    * Parameters: int numberOfResType
+    * Parameters: int numberOfDmgType
     * return void
     */
-    private void InitializeDamageBonusList(int numberOfResType)
+    private void InitializeDamageBonusList(int numberOfDmgType)
     {
-        for (int i = 0; i < numberOfResType; i++)
+        for (int i = 0; i < numberOfDmgType; i++)
         {
-            DamageBonus res = new DamageBonus();
-            res.dmgType = (ItemProperties.ElementType)(i);
-            res.percent = 0;
+            DamageBonus bonus = new DamageBonus();
+            bonus.dmgType = (ItemProperties.ElementType)(i);
+            bonus.percent = 0;
 
-            dmgBonusList.Add(res);
+            dmgBonusList.Add(bonus);
         }
     }
     // ===============================================================================

@@ -348,23 +348,23 @@ public class EquipmentControl : MonoBehaviour
         {
             // The best damage entry of each hand is summed, e.g. right best 12 plus left best 8
             // gives 20; a hand with an empty damageList gives Mathf.Max of nothing.
-            float getMaxWeaponDmg = 0;
+            float maxWeaponDmg = 0;
             dmgList = new List<float>();
 
             if (rightWeaponProperty != null)
             {
                 rightWeaponProperty.damageList.ForEach(item => dmgList.Add(item.damage));
-                getMaxWeaponDmg = Mathf.Max(dmgList.ToArray());
+                maxWeaponDmg = Mathf.Max(dmgList.ToArray());
             }
 
             dmgList.Clear();
             if (leftWeaponProperty != null)
             {
                 leftWeaponProperty.damageList.ForEach(item => dmgList.Add(item.damage));
-                getMaxWeaponDmg += Mathf.Max(dmgList.ToArray());
+                maxWeaponDmg += Mathf.Max(dmgList.ToArray());
             }
 
-            return getMaxWeaponDmg;
+            return maxWeaponDmg;
         }
     }
 

@@ -36,12 +36,12 @@ public class HellFireSlashesPS1 : MonoBehaviour
         {
             if(other.tag == "Player")
             {
-                CharacterProperties itemStat = other.GetComponent<CharacterProperties>();
+                CharacterProperties playerStat = other.GetComponent<CharacterProperties>();
                 // The result is handed to SetCurrentValue as the damage taken.
-                float dmgWillTake = itemStat.CalculateDmgWillTake(caster, caster, Vector3.zero, skillInfo.dmgList);
+                float dmgWillTake = playerStat.CalculateDmgWillTake(caster, caster, Vector3.zero, skillInfo.dmgList);
 
-                Health itemHealth = other.GetComponent<Health>();
-                itemHealth.SetCurrentValue(dmgWillTake);
+                Health playerHealth = other.GetComponent<Health>();
+                playerHealth.SetCurrentValue(dmgWillTake);
                 dealDmg = true;
             }
         }

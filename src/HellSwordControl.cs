@@ -43,11 +43,11 @@ public class HellSwordControl : MonoBehaviour
     {
         if(other.tag == "Player")
         {
-            CharacterProperties itemStat = other.GetComponent<CharacterProperties>();
-            float dmgWillTake = itemStat.CalculateDmgWillTake(caster, caster, Vector3.zero, skillInfo.dmgList);
+            CharacterProperties playerStat = other.GetComponent<CharacterProperties>();
+            float dmgWillTake = playerStat.CalculateDmgWillTake(caster, caster, Vector3.zero, skillInfo.dmgList);
 
-            Health itemHealth = other.GetComponent<Health>();
-            itemHealth.SetCurrentValue(dmgWillTake);
+            Health playerHealth = other.GetComponent<Health>();
+            playerHealth.SetCurrentValue(dmgWillTake);
 
             // Passes float.MaxValue to the player's hit reaction.
             other.GetComponent<ActionControl>().SetHitReaction(float.MaxValue);

@@ -20,9 +20,9 @@ public class Settings : MonoBehaviour
             musicSlider.value = currentVolume;
         else musicSlider.value = -50;
         
-        bool hasValue2 = sfxMixer.GetFloat("sfxVolume", out float currentVolume2);
-        if (hasValue2)
-            sfxSlider.value = currentVolume2;
+        bool hasSfxValue = sfxMixer.GetFloat("sfxVolume", out float currentSfxVolume);
+        if (hasSfxValue)
+            sfxSlider.value = currentSfxVolume;
         else sfxSlider.value = -50;
 
         Debug.Log(musicSlider.value + " " + sfxSlider.value);
@@ -53,9 +53,9 @@ public class Settings : MonoBehaviour
             PlayerPrefs.SetFloat("MusicVolume", currentVolume);
         else PlayerPrefs.SetFloat("MusicVolume", -50);
         
-        bool hasValue2 = sfxMixer.GetFloat("sfxVolume", out float currentVolume2);
-        if (hasValue2)
-            PlayerPrefs.SetFloat("SFXVolume", currentVolume2);
+        bool hasSfxValue = sfxMixer.GetFloat("sfxVolume", out float currentSfxVolume);
+        if (hasSfxValue)
+            PlayerPrefs.SetFloat("SFXVolume", currentSfxVolume);
         else PlayerPrefs.SetFloat("SFXVolume", -50);
         
         Debug.Log("SliderValue: "+PlayerPrefs.GetFloat("MusicVolume")+" "+PlayerPrefs.GetFloat("SFXVolume"));

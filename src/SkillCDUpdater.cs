@@ -16,11 +16,11 @@ public class SkillCDUpdater : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        float CurrentCD = skillManager.CurrentCDSkill(skillName);
+        float currentCD = skillManager.CurrentCDSkill(skillName);
         // At zero or below, the skill is ready and the text is cleared.
-        if (CurrentCD > 0)
+        if (currentCD > 0)
         {
-            text.SetText(CurrentCD.ToString());
+            text.SetText(currentCD.ToString());
         }
         else
             text.SetText("");

@@ -18,9 +18,9 @@ public class Skill_HellSword : Skill
 
     public override void ExecuteSkill()
     {
-        EnemyBrain CasterBrain = Caster.GetComponent<EnemyBrain>();
+        EnemyBrain casterBrain = Caster.GetComponent<EnemyBrain>();
         
-        spawnPos = CasterBrain.player.position;
+        spawnPos = casterBrain.player.position;
         // Indicator sits 0.1 above the caster's height under the player's horizontal position.
         spawnPos.y = Caster.position.y + 0.1f;
         target = UnityEngine.Object.Instantiate((skillInfo as HellSwordInfo).targetIndicatorPS, spawnPos, Quaternion.identity);
@@ -31,7 +31,7 @@ public class Skill_HellSword : Skill
         psShape.skinnedMeshRenderer = mesh;
 
         HellSwordCircleControl circle = target.GetComponent<HellSwordCircleControl>();
-        circle.player = CasterBrain.player;
+        circle.player = casterBrain.player;
         circle.caster = Caster;
     }
 
