@@ -156,9 +156,9 @@ public class EnemyMovement : MonoBehaviour
     {
         brain.resetStatus();
 
-        Vector3 direction = brain.player.position;
-        direction.y = transform.position.y;
-        transform.LookAt(direction); brain.Walk = true;
+        Vector3 lookAtPos = brain.player.position;
+        lookAtPos.y = transform.position.y;
+        transform.LookAt(lookAtPos); brain.Walk = true;
     }
 
     /**
@@ -171,9 +171,9 @@ public class EnemyMovement : MonoBehaviour
     {
         brain.resetStatus();
 
-        Vector3 direction = brain.player.position;
-        direction.y = transform.position.y;
-        transform.LookAt(direction); brain.Run = true;
+        Vector3 lookAtPos = brain.player.position;
+        lookAtPos.y = transform.position.y;
+        transform.LookAt(lookAtPos); brain.Run = true;
     }
     //--------------------------------------------------------------------------
 
@@ -212,8 +212,8 @@ public class EnemyMovement : MonoBehaviour
                 }
             }
 
-            // updateRate is set just after StartCoroutine, and the first wait is reached before
-            // any yield, so it already uses the random value.
+            // updateRate is set just after StartCoroutine, but the first wait is made inside that
+            // call, so it still uses the rate from before (0 on the first enable).
             yield return new WaitForSeconds(updateRate);
         }
     }
