@@ -23,8 +23,8 @@ public class TutorialManager : MonoBehaviour
                 popUps[i].SetActive(false);
             }
 
-            // This check runs inside the loop once per pop-up, but GetKeyDown is true for a whole
-            // frame, so one key press can advance the step more than once in that frame.
+            // This check runs inside the loop once per pop-up, and GetKeyDown is true for a whole
+            // frame, so A or D pressed together with Space passes both steps in that frame.
             if(popUpIndex == 0)
             {
                 if (Input.GetKeyDown(KeyCode.A) || Input.GetKeyDown(KeyCode.D))
