@@ -71,7 +71,6 @@ namespace UnityEngine
         public Material material
         {
             get { return materialValue ?? (materialValue = new Material()); }
-            set { materialValue = value; }
         }
     }
 

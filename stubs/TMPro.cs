@@ -8,7 +8,6 @@ namespace TMPro
     public class TMP_Text : MaskableGraphic
     {
         public string text = "";
-        public float fontSize = 36f;
 
         public void SetText(string sourceText) { text = sourceText; }
     }
